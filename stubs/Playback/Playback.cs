@@ -7,14 +7,11 @@ public class Playback : MonoBehaviour
     public Texture2D[] frames = new Texture2D[0];
     public float FPS = 12;
     public bool loop;
-    public bool playOnStart; // for scenes without a Play button (the audio example)
     float position; // in frames
     bool playing, paused;
 
     public bool IsPlaying => playing;
     public bool IsPaused => paused;
-
-    void Start() { if (playOnStart) Play(); }
 
     public void Play() { position = 0; playing = true; paused = false; }
 
