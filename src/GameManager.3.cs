@@ -864,4 +864,21 @@ public partial class GameManager : MonoBehaviour
         GiveTheOtherCardsToPlayer(null, giveOnlyFirstOneAfterPassOpenPoint);
         DestroyImmediate(topdropCard);
     }
+
+    /// <summary>
+    /// Shows the message over the warning panel, then fades both out after a moment. A new message
+    /// stops the fades of the one before.
+    /// </summary>
+    public void SetWarning(string message)
+    {
+        parentOfWarnings.DOKill();
+        gameWarningText.DOKill();
+        gameWarningText.text = message;
+        parentOfWarnings.DOFade(1f, 0.3f);
+        gameWarningText.DOFade(1f, 0.3f).OnComplete(() =>
+        {
+            parentOfWarnings.DOFade(0f, 0.3f).SetDelay(2f);
+            gameWarningText.DOFade(0f, 0.3f).SetDelay(2f).OnComplete(() => { gameWarningText.text = string.Empty; });
+        });
+    }
 }

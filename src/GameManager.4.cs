@@ -311,7 +311,7 @@ public partial class GameManager : MonoBehaviour
         temp.GetComponent<AudioSource>().PlayDelayed(0.313f * delayIndex * delayMultiplier);
         temp.tag = "WillBeDeleted";
     }
-    public void PlayBotOpenSound(float delayCoroutine, int playerID, int delayIndex, float delayMultiplier)
+    public void PlayBotOpenSound(float delayCoroutine, int playerID, int delayIndex, float delayMultiplier = 1)
     {
         StartCoroutine(PlayBotOpenHandSound(delayCoroutine, playerID, delayIndex, delayMultiplier));
     }

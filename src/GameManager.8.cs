@@ -14,7 +14,7 @@ public partial class GameManager : MonoBehaviour
     private static readonly string SaltKey = "YOUR_SALT_KEY";
     private static readonly string VIKey = "YOUR_IV_KEY_HERE";
 
-    public enum GameMode
+    public enum KatlamaMode
     {
         Katlamali,
         Katlamasiz

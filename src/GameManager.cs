@@ -334,7 +334,7 @@ public partial class GameManager : MonoBehaviour
 
 
 
-    int curve_size = 1000;
+    int curve_size = 0;
 
     Vector3 currentCardsFirstPosition;
 
@@ -530,6 +530,22 @@ public partial class GameManager : MonoBehaviour
 
 
 
+    // Restores the saved hand and game length. The hand needs the arrow and stroke positions that
+    // Awake's OnGameStarted records on a later launch; a first launch keeps the scene's layout.
+    void Start()
+
+    {
+
+        if (PlayerPrefs.HasKey("Tutorial"))
+
+            SetHandOrientationOnStart();
+
+        SetDefaultGameLenght();
+
+    }
+
+
+
     /// <summary>
     /// Destroys spawned fireworks and refills the spawner's working lists from its holder lists, so
     /// the next celebration starts from the full set of positions and colours.
@@ -576,6 +592,16 @@ public partial class GameManager : MonoBehaviour
 
         // The count is reset to 4 on each reset.
         fireworksSpawner.fireworksCount = 4;
+
+    }
+
+
+
+    void ClearDoTween()
+
+    {
+
+        DOTween.KillAll();
 
     }
 
@@ -738,6 +764,12 @@ public partial class GameManager : MonoBehaviour
             canastas.Clear();
 
             canastas_opponent.Clear();
+
+            RulesOfCanasta.instance.isCanastaDone = RulesOfCanasta.instance.isOpponentCanastaDone = false;
+
+            middleSmallCardObjects.Clear();
+
+            middleSmallCardObjects2.Clear();
 
 
 
@@ -1094,6 +1126,33 @@ public partial class GameManager : MonoBehaviour
 
 
 
+    // Deals through AfterStartAnimation once the deck has faded in; as it ends in a tween, the
+    // deal comes after every Awake.
+    void AnimateLastSiblingBeforeAnimateOnStart(bool splashScreen)
+
+    {
+
+        FadeInDeck().OnComplete(AfterStartAnimation);
+
+    }
+
+
+
+    // The deck and its count, left at alpha 0 by the first OnGameStarted.
+    Tweener FadeInDeck()
+
+    {
+
+        deck.GetComponent<Image>().DOFade(1f, 0.5f);
+
+        deck.GetChild(0).GetComponent<Image>().DOFade(1f, 0.5f);
+
+        return deck.GetChild(0).GetChild(0).GetComponent<Text>().DOFade(1f, 0.5f);
+
+    }
+
+
+
     public void AfterStartAnimation() {
 
         // Game services are initialised by a different path depending on whether the player has
@@ -1176,6 +1235,73 @@ public partial class GameManager : MonoBehaviour
             scoreBoard.gameObject.transform.SetAsLastSibling();
 
         }
+
+    }
+
+
+
+    void StartNewGame()
+
+    {
+
+        GameCore.StartNewGame();
+
+        FireBaseManager.SendEventWhenSingleGameStarts();
+
+        CreateHandOnTable();
+
+    }
+
+
+
+    void StartNewHand()
+
+    {
+
+        GameCore.StartNewHand();
+
+        CreateHandOnTable();
+
+    }
+
+
+
+    /// <summary>
+    /// Lays the dealt hand on the curve, made once, and shows the deck (also when the tutorial
+    /// deals without the start animation) and the bots' hands again. From the first deal on, the
+    /// start positions count as recorded, so later starts keep the scoreboard rows.
+    /// </summary>
+    void CreateHandOnTable()
+
+    {
+
+        if (!isEllipseLineCreatedAlready)
+
+        {
+
+            CreateElipsLine();
+
+            isEllipseLineCreatedAlready = true;
+
+        }
+
+        isFirstPositionsOfStrokeReceived = true;
+
+        CreateCardsForAll();
+
+        CreateCardSprites();
+
+        SortCards();
+
+        UpdateTotalDeckCardsOnStartOfGame();
+
+        FadeInDeck();
+
+        AI_1_Cards.SetActive(true);
+
+        AI_2_Cards.SetActive(true);
+
+        AI_3_Cards.SetActive(true);
 
     }
 
