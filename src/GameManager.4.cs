@@ -663,7 +663,8 @@ public partial class GameManager : MonoBehaviour
         punishmentPoint = GameAI.getPunishmentPoint(0) + GameAI.getPunishmentPoint(2);
         punishmentPoint_Opponent = GameAI.getPunishmentPoint(1) + GameAI.getPunishmentPoint(3);
 
-        int finishBonus = 100;
+        // No team goes out when the deck runs out (playerId -1).
+        int finishBonus = playerId == -1 ? 0 : 100;
         int player=0;
         int opponent=0;
 

@@ -354,11 +354,8 @@ public partial class GameManager : MonoBehaviour
                         tempOpenedCardIndexs.Add(cardNumber);
 
                         #region Player Point Gain Logic
-                        int cardPoint = RulesOfCanasta.instance.FindCardPoint(playerCardList[cardNumber].cardNum);
-                        GameCore.totalPointsThisTurn += cardPoint;
-                        // Points add up across the turn, and reaching pointNeedToOpen marks the
-                        // hand opened. With 50 needed, cards worth 20 and 30 open it on the second
-                        // card.
+                        // OpenHand has already added the selected cards' points to the turn total;
+                        // reaching pointNeedToOpen marks the hand opened.
                         if (GameCore.totalPointsThisTurn >= pointNeedToOpen)
                         {
                             isPlayerOpenedHand = true;

@@ -195,9 +195,11 @@ public partial class GameManager : MonoBehaviour
                 GameLogic.in_game_player_turn = 3;
             }
 
-            // An empty main deck ends the round right after this discard.
+            // An empty main deck ends the round right after this discard, so the bot started
+            // above does not play.
             if (GameLogic.getNumOfCardsInMainDeck() < 1)
             {
+                CancelInvoke("PlayBotHand");
                 instance.OnFinishAction(-1, GameCore.playSpeedTurn);
             }
 

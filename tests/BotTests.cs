@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+// The bots' choices (GameAI and the lay-off check they ask), in-process.
+[Collection("statics")]
+public class BotTests
+{
+    [Theory]
+    [InlineData(new[] { 6, 40, 20 }, false, 40)]    // a three goes first
+    [InlineData(new[] { 12, 6, 2 }, false, 2)]      // not opened: the cheapest card
+    [InlineData(new[] { 2, 6, 12 }, true, 12)]      // opened: the dearest card
+    [InlineData(new[] { 52, 2 }, false, 2)]         // the joker is kept
+    public void Discard_Choice(int[] cards, bool opened, int thrown)
+    {
+        GameCore.playerData_didOpenned = new bool[4];
+        GameCore.playerData_didOpenned[1] = opened;
+        Assert.Equal(thrown, GameAI.findThrowTile(cards.ToList(), 1));
+    }
+
+    // The team's meld of 6s (rank 4); the seat holds `held` cards and asks whether `card` goes on it.
+    [Theory]
+    [InlineData(1, new[] { 4, 17, 30 }, 5, 43, true)]
+    [InlineData(1, new[] { 4, 17, 30 }, 5, 44, false)]            // another rank
+    [InlineData(1, new[] { 4, 17, 52, 0 }, 5, 13, false)]         // a wild on a meld as wild as natural
+    [InlineData(1, new[] { 4, 17, 30 }, 3, 43, false)]            // three left: kept for a longer meld
+    [InlineData(1, new[] { 4, 17, 30, 43 }, 3, 30, true)]
+    [InlineData(1, new[] { 4, 17, 30, 43, 4 }, 2, 30, false)]     // two left, no canasta: only a card that makes one
+    [InlineData(3, new[] { 4, 17, 30, 43, 4, 17 }, 2, 30, true)]  // the seventh 6
+    [InlineData(0, new[] { 4, 17, 30 }, 2, 43, true)]             // the person is not held back
+    public void LayOff_ABotKeepsItsLastCardsUnlessTheyMakeACanasta(int seat, int[] meld, int held, int card, bool laid)
+    {
+        Parts.Rules();
+        Parts.Manager();
+        GameCore.playerData_didOpenned = new bool[4];
+        GameCore.middleCardSetList = new List<MiddleCardSet> { Parts.Meld(meld) };
+        GameCore.middleCardSetList2 = new List<MiddleCardSet> { Parts.Meld(meld) };
+        GameLogic.resetGameElements();
+        for (int i = 0; i < held; i++) GameLogic.playerCards[seat, i] = 9;
+        Assert.Equal(laid, GamePlayHelper.singleBotTileIsCheck(card, seat));
+    }
+}
