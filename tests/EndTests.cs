@@ -34,24 +34,19 @@ public class EndTests
         Assert.Contains("Coins \"8", Shows(Run("show", 3, prefs).Out)[0]);
     }
 
-    // Seed 3, a whole game of nine hands in which the person melds what it can and throws its
+    // Seed 16, a whole game of six hands in which the person melds what it can and throws its
     // least useful card: our team passes 5000 first. Tokens: D deck, X discard, O open hand,
     // U uncheck, N new hand, Y yes to the partner's going out, S show, a number taps Card_<number>, wS waits S seconds.
-    const string WonGame = "w6 D w2 2 X w13 D w2 9 O w2 1 X w11 D w2 1 X w11 D w2 1 O w2 11 X w11 D w2 7 X w11 D w2 U 7 4 5 O w3 3 X w11 D w2 3 X " +
-        "w11 D w2 3 X w11 D w2 3 X w11 D w2 3 O w2 0 X w11 D w2 8 X w11 D w2 3 O w2 0 X w11 D w2 0 X w3 N w9 D w2 1 O w2 6 O w2 " +
-        "3 X w11 D w2 1 X w11 D w2 7 X w11 D w2 3 X w11 D w2 3 O w2 9 X w11 D w2 3 X w11 D w2 3 X w11 D w2 0 X w3 N w12 D w2 3 " +
-        "O w2 1 O w2 7 O w2 11 X w11 D w2 9 X w11 D w2 0 X w11 1 6 X O w4 U 18 17 22 11 O w3 U 15 19 13 O w3 U 7 4 2 O w3 0 O " +
-        "w2 16 X w6 S Y w1 N w15 D w2 U 7 2 11 O w3 3 O w2 9 X w11 D w2 U 10 6 2 O w3 1 X w11 8 4 X O w4 1 O w2 2 O w2 9 O w2 6 O " +
-        "w2 11 O w2 7 X w11 D w2 1 O w2 10 X w11 D w2 1 O w2 3 X w11 D w2 1 X w11 D w2 1 X w5 Y w1 N w11 D w2 2 X w11 D w2 9 X " +
-        "w11 D w2 9 X w11 D w2 9 X w12 D w2 8 X w12 D w2 U 11 7 4 O w3 U 10 9 3 O w3 8 X w11 D w2 3 X w11 2 5 X O w4 U 17 25 32 " +
-        "O w3 U 27 21 29 O w3 U 20 16 12 8 35 O w3 U 4 6 3 1 O w3 U 10 24 14 O w3 U 18 11 28 O w3 U 13 7 19 O w3 23 O w2 31 O " +
-        "w2 15 O w2 9 O w2 22 O w2 26 X w5 Y w1 N w12 D w2 7 X w12 D w2 2 X w11 D w2 9 X w11 D w2 8 X w11 D w2 1 X w11 D w2 5 X " +
-        "w11 D w2 0 X w11 D w2 U 7 1 5 6 O w3 U 11 10 9 O w3 U 4 0 2 O w3 3 X w10 N w11 D w2 7 X w11 D w2 8 X w12 D w2 5 X w11 " +
-        "D w2 6 X w11 D w2 6 X w11 D w2 11 X w11 D w2 4 X w11 D w2 11 X w11 D w2 3 X w11 D w2 8 X w11 D w2 8 X w11 D w2 8 X w10 " +
-        "N w11 D w2 5 X w11 D w2 5 X w11 D w2 10 X w12 D w2 3 X w11 D w2 3 X w11 D w2 6 X w11 D w2 6 X w11 D w2 9 X w11 D w2 U " +
-        "9 4 2 O w3 U 6 0 1 O w3 U 3 5 10 O w3 11 X w11 D w2 0 X w11 D w2 7 X w11 D w2 0 X w11 D w2 0 O w2 8 X w11 D w2 0 X w10 " +
-        "N w12 D w2 2 X w11 D w2 10 X w11 4 1 X O w4 U 2 9 15 O w3 U 14 12 10 0 O w3 U 8 3 11 O w3 20 O w2 21 O w2 5 O w2 16 O " +
-        "w2 17 X w6 Y w1 ";
+    const string WonGame = "w11 D w2 U 7 2 3 O w3 11 O w2 6 O w2 9 O w2 5 X w13 D w2 2 O w2 8 X w11 D w2 2 X w11 D w2 2 X w11 D w2 2 O w2 1 X w11 " +
+        "D w2 1 X w11 D w2 1 X w9 N w12 D w2 10 X w13 D w2 9 O w2 10 O w2 1 X w11 7 8 X O w4 U 18 19 6 O w3 U 11 1 14 4 O w3 12 " +
+        "O w2 15 X w11 D w2 2 O w2 16 X w11 D w2 2 O w2 5 X w11 D w2 2 O w2 13 X w11 D w2 2 X w11 D w2 2 O w2 10 X w6 S Y w1 N " +
+        "w11 D w2 U 9 6 0 O w3 4 X w11 D w2 10 O w2 3 X w11 D w2 3 O w2 0 X w12 D w2 2 X w11 D w2 2 O w2 1 X w11 D w2 5 X w11 D " +
+        "w2 2 X w11 D w2 2 X w11 D w2 2 X w11 D w2 2 X w3 N w11 D w2 7 X w11 D w2 7 X w11 D w2 1 X w12 D w2 1 X w13 10 0 X O w4 " +
+        "U 6 4 3 O w3 U 8 9 11 O w3 1 X w12 D w2 0 X w3 N w12 D w2 7 O w2 2 O w2 10 X w13 D w2 6 X w11 D w2 1 X w11 D w2 5 X " +
+        "w11 D w2 5 X w11 9 3 X O w4 U 20 16 30 O w3 U 12 15 25 26 22 O w3 U 1 31 18 2 O w3 U 4 21 6 O w3 U 17 10 19 O w3 5 O " +
+        "w2 24 O w2 14 X w11 D w2 7 O w2 23 O w2 1 O w2 28 X w11 D w2 1 O w2 29 X w11 8 11 X O w4 6 O w2 10 O w2 9 O w2 4 O w2 " +
+        "1 O w2 2 O w2 3 X w11 D w2 1 O w2 7 X w5 Y w1 N w11 D w2 3 X w11 D w2 1 X w12 D w2 10 X w11 D w2 6 O w2 0 O w2 1 O w2 " +
+        "4 O w2 10 X w6 Y w1 ";
 
     static string Commands(string tokens) => string.Join("\n", tokens.Split(' ', System.StringSplitOptions.RemoveEmptyEntries).Select(t =>
         t == "D" ? "click Deck" : t == "X" ? "click Discard" : t == "O" ? "click OpenHand" : t == "U" ? "click Uncheck" : t == "N" ? "click NewHand" : t == "Y" ? "click GoOutYes" : t == "S" ? "show" :
@@ -60,18 +55,18 @@ public class EndTests
     [Fact]
     public void EndOfGame_WonAt5000_Fireworks_ThenNewGame()
     {
-        var (o, e) = Run(Commands(WonGame) + "\nwait 3\nshow\nclick NewGame\nwait 1\nshow\n" + Times(Turn, 20) + "show", 3, LaterPrefs());
+        var (o, e) = Run(Commands(WonGame) + "\nwait 3\nshow\nclick NewGame\nwait 1\nshow\n" + Times(Turn, 20) + "show", 16, LaterPrefs());
         var s = Shows(o);
-        // In the third hand the partner asks whether it may go out, and the person says yes.
+        // The partner asks whether it may go out, and the person says yes.
         Assert.Contains("  GoOutPanel [panel]\n    GoOutQuestion \"Your partner asks: may I go out?\"", s[0]);
         Assert.Contains("EndText \"You won!\"\n    Cup [cup_win]", s[1]);
-        Assert.Contains("OurTotal \"5100\"\n    TheirTotal \"4625\"\n    NewGame\n", s[1]);
+        Assert.Contains("OurTotal \"5430\"\n    TheirTotal \"4920\"\n    NewGame\n", s[1]);
         Assert.Equal(4, s[1].Split("  Fireworks(Clone)\n    Burst0 [firework_").Length - 1);
-        Assert.Contains("[analytics] game_finish_player_won score=5100", e);
+        Assert.Contains("[analytics] game_finish_player_won score=5430", e);
         // New game: board and fireworks go, a fresh deal comes, and the next hand is the first row.
         Assert.DoesNotContain("ScoreBoard", s[2]);
         Assert.DoesNotContain("Fireworks", s[2]);
         Assert.Equal(11, Hand(s[2]).Length);
-        Assert.Contains("OurScores \"30\"\n    TheirScores \"990\"\n    OurTotal \"30\"\n    TheirTotal \"990\"", s[3]);
+        Assert.Contains("OurScores \"45\"\n    TheirScores \"1515\"\n    OurTotal \"45\"\n    TheirTotal \"1515\"", s[3]);
     }
 }
