@@ -53,6 +53,26 @@ public class EndTests
         t[0] == 'w' ? "wait " + t[1..] : "click Card_" + t));
 
     [Fact]
+    public void PersonsCanasta_ScoresItsBonusOnTheTeamLabel()
+    {
+        // The won game, each meld given 3 s, looked at around its 45th meld: that meld lays the
+        // seventh ace (one of them a 2), a mixed canasta worth 300 besides the ace's 20.
+        var t = new System.Collections.Generic.List<string>();
+        var tokens = WonGame.Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
+        for (int i = 0; i < 377; i++)
+        {
+            if (tokens[i] != "S") t.Add(tokens[i]);
+            if (tokens[i] == "O") t.Add("w3");
+            if (i == 373 || i == 376) t.Add("S");
+        }
+        var s = Shows(Run(Commands(string.Join(" ", t)), 16, LaterPrefs()).Out);
+        Assert.Contains("OurTeam \"Our team(955)\"", s[0]);
+        Assert.DoesNotContain("Element_1_6", s[0]);
+        Assert.Contains("OurTeam \"Our team(1275)\"", s[1]);
+        Assert.Contains("Element_1_6 [sinek_13]", s[1]);
+    }
+
+    [Fact]
     public void EndOfGame_WonAt5000_Fireworks_ThenNewGame()
     {
         var (o, e) = Run(Commands(WonGame) + "\nwait 3\nshow\nclick NewGame\nwait 1\nshow\n" + Times(Turn, 20) + "show", 16, LaterPrefs());

@@ -45,6 +45,7 @@ public class PlayTests
         var s = Shows(Run("wait 6\nclick Card_3\nclick Card_6\nclick Card_0\nclick OpenHand\nshow\nclick Deck\nwait 2\nclick OpenHand\nwait 3\nshow", 49, LaterPrefs()).Out);
         Assert.Contains("Warning \"Draw a card first, from the deck or the discard pile.\"", s[0]);
         Assert.DoesNotContain("Element_", s[0]);
+        Assert.Contains("WarningPanel [warning_panel] a=0\n    Warning \"\" a=0", s[1]);
         Assert.Contains("OurMelds [melds_area]\n    Element_0_0 [kupa_8]\n    Element_0_1 [sinek_8]\n    Element_0_2 [joker]\n", s[1]);
         Assert.Equal(9, Hand(s[1]).Length);
         Assert.DoesNotContain("joker", Hand(s[1]));
