@@ -774,6 +774,7 @@ public class TutorialManager : MonoBehaviour
         GameManager.instance.isStrokeActive = true;
 
         skipTutorialBtn.SetActive(false);
+        arrow.gameObject.SetActive(false); handImg.gameObject.SetActive(false);
 
         GameManager.instance.OnGameStarted();
     }
@@ -857,6 +858,7 @@ public class TutorialManager : MonoBehaviour
         GameManager.instance.OnGameStarted();
 
         skipTutorialBtn.SetActive(false);
+        arrow.gameObject.SetActive(false); handImg.gameObject.SetActive(false);
     }
 
 }

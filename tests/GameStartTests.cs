@@ -33,6 +33,7 @@ public class GameStartTests
         Assert.Contains("Next\n        Text \"Play\"", s[0]);
         Assert.DoesNotContain("TutorialPanel", s[1]);
         Assert.DoesNotContain("  Skip\n", s[1]);
+        Assert.DoesNotContain("TutorialArrow", s[1]); Assert.DoesNotContain("TutorialHand", s[1]);
         Assert.Equal(11, Hand(s[1]).Length);
         Assert.Contains("i\tTutorial\t1", File.ReadAllText(prefs));
         Assert.Contains("[analytics] tutorial_finished", e);
@@ -42,14 +43,16 @@ public class GameStartTests
     public void SkipTutorial_StartsAGame_AndSendsAnalytics()
     {
         var prefs = NewPrefs();
-        var (o, e) = Run("click Skip\nwait 2\nshow", 1, prefs);
+        // Skipped at step 1, when the arrow points at the hand.
+        var (o, e) = Run("click Next\nwait 3\nclick Skip\nwait 2\nshow", 1, prefs);
         var s = Shows(o)[0];
         Assert.DoesNotContain("TutorialPanel", s);
         Assert.DoesNotContain("  Skip\n", s);
+        Assert.DoesNotContain("TutorialArrow", s); Assert.DoesNotContain("TutorialHand", s);
         Assert.Equal(11, Hand(s).Length);
         Assert.Contains("i\tTutorial\t1", File.ReadAllText(prefs));
-        // Analytics: the skip, then the start of the game it leads to.
-        var events = e.Split('\n').Where(l => l.StartsWith("[analytics]")).ToArray();
+        // Analytics: the skip, then the start of the game it leads to (Next started the tutorial's game).
+        var events = e.Split('\n').Where(l => l.StartsWith("[analytics]")).TakeLast(2).ToArray();
         Assert.Equal(new[] { "[analytics] tutorial_skip", "[analytics] game_start" }, events);
     }
 
