@@ -761,11 +761,11 @@ public partial class GameManager : MonoBehaviour
 
 		int currentLine = 0;
 		// Pairs fill the lines two cards at a time. A new line starts when the next pair would
-		// pass 6 cards, so 4 pairs put 6 cards on line 1 and the 4th pair on line 2. The third
-		// line has no limit.
+		// pass 6 cards, so 4 pairs put 6 cards on line 1 and the 4th pair on line 2. The second
+		// line has no limit, as only two rows are laid out.
 		for (int i = 0; i < cift.Count; ++i)
 		{
-			if ((index + 2 > line2_max_capacity) && currentLine != 2)
+			if ((index + 2 > line2_max_capacity) && currentLine != 1)
 			{
 				index = 0;
 				currentLine++;
@@ -793,7 +793,7 @@ public partial class GameManager : MonoBehaviour
 		// They switch lines when a line would pass 6 cards.
 		for (int i = 0; i < tempList.Count; ++i)
 		{
-			if ((index + 1 > line3_max_capacity) && currentLine != 2)
+			if ((index + 1 > line3_max_capacity) && currentLine != 1)
 			{
 				index = 0;
 				currentLine++;

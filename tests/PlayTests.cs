@@ -104,4 +104,18 @@ public class PlayTests
         Assert.DoesNotContain("a=0.4", s[3]);
         Assert.Contains("OpenCounter \"0/50\"", s[3]);
     }
+
+    [Fact]
+    public void SortingAHandOf14_KeepsEveryCardInTheRows()
+    {
+        // Seed 3: draw and discard, then take the pile of six with Ah and a 2: 14 cards in hand.
+        var (o, e) = Run("wait 6\nclick Deck\nwait 2\nclick Card_0\nclick Discard\nwait 14\nclick Card_3\nclick Card_10\nclick Discard\nclick OpenHand\nwait 4\n" +
+            "click SortPairs\nwait 2\nshow\nclick SortSets\nwait 2\nclick SortSets\nwait 2\nclick SortPairs\nwait 2\nshow", 3, LaterPrefs());
+        var s = Shows(o);
+        // The rows are laid out (and drawn) upper then middle, so the pair of kupa_8 comes first.
+        foreach (var show in s) Assert.Equal(new[] { "kupa_8", "kupa_8" }, Hand(show).Take(2));
+        Assert.Equal(14, Hand(s[1]).Length);
+        Assert.DoesNotContain("null geldi", e);
+        Assert.DoesNotContain("Exception", e);
+    }
 }
