@@ -151,7 +151,7 @@ static class GameScene
         gm.uncheckGameObject = Btn("Uncheck", c, 1500, 310, gm.UnCheckAllSelectedCards, 3, false);
         gs.signInButton = Btn("SignIn", c, 200, 1040, gm.onSignInButtonClicked, 14);
         gs.leaderboardButton = Btn("Leaderboard", c, 340, 1040, gm.onLeaderBoardButtonClicked, 15);
-        var ad = Btn("Ad", c, 1850, 60, gm.ShowAd, -1, true, "ad");
+        var ad = Btn("Ad", c, 1850, 60, null, -1, true, "ad");
         gm.adButton = ad.GetComponent<Button>(); gm.adImageTransform = ad.transform;
         var more = Btn("MoreGames", c, 1850, 130, null, -1, true, "more_games");
         more.GetComponent<Button>().onClick.AddListener(more.AddComponent<OpenMoreGames>().OnClicked);
@@ -269,6 +269,6 @@ static class GameScene
         (names.names, names.eng_Names, names.ger_names, names.spain_names) = (Data("botnames", "tr"), Data("botnames", "en"), Data("botnames", "de"), Data("botnames", "es"));
     }
 
-    // Started once the scene has woken, as the scene's start event would.
-    public static void AfterWake() => UnityEngine.Object.FindObjectOfType<PointerArrowAnimation>().StartArrowTweens();
+    // Started once the scene has woken, as the scene's start event would; ShowAd sets the Ad button up.
+    public static void AfterWake() { UnityEngine.Object.FindObjectOfType<PointerArrowAnimation>().StartArrowTweens(); GameManager.instance.ShowAd(); }
 }

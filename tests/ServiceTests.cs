@@ -21,10 +21,10 @@ public class ServiceTests
     [Fact]
     public void Ads_Banner_Interstitial_RewardedVideo()
     {
-        // The first tap on the Ad button arms it; the second shows an interstitial.
+        // Every tap on the Ad button shows an interstitial.
         var (o, e) = Run("click Ad\nclick Ad\nwait 1\nclick RewardedVideo\nwait 1", 3, LaterPrefs());
         Assert.Contains("[ad] banner shown", o);
-        Assert.Contains("[ad] interstitial shown", o);
+        Assert.Equal(2, o.Split("[ad] interstitial shown").Length - 1);
         Assert.Contains("[ad] rewarded video shown", o);
         Assert.Contains("rewarded video success ? ===> True", e);
     }
