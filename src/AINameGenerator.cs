@@ -99,11 +99,11 @@ public class AINameGenerator : MonoBehaviour
     }
 
     /// <summary>
-    /// Appends without clearing, so each call adds another full copy of the names to the working
-    /// lists.
+    /// Refills the working lists with one full copy of the names.
     /// </summary>
     public void RestoreNames()
     {
+        names1.Clear(); eng_Names1.Clear(); ger_names1.Clear(); spain_names1.Clear();
         foreach (var item in names)
         {
             names1.Add(item);

@@ -695,9 +695,10 @@ public partial class GameManager : MonoBehaviour
         resumeButton.SetActive(false);
         newGameButton.SetActive(false);
         newHandButton.SetActive(false);
-        // While neither total has reached WIN_POINT, only the hand is compared and a new hand is
-        // offered; otherwise totals decide the game and analytics are sent, except on a draw.
-        if (GameCore.totalPoints < RulesOfCanasta.instance.WIN_POINT && GameCore.AITotalPoints < RulesOfCanasta.instance.WIN_POINT)
+        // While neither total has reached WIN_POINT and fewer hands than the game length (finishNum)
+        // have been played, only the hand is compared and a new hand is offered; otherwise totals
+        // decide the game and analytics are sent, except on a draw.
+        if (GameCore.totalPoints < RulesOfCanasta.instance.WIN_POINT && GameCore.AITotalPoints < RulesOfCanasta.instance.WIN_POINT && GameCore.numOfPlayedGame < GameCore.finishNum)
         {
             newHandButton.SetActive(true);
             if (GameCore.totalPointsThisTurn != GameCore.AIPointsThisTurn)

@@ -530,7 +530,7 @@ public partial class GameManager : MonoBehaviour
 
 
 
-    // Restores the saved hand and game length. The hand needs the arrow and stroke positions that
+    // Restores the saved hand, game length and player name. The hand needs the arrow and stroke positions that
     // Awake's OnGameStarted records on a later launch; a first launch keeps the scene's layout.
     void Start()
 
@@ -541,6 +541,7 @@ public partial class GameManager : MonoBehaviour
             SetHandOrientationOnStart();
 
         SetDefaultGameLenght();
+        playerNameText.text = inputField.text = PlayerPrefs.GetString("PlayerName");
 
     }
 

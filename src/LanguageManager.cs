@@ -183,9 +183,9 @@ public class LanguageManager : MonoBehaviour {
         {
             AINameGenerator.instance.RestoreNames();
             AINameGenerator.instance.ReName();
-            // Labels are rebuilt with the current scores, e.g. a label text plus "(12)".
-            AINameGenerator.instance.ourTeamText.text = AINameGenerator.instance.fullOurTeamText + "(" + GameCore.totalPointsThisTurn + ")";
-            AINameGenerator.instance.opponentTeamText.text = AINameGenerator.instance.fullOpponentTeamText + "(" + GameCore.AIPointsThisTurn + ")";
+            // Labels are rebuilt with the current scores and red-three bonus, e.g. a label text plus "(12)".
+            AINameGenerator.instance.ourTeamText.text = AINameGenerator.instance.fullOurTeamText + "(" + (GameCore.totalPointsThisTurn + GameCore.redThreeBonus) + ")";
+            AINameGenerator.instance.opponentTeamText.text = AINameGenerator.instance.fullOpponentTeamText + "(" + (GameCore.AIPointsThisTurn + GameCore.redThreeBonusOpponent) + ")";
         }
     }
 }

@@ -75,7 +75,10 @@ public class EndTests
     [Fact]
     public void EndOfGame_WonAt5000_Fireworks_ThenNewGame()
     {
-        var (o, e) = Run(Commands(WonGame) + "\nwait 3\nshow\nclick NewGame\nwait 1\nshow\n" + Times(Turn, 20) + "show", 16, LaterPrefs());
+        // Game length 7, so the six hands are played and 5000 ends the game.
+        var prefs = LaterPrefs();
+        System.IO.File.AppendAllText(prefs, "i\tGameLenght\t7\n");
+        var (o, e) = Run(Commands(WonGame) + "\nwait 3\nshow\nclick NewGame\nwait 1\nshow\n" + Times(Turn, 20) + "show", 16, prefs);
         var s = Shows(o);
         // The partner asks whether it may go out, and the person says yes.
         Assert.Contains("  GoOutPanel [panel]\n    GoOutQuestion \"Your partner asks: may I go out?\"", s[0]);

@@ -97,9 +97,13 @@ public class ScoringTests
     }
 
     // Seed 25: six hands, the person throwing back each drawn card and letting the partner go out;
-    // a new hand after each end. Our total passes 1500 in the sixth.
+    // a new hand after each end (game length 7). Our total passes 1500 in the sixth.
     static readonly Lazy<string[]> Game = new(() =>
-        Shows(Run("click Skip\nwait 15\n" + Times(Turn + "click GoOutYes\nwait 3\nshow\nclick NewHand\nwait 0.5\nshow\nwait 0.5\n", 70), 25).Out));
+    {
+        var prefs = NewPrefs();
+        File.WriteAllText(prefs, "i\tGameLenght\t7\n");
+        return Shows(Run("click Skip\nwait 15\n" + Times(Turn + "click GoOutYes\nwait 3\nshow\nclick NewHand\nwait 0.5\nshow\nwait 0.5\n", 70), 25, prefs).Out);
+    });
 
     // Each scoreboard with the deal after it.
     static List<(string End, string Deal)> Hands() => Game.Value.Zip(Game.Value.Skip(1)).Where(p => p.First.Contains("OurTotal")).ToList();
