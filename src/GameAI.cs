@@ -841,20 +841,26 @@ public class GameAI
                         // A final meld that would leave 0 or 1 cards, when the team has no canasta
                         // and the meld is under 7 cards, is held back. Without a canasta the bot
                         // cannot go out.
-                        if (i == _pairs.Count - 1 && _pairs[i].Count + 1 >= cardCount && RulesOfCanasta.instance.hasPlayerCanasta(playerID) == false && _pairs[i].Count < 7)
-                            continue;
+                        bool heldBack = i == _pairs.Count - 1 && _pairs[i].Count + 1 >= cardCount && RulesOfCanasta.instance.hasPlayerCanasta(playerID) == false && _pairs[i].Count < 7;
 
                         MiddleCardSet _set = new MiddleCardSet(_pairs[i], 1, true);
 
                         // If the meld's rank already exists on the table (singleBotTileIsCheck),
                         // its cards are added to that meld instead of starting a new one.
-                        if (!GamePlayHelper.singleBotTileIsCheck(_set.cardNumbers[0], playerID))
+                        if (!heldBack && !GamePlayHelper.singleBotTileIsCheck(_set.cardNumbers[0], playerID))
                         {
                             Debug.LogWarning("pairs[" + i + "]:" + _set.cardNumbers[0]);
                             GameManager.instance.CardSetsToMiddle(_set, playerID, i * GameCore.playSpeedOpenHand + GameCore.playSpeedFromCornerToBot);
                         }
                         else
                         {
+                            // Counted above with the other melds: a held-back meld is not laid, and
+                            // isleCard counts each card it lays.
+                            int pointOfSet = GamePlayHelper.sumSeriPoint(_set.cardNumbers, _pairs_type[i], true);
+                            if (playerID == 2) GameCore.totalPointsThisTurn -= pointOfSet; else GameCore.AIPointsThisTurn -= pointOfSet;
+                            AINameGenerator.instance.ourTeamText.text = AINameGenerator.instance.fullOurTeamText + "(" + (GameCore.totalPointsThisTurn + GameCore.redThreeBonus) + ")";
+                            AINameGenerator.instance.opponentTeamText.text = AINameGenerator.instance.fullOpponentTeamText + "(" + (GameCore.AIPointsThisTurn + GameCore.redThreeBonusOpponent) + ")";
+                            if (heldBack) continue;
                             float localOrder2 = i * GameCore.playSpeedOpenHand + GameCore.playSpeedFromCornerToBot;
                             for (int f = 0; f < _set.cardNumbers.Count; f++)
                             {

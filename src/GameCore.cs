@@ -188,11 +188,10 @@ public class GameCore
 
         GameLogic.giveFirstCardsFromMainDeskToPlayers();
 
-        // Advances the start seat but caps it at 3 instead of wrapping, so once seat 3 starts,
-        // later hands keep starting at seat 3.
+        // Advances the start seat, wrapping from seat 3 to seat 0.
         GameLogic.player_turn++;
         if (GameLogic.player_turn > 3)
-            GameLogic.player_turn = 3;
+            GameLogic.player_turn = 0;
 
         if (TutorialManager.instance.isTutorialActive)
         {

@@ -952,6 +952,9 @@ public partial class GameManager : MonoBehaviour
 				}
 			}
 
+			// OpenHand counted the whole selection; PlayerIsle counts each card as it is laid.
+			foreach (int card in selectedCardStack) GameCore.totalPointsThisTurn -= RulesOfCanasta.instance.FindCardPoint(card);
+			AINameGenerator.instance.ourTeamText.text = AINameGenerator.instance.fullOurTeamText + "(" + (GameCore.totalPointsThisTurn + GameCore.redThreeBonus) + ")";
 			PlayerIsle(tile_index);
 
 			// Without a natural card only the first selected card is taken off the selection. Its

@@ -117,10 +117,10 @@ public partial class GameManager : MonoBehaviour
             }
         }
 
-        // An all-wild selection is refused only while points earned this turn, minus the red-three
-        // bonus, are still under the opening threshold. Once the threshold is reached, this check
-        // lets an all-wild stack through.
-        if (allWild && GameCore.totalPointsThisTurn - GameCore.redThreeBonus < pointNeedToOpen)
+        // An all-wild selection is refused only while the melded points (red threes are kept apart
+        // in redThreeBonus) are still under the opening threshold. Once the threshold is reached,
+        // this check lets an all-wild stack through.
+        if (allWild && GameCore.totalPointsThisTurn < pointNeedToOpen)
         {
             Debug.LogWarning("Sadece wild kartları kullanarak el açamazsınız!");
             string setWarning = LanguageManager.instance.setWarningTR[21];
@@ -281,8 +281,8 @@ public partial class GameManager : MonoBehaviour
         }
 
         // Card points go into the turn total before the meld is validated. Every rejection path
-        // below must subtract scoreCounter again and refresh the team label, or the total stays
-        // inflated.
+        // below subtracts scoreCounter again and refreshes the team label; a lay-off
+        // (CanPlayerIsle) takes them out and counts each card as it is laid.
         int scoreCounter = 0;
 
         for (int i = 0; i < selectedCardStack.Count; i++)

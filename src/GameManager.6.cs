@@ -306,7 +306,8 @@ public partial class GameManager : MonoBehaviour
 
                     // Tile -1 is passed for the thrown card. Each card's delay grows with its
                     // position i in cardToIsle.
-                    GamePlayHelper.isleCard(PullCardFromThrownCards.instance.cardNumOfSelectedThrownCard, 0, true, -1, i * GameCore.playSpeedOpenHand);
+                    if (GamePlayHelper.isleCard(PullCardFromThrownCards.instance.cardNumOfSelectedThrownCard, 0, true, -1, i * GameCore.playSpeedOpenHand))
+                        GameCore.totalPointsThisTurn += RulesOfCanasta.instance.FindCardPoint(PullCardFromThrownCards.instance.cardNumOfSelectedThrownCard);
 
                     go.GetComponent<Image>().SetNativeSize();
                     ms.bigCardGameObjectList.Add(go);
@@ -354,8 +355,8 @@ public partial class GameManager : MonoBehaviour
                         tempOpenedCardIndexs.Add(cardNumber);
 
                         #region Player Point Gain Logic
-                        // OpenHand has already added the selected cards' points to the turn total;
-                        // reaching pointNeedToOpen marks the hand opened.
+                        GameCore.totalPointsThisTurn += RulesOfCanasta.instance.FindCardPoint(playerCardList[cardNumber].cardNum);
+                        // Reaching pointNeedToOpen marks the hand opened.
                         if (GameCore.totalPointsThisTurn >= pointNeedToOpen)
                         {
                             isPlayerOpenedHand = true;

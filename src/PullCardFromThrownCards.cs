@@ -333,7 +333,7 @@ public class PullCardFromThrownCards : MonoBehaviour, IPointerDownHandler, IPoin
             isCardAdded = true;
             return true;
         }
-        else if (RulesOfCanasta.instance.wildCardNumbers.Contains(card.cardNum))
+        else if (RulesOfCanasta.instance.wildCardNumbers.Contains(card.cardNum) || card.cardNum == 52)
         {
             string warning = LanguageManager.instance.setWarningTR[18];
 

@@ -1,5 +1,6 @@
 using System.Linq;
 using Xunit;
+using static HostRun;
 
 // In-process tests that touch the game's statics (GameLogic, GameCore, the instance fields, the
 // prefs file) run one at a time in this collection and set up what they use.
@@ -43,6 +44,14 @@ public class DealTests
         GameLogic.shuffleCards();
         Assert.NotEqual(fresh, GameLogic.CardsInMainDeck);
         Assert.Equal(fresh.OrderBy(x => x), GameLogic.CardsInMainDeck.OrderBy(x => x));
+    }
+
+    // Seed 1 draws seat 3 to start the game; the seat after it, which starts the first hand, is the person's.
+    [Fact]
+    public void StartSeat_AfterSeat3_IsThePerson()
+    {
+        var s = Shows(Run("wait 1\nclick Deck\nwait 2\nshow", 1, LaterPrefs()).Out)[0];
+        Assert.Equal(12, Hand(s).Length);
     }
 
     [Fact]

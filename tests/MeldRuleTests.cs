@@ -60,21 +60,22 @@ public class RefusalTests
 
     static void AssertWarned(string show, int warning) => Assert.Contains("Warning \"" + Warnings[warning] + "\"", show);
 
-    // Seed 6, first launch with the tutorial skipped: the bots play first, the person's turn comes
-    // by 15 s. Card_0-2: 5s 5s 5h; Card_3: 2h; Card_7: 3c (a black three); Card_9: Kd; Card_10: 2d.
+    // Seed 125, first launch with the tutorial skipped: bot 1 plays first, the person's turn comes
+    // by 15 s. Card_3, Card_4, Card_11 (drawn): 5h 5h 5s; Card_7: 2h; Card_1: 3s (a black three);
+    // Card_0: Ks; Card_10: 2d.
     const string Drawn = "click Skip\nwait 15\nclick Deck\nwait 2\n";
 
     [Theory]
     [InlineData("click Skip\nwait 1\nclick Card_0\nclick OpenHand", 11, 2)]                        // not your turn
-    [InlineData(Drawn + "click Card_7\nclick OpenHand", 12, 4)]                                   // a black three
-    [InlineData(Drawn + "click Card_0\nclick Card_3\nclick Card_10\nclick OpenHand", 12, 5)]      // one natural, two wild
-    [InlineData(Drawn + "click Card_3\nclick OpenHand", 12, 21)]                                  // wild cards only
-    [InlineData(Drawn + "click Card_0\nclick Card_1\nclick OpenHand", 12, 6)]                     // two cards
+    [InlineData(Drawn + "click Card_1\nclick OpenHand", 12, 4)]                                   // a black three
+    [InlineData(Drawn + "click Card_3\nclick Card_7\nclick Card_10\nclick OpenHand", 12, 5)]      // one natural, two wild
+    [InlineData(Drawn + "click Card_7\nclick OpenHand", 12, 21)]                                  // wild cards only
+    [InlineData(Drawn + "click Card_3\nclick Card_4\nclick OpenHand", 12, 6)]                     // two cards
     // Three 5s (15 points) go down, but the turn can't end below the opening minimum of 50.
-    [InlineData(Drawn + "click Card_0\nclick Card_1\nclick Card_2\nclick OpenHand\nwait 2\nclick Card_9\nclick Discard\nwait 1", 12, 11)]
+    [InlineData(Drawn + "click Card_3\nclick Card_4\nclick Card_11\nclick OpenHand\nwait 2\nclick Card_0\nclick Discard\nwait 1", 12, 11)]
     public void OpenHand_Refused_NothingIsMelded(string commands, int handSize, int warning)
     {
-        var s = Shows(Run(commands + "\nshow", 6).Out)[0];
+        var s = Shows(Run(commands + "\nshow", 125).Out)[0];
         AssertWarned(s, warning);
         Assert.Equal(handSize, Hand(s).Length);
         Assert.Contains("  OurMelds [melds_area]\n  TheirMelds", s);
@@ -83,7 +84,7 @@ public class RefusalTests
 
     [Theory]
     [InlineData(9, "wait 15\nclick Discard", 17)]              // a black three (3s) on top
-    [InlineData(6, "wait 3\nclick Discard", 16)]               // a bot's turn
+    [InlineData(125, "wait 3\nclick Discard", 16)]             // a bot's turn
     [InlineData(6, "wait 15\nclick Card_0\nclick Discard", 9)] // a 5 selected, a 10 on top
     public void DiscardPile_Refused_StaysWhereItIs(int seed, string commands, int warning)
     {
@@ -93,4 +94,9 @@ public class RefusalTests
         Assert.NotEmpty(Pile(s));
         Assert.DoesNotContain("a=0.4", Regex.Match(s, @"^  DiscardPile\n(    .*\n)*", RegexOptions.Multiline).Value);
     }
+
+    // Seed 23: bot 1 throws a joker before the person's 12th turn (the person throwing a card a turn).
+    [Fact]
+    public void DiscardPile_JokerOnTop_Refused() => DiscardPile_Refused_StaysWhereItIs(23, "wait 15\n" + string.Concat(new[] { 4, 1, 4, 4, 8, 8, 4, 4, 4, 4, 1 }
+        .Select(c => $"click Deck\nwait 2\nclick Card_{c}\nclick Discard\nwait 15\n")) + "click Discard", 18);
 }

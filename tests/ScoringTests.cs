@@ -71,8 +71,8 @@ public class ScoringTests
     [Fact]
     public void PartnerGoesOut_OurTeamGetsTheBonus_CardsLeftCountAgainst_CoinsTimesOneAndAHalf()
     {
-        // Seed 15: at the person's first turn the partner asks to go out.
-        var s = Shows(Run("click Skip\nwait 15\nshow\nclick GoOutYes\nwait 5\nshow", 15).Out);
+        // Seed 93: at the person's sixth turn the partner asks to go out.
+        var s = Shows(Run("click Skip\nwait 15\n" + Times(Turn, 5) + "show\nclick GoOutYes\nwait 5\nshow", 93).Out);
         Assert.Contains("GoOutQuestion", s[0]);
         int ours = Int(s[1], "OurScores \"");
         // Our points + 100 - our hand - the partner's one card kept (it melds the other).
@@ -96,10 +96,44 @@ public class ScoringTests
         Assert.True(Int(s, "TheirScores \"") <= Int(s, "Opponents("));
     }
 
-    // Seed 25: six hands, the person throwing back each drawn card and letting the partner go out;
-    // a new hand after each end. Our total passes 1500 in the sixth.
+    // Seed 14: the partner's meld of 9s holds a joker and the person holds two. One joker goes on the
+    // meld (+50); the meld, two natural and two wild now, takes no more, so the other joker stays in
+    // hand, not counted: offered alone (twice), or beside the first once a meld of 10s and a 2 (+40)
+    // is down, then alone.
+    [Theory]
+    [InlineData("click Card_0\nclick OpenHand\nwait 2\nclick Card_1\nclick OpenHand\nwait 2\nclick Card_1\nclick OpenHand", 120)]
+    [InlineData("click Card_4\nclick Card_8\nclick Card_11\nclick OpenHand\nwait 2\nclick Card_0\nclick Card_1\nclick OpenHand\nwait 2\nclick OpenHand", 160)]
+    public void LayOff_OnlyTheWildCardsLaidAreCounted(string commands, int ours)
+    {
+        var s = Shows(Run("wait 15\nclick Deck\nwait 2\n" + commands + "\nwait 2\nshow", 14, LaterPrefs()).Out)[0];
+        Assert.Contains($"OurTeam \"Our team({ours})\"", s);
+        Assert.Single(Hand(s), "joker");
+    }
+
+    // Seed 28: the partner has melded 140 and our team has two red threes (Our team(340)). The person
+    // lays a 4 on the 4s (145), throws a 5, then draws the 2 of spades and lays it alone on the 4s.
+    [Fact]
+    public void LayOff_ALoneWildCard_TheMeldedPointsAloneMeetTheMinimum()
+    {
+        var s = Shows(Run("wait 15\nclick Deck\nwait 2\nclick Card_7\nclick OpenHand\nwait 2\nclick Card_11\nclick Discard\nwait 15\n" +
+            "click Deck\nwait 2\nclick Card_7\nclick OpenHand\nwait 2\nshow", 28, LaterPrefs()).Out)[0];
+        Assert.Contains("Element_0_4 [maca_1]", s);
+        Assert.Contains("OurTeam \"Our team(365)\"", s);
+    }
+
+    // Seed 47: by the person's first turn the opponents have laid seven cards of aces (five aces, a
+    // joker and a 2: 170, and 300 for a mixed canasta), the last three onto their meld, and four 10s (40).
+    [Fact]
+    public void BotsMelds_EachCardCountedOnce()
+    {
+        var s = Shows(Run("wait 15\nshow", 47, LaterPrefs()).Out)[0];
+        Assert.Contains("Opponents \"Opponents(510)\"", s);
+    }
+
+    // Seed 5: six hands, the person throwing back each drawn card and letting the partner go out;
+    // a new hand after each end. Our total passes 1500 in the fifth.
     static readonly Lazy<string[]> Game = new(() =>
-        Shows(Run("click Skip\nwait 15\n" + Times(Turn + "click GoOutYes\nwait 3\nshow\nclick NewHand\nwait 0.5\nshow\nwait 0.5\n", 70), 25).Out));
+        Shows(Run("click Skip\nwait 15\n" + Times(Turn + "click GoOutYes\nwait 3\nshow\nclick NewHand\nwait 0.5\nshow\nwait 0.5\n", 70), 5).Out));
 
     // Each scoreboard with the deal after it.
     static List<(string End, string Deal)> Hands() => Game.Value.Zip(Game.Value.Skip(1)).Where(p => p.First.Contains("OurTotal")).ToList();
