@@ -253,12 +253,11 @@ public class GameAI
                                     Debug.Log("CORNER TILE GET 8");
                                     color_pairs[i].Add(cID);
                                     // Once either index 0 or 1 has opened, the bot takes the rest
-                                    // of the pile (all but the last two) into empty hand slots.
-                                    // Removing an item while cardP advances shifts the list, so
-                                    // the items taken are not a contiguous prefix.
+                                    // of the pile (all but the top card, which the corner-card path
+                                    // below adds) into empty hand slots, one card a slot.
                                     if (GameCore.playerData_didOpenned[0] || GameCore.playerData_didOpenned[1])
                                     {
-                                        for (int k = GameManager.instance.droppedCardList.Count - 2, cardP = 0; cardP < k; cardP++)
+                                        for (int cardP = GameManager.instance.droppedCardList.Count - 2; cardP >= 0; cardP--)
                                         {
                                             for (int ind = 0; ind < 108; ind++)
                                             {
@@ -270,6 +269,7 @@ public class GameAI
                                                         Debug.LogWarning("yerdeki diger kartları AI'a ver");
                                                         GameManager.instance.droppedCardList.Remove(GameManager.instance.droppedCardList[cardP]);
                                                     }
+                                                    break;
 
                                                 }
                                             }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-// The bots' choices (GameAI and the lay-off check they ask), in-process.
+// The bots' choices (GameAI and the lay-off check they ask), in-process; taking the pile through the host.
 [Collection("statics")]
 public class BotTests
 {
@@ -38,5 +38,15 @@ public class BotTests
         GameLogic.resetGameElements();
         for (int i = 0; i < held; i++) GameLogic.playerCards[seat, i] = 9;
         Assert.Equal(laid, GamePlayHelper.singleBotTileIsCheck(card, seat));
+    }
+
+    // Bot 1 takes the discard pile after the person's first turn: seed 57 a pile of 3, seed 9 of 2.
+    [Theory]
+    [InlineData(57)]
+    [InlineData(9)]
+    public void TakingThePile_KeepsThe108Cards(int seed)
+    {
+        var s = HostRun.Shows(HostRun.Run("wait 6\nclick Deck\nwait 2\nclick Card_0\nclick Discard\nwait 12\nshow", seed, HostRun.LaterPrefs()).Out);
+        Assert.Equal(108, HostRun.Cards(s[0]));
     }
 }

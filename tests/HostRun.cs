@@ -41,4 +41,8 @@ public static class HostRun
 
     // The sprites of the cards on the discard pile, bottom to top.
     public static string[] Pile(string show) => Regex.Matches(show, @"^    DropCard\w* \[(\w+)\]", RegexOptions.Multiline).Select(m => m.Groups[1].Value).ToArray();
+
+    // Every card on the table: the person's hand, the bots' and the deck's counts, both teams' melds, the pile, the red threes laid out.
+    public static int Cards(string show) => Hand(show).Length + Pile(show).Length + Regex.Matches(show, @"Element_\d+_\d+ \[|RedThree\d \[red_three\]\n").Count
+        + Regex.Matches(show, @"(?:Bot\dCount|DeckCount) ""(\d+)""").Sum(m => int.Parse(m.Groups[1].Value));
 }
