@@ -678,7 +678,8 @@ public partial class GameManager : MonoBehaviour
 
     /// <summary>
     /// Seat 2 goes out by laying goOutCard. A wild card or card 52 goes on the set with the most
-    /// cards, and any other card uses -1.
+    /// cards, and any other card uses -1. It then discards its other card through goOutResume, and
+    /// the empty hand ends the round.
     /// </summary>
     public void goOutFinishGame()
     {
@@ -695,13 +696,12 @@ public partial class GameManager : MonoBehaviour
 
         GameAI.disableTile(num_player, instance.goOutCard);
         instance.UpdateMiddleCardPosition(num_player);
-        instance.OnFinishAction(num_player, GameCore.playSpeedTurn);
-        mayIGoOutPanel.SetActive(false);
+        goOutResume();
     }
 
     /// <summary>
     /// Seat 2 declines to go out and discards instead. The search picks the first other card in its
-    /// hand, but the throw call below does not receive num.
+    /// hand, and that card is thrown.
     /// </summary>
     public void goOutResume()
     {
@@ -718,6 +718,7 @@ public partial class GameManager : MonoBehaviour
             }
         }
 
+        GameAI.TILE_WILL_THROW = num;
         GameAI.throwCardAnim(num_player, GameCore.playSpeedTurn / 2f);
         mayIGoOutPanel.SetActive(false);
     }

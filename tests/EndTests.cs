@@ -34,19 +34,21 @@ public class EndTests
         Assert.Contains("Coins \"8", Shows(Run("show", 3, prefs).Out)[0]);
     }
 
-    // Seed 16, a whole game of six hands in which the person melds what it can and throws its
-    // least useful card: our team passes 5000 first. Tokens: D deck, X discard, O open hand,
-    // U uncheck, N new hand, Y yes to the partner's going out, S show, a number taps Card_<number>, wS waits S seconds.
-    const string WonGame = "w11 D w2 U 7 2 3 O w3 11 O w2 6 O w2 9 O w2 5 X w13 D w2 2 O w2 8 X w11 D w2 2 X w11 D w2 2 X w11 D w2 2 O w2 1 X w11 " +
-        "D w2 1 X w11 D w2 1 X w9 N w12 D w2 10 X w13 D w2 9 O w2 10 O w2 1 X w11 7 8 X O w4 U 18 19 6 O w3 U 11 1 14 4 O w3 12 " +
-        "O w2 15 X w11 D w2 2 O w2 16 X w11 D w2 2 O w2 5 X w11 D w2 2 O w2 13 X w11 D w2 2 X w11 D w2 2 O w2 10 X w6 S Y w1 N " +
-        "w11 D w2 U 9 6 0 O w3 4 X w11 D w2 10 O w2 3 X w11 D w2 3 O w2 0 X w12 D w2 2 X w11 D w2 2 O w2 1 X w11 D w2 5 X w11 D " +
-        "w2 2 X w11 D w2 2 X w11 D w2 2 X w11 D w2 2 X w3 N w11 D w2 7 X w11 D w2 7 X w11 D w2 1 X w12 D w2 1 X w13 10 0 X O w4 " +
-        "U 6 4 3 O w3 U 8 9 11 O w3 1 X w12 D w2 0 X w3 N w12 D w2 7 O w2 2 O w2 10 X w13 D w2 6 X w11 D w2 1 X w11 D w2 5 X " +
-        "w11 D w2 5 X w11 9 3 X O w4 U 20 16 30 O w3 U 12 15 25 26 22 O w3 U 1 31 18 2 O w3 U 4 21 6 O w3 U 17 10 19 O w3 5 O " +
-        "w2 24 O w2 14 X w11 D w2 7 O w2 23 O w2 1 O w2 28 X w11 D w2 1 O w2 29 X w11 8 11 X O w4 6 O w2 10 O w2 9 O w2 4 O w2 " +
-        "1 O w2 2 O w2 3 X w11 D w2 1 O w2 7 X w5 Y w1 N w11 D w2 3 X w11 D w2 1 X w12 D w2 10 X w11 D w2 6 O w2 0 O w2 1 O w2 " +
-        "4 O w2 10 X w6 Y w1 ";
+    // Seed 16, a whole game of six hands in which the person melds what it can, takes the pile
+    // with a pair of its top card and throws its least useful card: our team passes 5000 first.
+    // Tokens: D deck, X discard, O open hand, U uncheck, N new hand, Y yes to the partner's going
+    // out, S show, a number taps Card_<number>, wS waits S seconds.
+    const string WonGame = "w11 D w2 7 2 3 O w3 10 4 0 O w3 6 O w3 9 O w3 11 O w3 1 X w13 D w2 0 O w3 8 X w11 D w2 0 X w11 D w2 0 X w11 D w2 5 X " +
+        "w11 D w2 1 X w11 D w2 0 O w3 1 X w2 N w12 D w2 5 X w11 D w2 10 5 2 O w3 4 0 3 O w3 6 X w13 D w2 0 O w3 8 O w3 9 X w11 " +
+        "D w2 11 X w11 D w2 2 O w3 7 X w11 D w2 2 X w11 D w2 2 X w11 D w2 2 X w11 D w2 2 X w10 N w13 D w2 10 11 0 O w3 4 5 1 O " +
+        "w3 8 O w3 9 O w3 6 X w11 D w2 7 X w11 D w2 2 O w3 1 X w11 D w2 1 X w11 0 3 X O w4 9 6 12 O w3 1 17 13 16 18 O w3 7 O " +
+        "w3 11 O w3 14 O w3 15 O w3 20 O w3 2 X w11 D w2 0 O w3 8 X w11 D w2 5 10 0 O w3 19 X w11 D w2 4 X w11 D w2 1 O w3 0 X " +
+        "w2 N w12 D w2 9 X w11 D w2 11 X w12 D w2 8 2 4 O w3 5 O w3 10 O w3 11 O w3 0 X w11 D w2 0 X w11 D w2 0 7 1 O w3 3 X " +
+        "w11 D w2 0 X w11 D w2 0 X w11 D w2 0 X w11 D w2 0 O w3 6 X w11 D w2 0 X w6 S Y w1 N w11 D w2 4 X w12 D w2 7 2 0 O w3 " +
+        "8 11 9 O w3 6 X w2 1 X w11 D w2 0 2 7 O w3 8 9 10 O w3 6 X w2 5 X w11 D w2 0 2 7 O w3 8 9 10 O w3 5 X w2 6 X w11 D w2 " +
+        "0 2 7 O w3 8 9 10 O w3 5 X w2 4 X w11 D w2 0 2 7 O w3 6 4 11 O w3 8 9 10 O w3 5 X w11 D w2 0 X w11 D w2 0 X w11 D w2 " +
+        "0 X w11 D w2 0 O w3 1 X w6 Y w1 N w11 D w2 0 X w11 D w2 6 0 7 O w3 1 X w11 D w2 0 2 8 O w3 11 O w3 4 X w12 D w2 0 O " +
+        "w3 3 X w11 D w2 9 X w11 D w2 1 X w11 D w2 1 O w3 5 X w11 D w2 1 X w11 D w2 1 O w3 10 X w11 D w2 0 X w5 Y w1 ";
 
     static string Commands(string tokens) => string.Join("\n", tokens.Split(' ', System.StringSplitOptions.RemoveEmptyEntries).Select(t =>
         t == "D" ? "click Deck" : t == "X" ? "click Discard" : t == "O" ? "click OpenHand" : t == "U" ? "click Uncheck" : t == "N" ? "click NewHand" : t == "Y" ? "click GoOutYes" : t == "S" ? "show" :
@@ -55,21 +57,23 @@ public class EndTests
     [Fact]
     public void PersonsCanasta_ScoresItsBonusOnTheTeamLabel()
     {
-        // The won game, each meld given 3 s, looked at around its 45th meld: that meld lays the
-        // seventh ace (one of them a 2), a mixed canasta worth 300 besides the ace's 20.
-        var t = new System.Collections.Generic.List<string>();
-        var tokens = WonGame.Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
-        for (int i = 0; i < 377; i++)
-        {
-            if (tokens[i] != "S") t.Add(tokens[i]);
-            if (tokens[i] == "O") t.Add("w3");
-            if (i == 373 || i == 376) t.Add("S");
-        }
-        var s = Shows(Run(Commands(string.Join(" ", t)), 16, LaterPrefs()).Out);
-        Assert.Contains("OurTeam \"Our team(955)\"", s[0]);
+        // The won game looked at around its 26th meld: that meld lays the seventh king (one of
+        // them a joker), a mixed canasta worth 300 besides the king's 10.
+        var t = WonGame.Replace(" S ", " ").Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
+        var s = Shows(Run(Commands(string.Join(" ", t[..206]) + " S O w3 S"), 16, LaterPrefs()).Out);
+        Assert.Contains("OurTeam \"Our team(570)\"", s[0]);
         Assert.DoesNotContain("Element_1_6", s[0]);
-        Assert.Contains("OurTeam \"Our team(1275)\"", s[1]);
-        Assert.Contains("Element_1_6 [sinek_13]", s[1]);
+        Assert.Contains("OurTeam \"Our team(880)\"", s[1]);
+        Assert.Contains("Element_1_6 [sinek_12]", s[1]);
+    }
+
+    [Fact]
+    public void PartnerMayNotGoOut_DiscardsACardOfItsOwn()
+    {
+        // Seed 15: the partner asks with two cards; after "No" it throws one of them and keeps the other.
+        var s = Shows(Run("wait 8\nclick GoOutNo\nwait 6\nshow", 15, LaterPrefs()).Out)[0];
+        Assert.Equal(108, Cards(s));
+        Assert.Contains("Bot2Count \"1\"", s);
     }
 
     [Fact]
@@ -80,13 +84,13 @@ public class EndTests
         // The partner asks whether it may go out, and the person says yes.
         Assert.Contains("  GoOutPanel [panel]\n    GoOutQuestion \"Your partner asks: may I go out?\"", s[0]);
         Assert.Contains("EndText \"You won!\"\n    Cup [cup_win]", s[1]);
-        Assert.Contains("OurTotal \"5430\"\n    TheirTotal \"4920\"\n    NewGame\n", s[1]);
+        Assert.Contains("OurTotal \"5115\"\n    TheirTotal \"3960\"\n    NewGame\n", s[1]);
         Assert.Equal(4, s[1].Split("  Fireworks(Clone)\n    Burst0 [firework_").Length - 1);
-        Assert.Contains("[analytics] game_finish_player_won score=5430", e);
+        Assert.Contains("[analytics] game_finish_player_won score=5115", e);
         // New game: board and fireworks go, a fresh deal comes, and the next hand is the first row.
         Assert.DoesNotContain("ScoreBoard", s[2]);
         Assert.DoesNotContain("Fireworks", s[2]);
         Assert.Equal(11, Hand(s[2]).Length);
-        Assert.Contains("OurScores \"45\"\n    TheirScores \"1515\"\n    OurTotal \"45\"\n    TheirTotal \"1515\"", s[3]);
+        Assert.Contains("OurScores \"370\"\n    TheirScores \"1000\"\n    OurTotal \"370\"\n    TheirTotal \"1000\"", s[3]);
     }
 }

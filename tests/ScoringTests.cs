@@ -75,8 +75,8 @@ public class ScoringTests
         var s = Shows(Run("click Skip\nwait 15\nshow\nclick GoOutYes\nwait 5\nshow", 15).Out);
         Assert.Contains("GoOutQuestion", s[0]);
         int ours = Int(s[1], "OurScores \"");
-        // Our points + 100 - our hand - the partner's one card kept (it melds the other).
-        Assert.Contains(Int(s[1], "Our team(") + 100 - Hand(s[1]).Sum(Points) - ours, new[] { 5, 10, 20, 50 });
+        // Our points + 100 - our hand: the partner melds one card and throws the other, its hand is empty.
+        Assert.Equal(Int(s[1], "Our team(") + 100 - Hand(s[1]).Sum(Points), ours);
         // No bonus for the opponents, and at least 5 off for each card they hold.
         int held = Int(s[0], "Bot1Count \"") + Int(s[0], "Bot3Count \"");
         Assert.True(Int(s[1], "TheirScores \"") <= Int(s[1], "Opponents(") - 5 * held);
@@ -96,10 +96,10 @@ public class ScoringTests
         Assert.True(Int(s, "TheirScores \"") <= Int(s, "Opponents("));
     }
 
-    // Seed 25: six hands, the person throwing back each drawn card and letting the partner go out;
+    // Seed 14: six hands, the person throwing back each drawn card and letting the partner go out;
     // a new hand after each end. Our total passes 1500 in the sixth.
     static readonly Lazy<string[]> Game = new(() =>
-        Shows(Run("click Skip\nwait 15\n" + Times(Turn + "click GoOutYes\nwait 3\nshow\nclick NewHand\nwait 0.5\nshow\nwait 0.5\n", 70), 25).Out));
+        Shows(Run("click Skip\nwait 15\n" + Times(Turn + "click GoOutYes\nwait 3\nshow\nclick NewHand\nwait 0.5\nshow\nwait 0.5\n", 81), 14).Out));
 
     // Each scoreboard with the deal after it.
     static List<(string End, string Deal)> Hands() => Game.Value.Zip(Game.Value.Skip(1)).Where(p => p.First.Contains("OurTotal")).ToList();
