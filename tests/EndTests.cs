@@ -76,6 +76,15 @@ public class EndTests
     }
 
     [Fact]
+    public void PartnerMayNotGoOut_DiscardsACardOfItsOwn()
+    {
+        // Seed 15: the partner asks with two cards; after "No" it throws one of them and keeps the other.
+        var s = Shows(Run("wait 8\nclick GoOutNo\nwait 6\nshow", 15, LaterPrefs()).Out)[0];
+        Assert.Equal(108, Cards(s));
+        Assert.Contains("Bot2Count \"1\"", s);
+    }
+
+    [Fact]
     public void EndOfGame_WonAt5000_Fireworks_ThenNewGame()
     {
         // Game length 7, so the hands are played and 5000 ends the game.

@@ -75,8 +75,8 @@ public class ScoringTests
         var s = Shows(Run("click Skip\nwait 15\n" + Times(Turn, 5) + "show\nclick GoOutYes\nwait 5\nshow", 93).Out);
         Assert.Contains("GoOutQuestion", s[0]);
         int ours = Int(s[1], "OurScores \"");
-        // Our points + 100 - our hand - the partner's one card kept (it melds the other).
-        Assert.Contains(Int(s[1], "Our team(") + 100 - Hand(s[1]).Sum(Points) - ours, new[] { 5, 10, 20, 50 });
+        // Our points + 100 - our hand: the partner melds one card and throws the other, its hand is empty.
+        Assert.Equal(Int(s[1], "Our team(") + 100 - Hand(s[1]).Sum(Points), ours);
         // No bonus for the opponents, and at least 5 off for each card they hold.
         int held = Int(s[0], "Bot1Count \"") + Int(s[0], "Bot3Count \"");
         Assert.True(Int(s[1], "TheirScores \"") <= Int(s[1], "Opponents(") - 5 * held);
