@@ -34,23 +34,29 @@ public class EndTests
         Assert.Contains("Coins \"8", Shows(Run("show", 3, prefs).Out)[0]);
     }
 
-    // Seed 3, a whole game of nine hands in which the person melds what it can and throws its
-    // least useful card: our team passes 5000 first. Tokens: D deck, X discard, O open hand,
-    // U uncheck, N new hand, Y yes to the partner's going out, S show, a number taps Card_<number>, wS waits S seconds.
-    const string WonGame = "w5 D w2 2 X w13 D w2 8 0 10 O w3 4 5 6 O w3 9 O w3 1 X w11 D w2 0 X w11 D w2 0 X w11 D w2 7 X w11 D w2 1 O w3 11 X w5 " +
-        "Y w1 N w8 D w2 10 1 2 O w3 6 X w11 D w2 5 X w12 D w2 11 X w11 D w2 5 X w11 D w2 5 X w6 Y w1 N w11 D w2 2 X w12 D w2 9 " +
-        "O w3 6 O w3 3 O w3 2 X w11 D w2 8 X w11 D w2 10 X w11 D w2 6 O w3 1 X w11 D w2 1 X w11 D w2 0 X w11 D w2 0 O w3 1 X " +
-        "w11 D w2 3 11 0 O w3 5 X w11 D w2 7 4 0 O w3 2 X w1 N w2 D w2 2 X w11 D w2 9 X w11 D w2 11 3 2 0 O w3 8 4 10 O w3 9 5 " +
-        "1 O w3 6 X w11 D w2 0 X w12 D w2 7 X w11 D w2 0 X w11 D w2 0 X w11 D w2 0 X w11 D w2 0 X w11 D w2 1 X w9 N w6 D w2 6 " +
-        "X w12 D w2 7 8 5 O w3 2 O w3 3 O w3 4 X w11 D w2 2 O w3 11 X w11 D w2 10 X w11 D w2 2 X w11 D w2 2 O w3 3 X w11 D w2 " +
-        "2 X w11 D w2 0 1 2 O w3 6 X w11 D w2 9 X w11 D w2 1 X w6 S Y w1 N w9 D w2 11 X w11 D w2 11 X w11 D w2 10 9 6 O w3 4 5 " +
-        "1 O w3 3 O w3 8 X w11 D w2 11 X w11 D w2 3 X w11 D w2 3 O w3 7 X w11 D w2 3 X w11 D w2 3 X w9 N w11 D w2 7 X w13 D w2 " +
-        "11 X w11 D w2 7 X w11 D w2 11 X w11 D w2 4 X w11 D w2 8 X w11 D w2 10 6 0 O w3 4 O w3 5 O w3 3 O w3 9 O w3 1 O w3 11 " +
-        "O w3 2 O w3 8 X w11 D w2 0 X w11 D w2 0 X w11 D w2 0 X w11 D w2 0 O w3 7 X w1 N w2 D w2 10 X w11 D w2 10 X w11 D w2 8 " +
-        "X w11 D w2 2 X w11 D w2 2 X w11 D w2 2 X w11 D w2 2 X w11 D w2 8 3 4 O w3 10 9 6 O w3 11 7 0 O w3 5 O w3 2 X w11 D w2 " +
-        "0 X w11 D w2 1 X w11 D w2 1 X w11 D w2 1 X w11 D w2 1 X w11 D w2 1 X w11 D w2 1 X w8 N w5 D w2 10 X w11 D w2 11 4 0 O " +
-        "w3 9 7 10 O w3 3 O w3 8 X w11 D w2 5 X w13 D w2 3 O w3 6 X w11 D w2 1 X w11 D w2 1 X w11 D w2 1 O w3 0 X w11 D w2 2 X " +
-        "w11 D w2 1 O w3 3 X w11 D w2 1 X w11 D w2 1 X w11 D w2 1 X w11 D w2 1 X w11 D w2 1 X w11 D w2 1 X w4 ";
+    // Whole games of game length 7 in which the person melds what it can and throws its least useful
+    // card. Seed 2: seven hands, our total the higher. Seed 9: their team passes 5000 in the sixth hand.
+    // Tokens: D deck, X discard, O open hand, U uncheck, N new hand, Y yes to the partner's going out,
+    // S show, a number taps Card_<number>, wS waits S seconds.
+    const string WonGame = "w1 D w2 3 0 5 O w3 7 8 11 O w3 9 10 4 O w3 2 X w11 D w2 0 X w11 D w2 0 X w12 D w2 0 O w3 6 X w11 D w2 0 X w11 D w2 0 X" +
+        " w11 D w2 1 X w11 D w2 0 X w11 D w2 0 X w11 D w2 0 X w11 D w2 0 X w11 D w2 0 X w11 D w2 0 X w11 D w2 0 X w11 D w2 0 X " +
+        "w7 N w6 D w2 9 X w12 D w2 10 6 7 2 O w3 9 O w3 11 O w3 3 O w3 5 X w11 D w2 2 4 0 O w3 8 X w12 D w2 0 X w11 D w2 0 O w3" +
+        " 1 X w1 N w9 D w2 6 4 1 O w3 10 5 2 O w3 0 O w3 7 O w3 11 X w12 D w2 0 X w11 D w2 3 X w11 D w2 8 X w11 D w2 9 X w11 D " +
+        "w2 3 O w3 0 X w11 D w2 0 X w11 D w2 0 X w11 D w2 2 O w3 1 O w3 0 X w1 N w13 D w2 9 X w12 D w2 10 8 3 O w3 4 9 5 O w3 6" +
+        " O w3 0 O w3 7 O w3 1 O w3 2 X w11 D w2 11 X w11 D w2 0 X w5 Y w1 N w2 D w2 8 X w11 D w2 5 X w12 D w2 5 X w12 D w2 9 4" +
+        " 0 O w3 2 O w3 3 O w3 10 O w3 11 O w3 8 O w3 7 X w11 D w2 1 O w3 0 O w3 5 X w11 D w2 1 O w3 6 X w11 D w2 1 O w3 2 X " +
+        "w11 D w2 1 O w3 0 X w1 N w5 D w2 7 X w12 D w2 6 X w11 D w2 6 X w11 D w2 6 X w11 D w2 11 X w11 D w2 11 X w11 D w2 11 X " +
+        "w11 D w2 4 X w11 D w2 4 X w11 D w2 2 X w11 D w2 2 X w11 D w2 2 X w9 N w9 D w2 6 0 2 O w3 10 O w3 1 O w3 8 O w3 11 X " +
+        "w11 D w2 9 3 0 O w3 7 X w11 D w2 0 O w3 5 X w11 D w2 0 X w12 D w2 0 X w11 D w2 0 X w11 D w2 0 O w3 4 X w1 ";
+    const string LostGame = "w8 D w2 10 5 1 O w3 3 4 0 O w3 7 O w3 2 X w12 D w2 0 X w11 D w2 0 O w3 9 X w11 D w2 0 X w11 D w2 0 X w11 D w2 0 O w3 " +
+        "11 X w11 D w2 0 O w3 8 X w11 D w2 0 X w11 D w2 6 X w11 D w2 0 X w9 N w13 D w2 5 0 2 O w3 9 O w3 4 O w3 8 X w11 D w2 1 " +
+        "X w11 D w2 1 O w3 6 X w11 D w2 10 X w3 N w2 D w2 7 X w12 D w2 9 11 10 O w3 1 O w3 5 X w11 D w2 1 O w3 0 X w12 D w2 0 X" +
+        " w11 D w2 6 3 0 O w3 4 X w11 D w2 0 O w3 7 X w11 D w2 0 X w11 D w2 0 X w11 D w2 0 O w3 8 X w11 D w2 0 X w3 N w6 D w2 8" +
+        " X w12 D w2 9 10 4 5 O w3 3 O w3 1 O w3 2 X w11 D w2 1 O w3 8 X w11 D w2 0 X w11 D w2 0 O w3 7 X w11 D w2 6 X w11 D w2" +
+        " 2 X w11 D w2 2 O w3 1 X w5 Y w1 N w9 D w2 10 7 1 O w3 9 5 11 O w3 8 O w3 4 X w13 D w2 1 X w11 D w2 3 X w11 D w2 6 3 1" +
+        " O w3 2 X w11 D w2 0 X w11 D w2 1 X w11 D w2 1 X w11 D w2 1 X w11 D w2 1 X w11 D w2 1 X w3 N w11 D w2 6 X w11 D w2 5 X" +
+        " w11 D w2 8 2 5 O w3 3 4 11 O w3 10 X w11 D w2 6 1 2 O w3 9 O w3 7 X w11 D w2 1 X w11 D w2 0 X w11 D w2 0 X w12 D w2 0" +
+        " X w11 D w2 0 X w11 D w2 1 X w11 D w2 1 X w9 ";
 
     static string Commands(string tokens) => string.Join("\n", tokens.Split(' ', System.StringSplitOptions.RemoveEmptyEntries).Select(t =>
         t == "D" ? "click Deck" : t == "X" ? "click Discard" : t == "O" ? "click OpenHand" : t == "U" ? "click Uncheck" : t == "N" ? "click NewHand" : t == "Y" ? "click GoOutYes" : t == "S" ? "show" :
@@ -59,49 +65,42 @@ public class EndTests
     [Fact]
     public void PersonsCanasta_ScoresItsBonusOnTheTeamLabel()
     {
-        // The won game looked at around the person's 32nd meld, in its seventh hand: that meld lays a 2
-        // as the seventh card of the meld of 10s, a mixed canasta worth 300 besides the 2's 20.
-        var t = new System.Collections.Generic.List<string>();
-        var tokens = WonGame.Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
-        for (int i = 0; i < 420; i++)
-        {
-            if (tokens[i] != "S") t.Add(tokens[i]);
-            if (i == 416 || i == 419) t.Add("S");
-        }
-        var s = Shows(Run(Commands(string.Join(" ", t)), 3, LaterPrefs()).Out);
+        // The won game looked at around the person's meld at token 208, in its second hand: it brings
+        // the meld of kings to seven, a canasta whose bonus shows on the team label with its cards' points.
+        var t = WonGame.Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
+        var s = Shows(Run(Commands(string.Join(" ", t[..208]) + " S O w3 S"), 2, LaterPrefs()).Out);
         Assert.Contains("OurTeam \"Our team(240)\"", s[0]);
-        Assert.DoesNotContain("Element_2_6", s[0]);
-        Assert.Contains("OurTeam \"Our team(560)\"", s[1]);
-        Assert.Contains("Element_2_6", s[1]);
+        Assert.DoesNotContain("Element_0_6 [karo_13]", s[0]);
+        Assert.Contains("OurTeam \"Our team(590)\"", s[1]);
+        Assert.Contains("Element_0_6 [karo_13]", s[1]);
     }
 
     [Fact]
     public void PartnerMayNotGoOut_DiscardsACardOfItsOwn()
     {
-        // Seed 15: the partner asks with two cards; after "No" it throws one of them and keeps the other.
-        var s = Shows(Run("wait 8\nclick GoOutNo\nwait 6\nshow", 15, LaterPrefs()).Out)[0];
+        // Seed 93: at the person's sixth turn the partner asks with two cards; after "No" it throws one of them and keeps the other.
+        var s = Shows(Run("click Skip\nwait 15\n" + Times(Turn, 5) + "click GoOutNo\nwait 6\nshow", 93).Out)[0];
         Assert.Equal(108, Cards(s));
         Assert.Contains("Bot2Count \"1\"", s);
     }
 
-    [Fact]
-    public void EndOfGame_WonAt5000_Fireworks_ThenNewGame()
+    [Theory]
+    [InlineData(2, "You won!\"\n    Cup [cup_win]", "3980", "3245", 4, "won score=3980", "35", "550")]
+    [InlineData(9, "You lost.\"\n    Cup [cup_lose]", "2670", "5055", 0, "lose score=2670", "185", "755")]
+    public void EndOfGame_AfterTheGameLengthOr5000_Result_Fireworks_ThenNewGame(int seed, string result, string ours, string theirs, int fireworks, string analytics, string firstOurs, string firstTheirs)
     {
-        // Game length 7, so the hands are played and 5000 ends the game.
         var prefs = LaterPrefs();
         System.IO.File.AppendAllText(prefs, "i\tGameLenght\t7\n");
-        var (o, e) = Run(Commands(WonGame) + "\nwait 3\nshow\nclick NewGame\nwait 1\nshow\n" + Times(Turn, 20) + "show", 3, prefs);
+        var (o, e) = Run(Commands(seed == 2 ? WonGame : LostGame) + "\nwait 3\nshow\nclick NewGame\nwait 1\nshow\n" + Times(Turn, 20) + "show", seed, prefs);
         var s = Shows(o);
-        // The partner asks whether it may go out, and the person says yes.
-        Assert.Contains("  GoOutPanel [panel]\n    GoOutQuestion \"Your partner asks: may I go out?\"", s[0]);
-        Assert.Contains("EndText \"You won!\"\n    Cup [cup_win]", s[1]);
-        Assert.Contains("OurTotal \"5080\"\n    TheirTotal \"4110\"\n    NewGame\n", s[1]);
-        Assert.Equal(4, s[1].Split("  Fireworks(Clone)\n    Burst0 [firework_").Length - 1);
-        Assert.Contains("[analytics] game_finish_player_won score=5080", e);
+        Assert.Contains("EndText \"" + result, s[0]);
+        Assert.Contains($"OurTotal \"{ours}\"\n    TheirTotal \"{theirs}\"\n    NewGame\n", s[0]);
+        Assert.Equal(fireworks, s[0].Split("  Fireworks(Clone)\n    Burst0 [firework_").Length - 1);
+        Assert.Contains("[analytics] game_finish_player_" + analytics, e);
         // New game: board and fireworks go, a fresh deal comes, and the next hand is the first row.
-        Assert.DoesNotContain("ScoreBoard", s[2]);
-        Assert.DoesNotContain("Fireworks", s[2]);
-        Assert.Equal(11, Hand(s[2]).Length);
-        Assert.Contains("OurScores \"165\"\n    TheirScores \"775\"\n    OurTotal \"165\"\n    TheirTotal \"775\"", s[3]);
+        Assert.DoesNotContain("ScoreBoard", s[1]);
+        Assert.DoesNotContain("Fireworks", s[1]);
+        Assert.Equal(11, Hand(s[1]).Length);
+        Assert.Contains($"OurScores \"{firstOurs}\"\n    TheirScores \"{firstTheirs}\"\n    OurTotal \"{firstOurs}\"", s[2]);
     }
 }
