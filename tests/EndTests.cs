@@ -9,8 +9,6 @@ public class EndTests
     // A turn of a person who draws and throws the drawn card back (it takes the first free slot, Card_0).
     const string Turn = "click Deck\nwait 2\nclick Card_0\nclick Discard\nwait 12\n";
 
-    static string Times(string s, int n) => string.Concat(Enumerable.Repeat(s, n));
-
     [Fact]
     public void EndOfHand_Scoreboard_CoinsSaved_ScoreReported_Interstitial_ThenNewHand()
     {

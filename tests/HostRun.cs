@@ -33,6 +33,9 @@ public static class HostRun
         return (o.Result, e.Result);
     }
 
+    // The commands s, n times over.
+    public static string Times(string s, int n) => string.Concat(Enumerable.Repeat(s, n));
+
     // The screens printed by each `show` of the game scene, in order.
     public static string[] Shows(string output) => Regex.Split(output, "^Managers\n", RegexOptions.Multiline).Skip(1).ToArray();
 

@@ -56,8 +56,6 @@ public class ScoringTests
     // The person's turn: draw, throw the drawn card back (it takes the free slot Card_0), let the bots play.
     const string Turn = "click Deck\nwait 2\nclick Card_0\nclick Discard\nwait 15\n";
 
-    static string Times(string s, int n) => string.Concat(Enumerable.Repeat(s, n));
-
     static int Int(string show, string before) => int.Parse(Regex.Match(show, Regex.Escape(before) + @"(-?\d+)").Groups[1].Value);
 
     // Card points by sprite name: joker 50, 2s and aces 20, 8 to K 10, the rest 5.

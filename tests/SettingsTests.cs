@@ -54,7 +54,7 @@ public class SettingsTests
     {
         // Seed 3: a bot goes out on the person's 13th turn (see EndTests); the totals decide the game.
         var turn = "click Deck\nwait 2\nclick Card_0\nclick Discard\nwait 12\n";
-        var (o, e) = Run("click Settings\nclick 1\nclick Close\nwait 6\n" + string.Concat(Enumerable.Repeat(turn, 13)) + "show", 3, LaterPrefs());
+        var (o, e) = Run("click Settings\nclick 1\nclick Close\nwait 6\n" + Times(turn, 13) + "show", 3, LaterPrefs());
         Assert.Contains("EndText \"You lost.\"\n    Cup [cup_lose]\n    OurScores \"85\"\n    TheirScores \"900\"\n    OurTotal \"85\"\n    TheirTotal \"900\"\n    NewGame\n", Shows(o)[0]);
         Assert.Contains("[analytics] game_finish_player_lose score=85", e);
     }
