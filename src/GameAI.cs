@@ -938,9 +938,11 @@ public class GameAI
 
                             if (GameLogic.playerCards[playerID, i] == 52 || GameLogic.playerCards[playerID, i] % 13 == 0)
                             {
-                                // A wild card goes onto the table meld with the most cards; a
-                                // natural card goes to its own rank's meld.
-                                GamePlayHelper.isleCard(GameLogic.playerCards[playerID, i], playerID, true,GamePlayHelper.getPerWithMaxNumOfCards(playerID), pointSeriLocalOrder);
+                                // A wild card goes onto the table meld with the most cards, or, when
+                                // that meld refuses it, onto the first that takes it; a natural card
+                                // goes to its own rank's meld.
+                                if (!GamePlayHelper.isleCard(GameLogic.playerCards[playerID, i], playerID, true,GamePlayHelper.getPerWithMaxNumOfCards(playerID), pointSeriLocalOrder))
+                                    GamePlayHelper.isleCard(GameLogic.playerCards[playerID, i], playerID, true,-1,pointSeriLocalOrder);
                             }
                             else
                                 GamePlayHelper.isleCard(GameLogic.playerCards[playerID, i], playerID, true,-1,pointSeriLocalOrder);

@@ -386,7 +386,7 @@ public partial class GameManager : MonoBehaviour
                                     return;
                                 }
                                 playerTookThrownCardWithNoPoint = true;
-                                StartCoroutine(GiveBackLastCardsToPlayer(false, false));
+                                StartCoroutine(GiveBackLastCardsToPlayer(true, false));
                                 // The hand was emptied using the thrown card before the open point
                                 // was reached. Play goes back to the pull phase, and running fades
                                 // are killed first so they do not fight the new ones.

@@ -678,7 +678,7 @@ public partial class GameManager : MonoBehaviour
 
     /// <summary>
     /// Seat 2 goes out by laying goOutCard. A wild card or card 52 goes on the set with the most
-    /// cards, and any other card uses -1. It then discards its other card through goOutResume, and
+    /// cards, or on the first set that takes it when that one refuses, and any other card uses -1. It then discards its other card through goOutResume, and
     /// the empty hand ends the round.
     /// </summary>
     public void goOutFinishGame()
@@ -687,7 +687,8 @@ public partial class GameManager : MonoBehaviour
 
         if (instance.goOutCard == 52 || instance.goOutCard % 13 == 0)
         {
-            GamePlayHelper.isleCard(instance.goOutCard, num_player, true, GamePlayHelper.getPerWithMaxNumOfCards(num_player), 0);
+            if (!GamePlayHelper.isleCard(instance.goOutCard, num_player, true, GamePlayHelper.getPerWithMaxNumOfCards(num_player), 0))
+                GamePlayHelper.isleCard(instance.goOutCard, num_player, true, -1, 0);
         }
         else
         {

@@ -859,6 +859,7 @@ public class TutorialManager : MonoBehaviour
 
         skipTutorialBtn.SetActive(false);
         arrow.gameObject.SetActive(false); handImg.gameObject.SetActive(false);
+        yourMeldsAreaGo.SetActive(false); rivalMeldsAreaGo.SetActive(false);
     }
 
 }

@@ -40,6 +40,16 @@ public class BotTests
         Assert.Equal(laid, GamePlayHelper.singleBotTileIsCheck(card, seat));
     }
 
+    // Seed 68: at the person's 11th turn bot 1, short of cards, lays the 2 of spades; the largest of its
+    // team's melds under seven refuses a wild from a bot that short, so the 2 goes on another meld (+20).
+    [Fact]
+    public void ABotsWildCard_GoesOnAnotherMeld_WhenThePickedOneRefusesIt()
+    {
+        var s = HostRun.Shows(HostRun.Run("wait 15\n" + HostRun.Times("click Deck\nwait 2\nclick Card_0\nclick Discard\nwait 12\n", 11) + "show", 68, HostRun.LaterPrefs()).Out);
+        Assert.Equal(108, HostRun.Cards(s[0]));
+        Assert.Contains("Opponents \"Opponents(630)\"", s[0]);
+    }
+
     // Bot 1 takes the discard pile after the person's first turn: seed 57 a pile of 3, seed 9 of 2.
     [Theory]
     [InlineData(57)]

@@ -34,8 +34,7 @@ public class EndTests
 
     // Whole games of game length 7 in which the person melds what it can and throws its least useful
     // card. Seed 2: seven hands, our total the higher. Seed 9: their team passes 5000 in the sixth hand.
-    // Tokens: D deck, X discard, O open hand, U uncheck, N new hand, Y yes to the partner's going out,
-    // S show, a number taps Card_<number>, wS waits S seconds.
+    // In the tokens of HostRun.Commands.
     const string WonGame = "w1 D w2 3 0 5 O w3 7 8 11 O w3 9 10 4 O w3 2 X w11 D w2 0 X w11 D w2 0 X w12 D w2 0 O w3 6 X w11 D w2 0 X w11 D w2 0 X" +
         " w11 D w2 1 X w11 D w2 0 X w11 D w2 0 X w11 D w2 0 X w11 D w2 0 X w11 D w2 0 X w11 D w2 0 X w11 D w2 0 X w11 D w2 0 X " +
         "w7 N w6 D w2 9 X w12 D w2 10 6 7 2 O w3 9 O w3 11 O w3 3 O w3 5 X w11 D w2 2 4 0 O w3 8 X w12 D w2 0 X w11 D w2 0 O w3" +
@@ -55,10 +54,6 @@ public class EndTests
         " O w3 2 X w11 D w2 0 X w11 D w2 1 X w11 D w2 1 X w11 D w2 1 X w11 D w2 1 X w11 D w2 1 X w3 N w11 D w2 6 X w11 D w2 5 X" +
         " w11 D w2 8 2 5 O w3 3 4 11 O w3 10 X w11 D w2 6 1 2 O w3 9 O w3 7 X w11 D w2 1 X w11 D w2 0 X w11 D w2 0 X w12 D w2 0" +
         " X w11 D w2 0 X w11 D w2 1 X w11 D w2 1 X w9 ";
-
-    static string Commands(string tokens) => string.Join("\n", tokens.Split(' ', System.StringSplitOptions.RemoveEmptyEntries).Select(t =>
-        t == "D" ? "click Deck" : t == "X" ? "click Discard" : t == "O" ? "click OpenHand" : t == "U" ? "click Uncheck" : t == "N" ? "click NewHand" : t == "Y" ? "click GoOutYes" : t == "S" ? "show" :
-        t[0] == 'w' ? "wait " + t[1..] : "click Card_" + t));
 
     [Fact]
     public void PersonsCanasta_ScoresItsBonusOnTheTeamLabel()

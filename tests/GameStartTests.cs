@@ -43,12 +43,14 @@ public class GameStartTests
     public void SkipTutorial_StartsAGame_AndSendsAnalytics()
     {
         var prefs = NewPrefs();
-        // Skipped at step 1, when the arrow points at the hand.
-        var (o, e) = Run("click Next\nwait 3\nclick Skip\nwait 2\nshow", 1, prefs);
+        // Skipped with the aces selected, when the arrow and the hand point at Open Hand and our meld area is lit.
+        var (o, e) = Run("click Next\nwait 3\nclick Next\nclick Next\nclick Next\nclick Deck\nclick Next\nclick Next\n" +
+            "click Card_0\nclick Card_2\nclick Card_3\nwait 1\nclick Skip\nwait 2\nshow", 7, prefs);
         var s = Shows(o)[0];
         Assert.DoesNotContain("TutorialPanel", s);
         Assert.DoesNotContain("  Skip\n", s);
         Assert.DoesNotContain("TutorialArrow", s); Assert.DoesNotContain("TutorialHand", s);
+        Assert.DoesNotContain("MeldsArea", s);
         Assert.Equal(11, Hand(s).Length);
         Assert.Contains("i\tTutorial\t1", File.ReadAllText(prefs));
         // Analytics: the skip, then the start of the game it leads to (Next started the tutorial's game).

@@ -33,6 +33,12 @@ public static class HostRun
         return (o.Result, e.Result);
     }
 
+    // Tokens: D deck, X discard, O open hand, U uncheck, N new hand, Y yes to the partner's going out,
+    // S show, a number taps Card_<number>, wS waits S seconds.
+    public static string Commands(string tokens) => string.Join("\n", tokens.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(t =>
+        t == "D" ? "click Deck" : t == "X" ? "click Discard" : t == "O" ? "click OpenHand" : t == "U" ? "click Uncheck" : t == "N" ? "click NewHand" : t == "Y" ? "click GoOutYes" : t == "S" ? "show" :
+        t[0] == 'w' ? "wait " + t[1..] : "click Card_" + t));
+
     // The commands s, n times over.
     public static string Times(string s, int n) => string.Concat(Enumerable.Repeat(s, n));
 

@@ -75,6 +75,7 @@ public class ScoringTests
         int ours = Int(s[1], "OurScores \"");
         // Our points + 100 - our hand: the partner melds one card and throws the other, its hand is empty.
         Assert.Equal(Int(s[1], "Our team(") + 100 - Hand(s[1]).Sum(Points), ours);
+        Assert.Equal(Int(s[0], "Our team(") + 20, Int(s[1], "Our team(")); // the card it melds: a 2, on our meld of seven
         // No bonus for the opponents, and at least 5 off for each card they hold.
         int held = Int(s[0], "Bot1Count \"") + Int(s[0], "Bot3Count \"");
         Assert.True(Int(s[1], "TheirScores \"") <= Int(s[1], "Opponents(") - 5 * held);
@@ -117,6 +118,20 @@ public class ScoringTests
             "click Deck\nwait 2\nclick Card_7\nclick OpenHand\nwait 2\nshow", 28, LaterPrefs()).Out)[0];
         Assert.Contains("Element_0_4 [maca_1]", s);
         Assert.Contains("OurTeam \"Our team(365)\"", s);
+    }
+
+    // Seed 28: holding a joker, two 6s and a queen, the person melds 6 6 joker (Our team 465 to 525), then
+    // lays the queen on the queens, which empties the hand without a canasta: all four cards come back,
+    // and so do the points.
+    [Fact]
+    public void LayOff_EmptyingTheHandWithoutACanasta_TakesItsPointsBack()
+    {
+        var s = Shows(Run(Commands("w10 D w2 7 O w2 5 O w2 2 O w2 0 X w10 w1 D w2 0 O w2 4 X w10 D w2 8 0 3 O w3 1 X w10 D w2 0 X w10 " +
+            "D w2 0 X w10 D w2 0 X w10 D w2 0 O w2 10 X w10 D w2 11 X w10 D w2 9 6 1 O w3 0 O w0.5 S"), 28, LaterPrefs()).Out)[0];
+        Assert.Contains("Warning \"You need a canasta to go out.", s);
+        Assert.Contains("OurTeam \"Our team(465)\"", s);
+        Assert.Equal(new[] { "joker", "karo_6", "kupa_6", "sinek_11" }, Hand(s).Order());
+        Assert.Equal(108, Cards(s));
     }
 
     // Seed 47: by the person's first turn the opponents have laid seven cards of aces (five aces, a
