@@ -678,8 +678,8 @@ public partial class GameManager : MonoBehaviour
 
     /// <summary>
     /// Seat 2 goes out by laying goOutCard. A wild card or card 52 goes on the set with the most
-    /// cards, or on the first set that takes it when that one refuses, and any other card uses -1. It then discards its other card through goOutResume, and
-    /// the empty hand ends the round.
+    /// cards, or on the first set that takes it when that one refuses, and any other card uses -1.
+    /// It then discards its other card through goOutResume, and the empty hand ends the round.
     /// </summary>
     public void goOutFinishGame()
     {
