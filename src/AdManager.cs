@@ -22,11 +22,12 @@ public class AdManager : MonoBehaviour {
 
     private void Awake()
     {
-        // A second copy arriving with a new scene destroys itself; the lines after still run for
-        // this call.
+        // A second copy arriving with a new scene destroys itself and leaves the first one as the
+        // instance.
         if(FindObjectsOfType(GetType()).Length > 1)
         {
             Destroy(gameObject);
+            return;
         }
         DontDestroyOnLoad(this);
         instance = this;

@@ -19,6 +19,7 @@ public class AllCardsHolder : MonoBehaviour
         if (FindObjectsOfType(GetType()).Length > 1)
         {
             Destroy(gameObject);
+            return;
         }
         DontDestroyOnLoad(this);
         instance = this;

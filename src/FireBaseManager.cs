@@ -27,9 +27,8 @@ public class FireBaseManager : MonoBehaviour {
         // The continuation may run off the main thread, so no Unity objects should be touched
         // inside it.
         FirebaseApp.FixDependenciesAsync().ContinueWith(task => {
-            // IsCompleted is true also for a faulted task, so this does not confirm the
-            // dependencies resolved.
-            dependencyStatus = task.IsCompleted;
+            // Only a task that ran to the end and reports the dependencies available counts.
+            dependencyStatus = !task.IsFaulted && !task.IsCanceled && task.Result == DependencyStatus.Available;
             if (dependencyStatus)
             {
             }

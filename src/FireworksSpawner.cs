@@ -39,9 +39,8 @@ public class FireworksSpawner : MonoBehaviour
         GameObject tempFireWorks = Instantiate(fireworksPrefab, FindObjectOfType<Canvas>().transform);
         tempFireWorks.tag = "FireWorks";
         tempFireWorks.transform.SetAsLastSibling();
-        // The int maximum is exclusive, so the last spot in the list is never picked; this needs
-        // at least two spots.
-        int fireWorksTransform = UnityEngine.Random.Range(0, fireworksTransformList.Count - 1);
+        // The int maximum is exclusive, so any spot in the list can be picked.
+        int fireWorksTransform = UnityEngine.Random.Range(0, fireworksTransformList.Count);
         tempFireWorks.transform.localPosition = fireworksTransformList[fireWorksTransform].localPosition;
         fireworksTransformList.Remove(fireworksTransformList[fireWorksTransform]);
         int fireworksColorIndex = 0;

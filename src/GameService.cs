@@ -38,6 +38,9 @@ public class GameService : MonoBehaviour
         // recorded in PlayerPrefs; on every other platform it is always attempted.
         if (Application.platform != RuntimePlatform.WindowsEditor || (Application.platform == RuntimePlatform.WindowsEditor && PlayerPrefs.HasKey("IsPlayerSignedBefore")))
         {
+            // Hidden while the request runs; a failed sign-in shows it again.
+            signInButton.SetActive(false);
+
             Social.localUser.Authenticate((bool success) =>
             {
                 if (success)
@@ -58,11 +61,11 @@ public class GameService : MonoBehaviour
                             leaderboardButton.SetActive(true);
                     }
                 }
+                else
+                {
+                    signInButton.SetActive(true);
+                }
             });
-
-            // Runs right after the request is made, not after the callback, so the sign-in button
-            // is hidden even if authentication later fails.
-            signInButton.SetActive(false);
         }
     }
 
@@ -100,11 +103,13 @@ public class GameService : MonoBehaviour
     }
 
     /// <summary>
-    /// The sign-in button is hidden straight away below, before the result is known; on failure
-    /// nothing shows it again here.
+    /// The sign-in button is hidden straight away, before the result is known; a failed or
+    /// cancelled sign-in shows it again so the player can retry.
     /// </summary>
     public void ConnectButtonPress()
     {
+        signInButton.SetActive(false);
+
         Social.localUser.Authenticate((bool success) =>
         {
             if (success)
@@ -127,9 +132,11 @@ public class GameService : MonoBehaviour
                     leaderboardButton.SetActive(true);
                 }
             }
+            else
+            {
+                signInButton.SetActive(true);
+            }
         });
-
-        signInButton.SetActive(false);
     }
 
     public void showLeaderBoard()
@@ -149,6 +156,8 @@ public class GameService : MonoBehaviour
         PlayGamesPlatform.Instance.LoadScores("YOUR_LEADERBOARD_ID",
         LeaderboardStart.PlayerCentered, 100, LeaderboardCollection.Public, LeaderboardTimeSpan.AllTime, (data) =>
         {
+            // A player who has never posted a score, or a failed load, keeps the local total.
+            if (data.PlayerScore == null) return;
             // The same score string goes to the stored total, the on-screen text and the saved
             // preferences, so all three stay in step.
             GameManager.instance.totalCoinOfPlayer = data.PlayerScore.value.ToString();

@@ -685,8 +685,7 @@ public class TutorialManager : MonoBehaviour
 
                 discardBoolean = false;
 
-                // Steps 17 and 18 both record these indices, and step 20 restores them. A second
-                // recording after the raise in 17 would capture the raised positions.
+                // These indices are recorded here, before the raise, and step 20 restores them.
                 siblingIndexDiscard = GameManager.instance.thrownCardImgParent.transform.GetSiblingIndex();
 
                 Transform pullCardFromThrowCardsGo = FindObjectOfType<PullCardFromThrownCards>().transform;
@@ -710,10 +709,7 @@ public class TutorialManager : MonoBehaviour
 
                 discardBoolean = false;
 
-                siblingIndexDiscard = GameManager.instance.thrownCardImgParent.transform.GetSiblingIndex();
-
                 Transform pullCardFromThrowCardsGo_1 = FindObjectOfType<PullCardFromThrownCards>().transform;
-                siblingIndexPullCardFromThrown = pullCardFromThrowCardsGo_1.GetSiblingIndex();
 
                 GameManager.instance.thrownCardImgParent.transform.SetAsLastSibling();
                 pullCardFromThrowCardsGo_1.SetAsLastSibling();
@@ -733,10 +729,9 @@ public class TutorialManager : MonoBehaviour
                 WriteText(4);
 
                 Transform pullCardFromThrownCards_1 = FindObjectOfType<PullCardFromThrownCards>().transform;
-                // Each object is given the other one's saved index, so the pair ends up swapped
-                // relative to how they were recorded.
-                pullCardFromThrownCards_1.SetSiblingIndex(siblingIndexDiscard);
-                GameManager.instance.thrownCardImgParent.transform.SetSiblingIndex(siblingIndexPullCardFromThrown);
+                // Each object is given back its own index saved in step 17.
+                pullCardFromThrownCards_1.SetSiblingIndex(siblingIndexPullCardFromThrown);
+                GameManager.instance.thrownCardImgParent.transform.SetSiblingIndex(siblingIndexDiscard);
 
                 SetNextBtnText(18);                
 

@@ -35,6 +35,8 @@ public class GameStartTests
         Assert.DoesNotContain("  Skip\n", s[1]);
         Assert.DoesNotContain("TutorialArrow", s[1]); Assert.DoesNotContain("TutorialHand", s[1]);
         Assert.Equal(11, Hand(s[1]).Length);
+        // The discard slot and the pile, raised for the discard steps, are back in their places.
+        Assert.Contains("  MiddleFade [fade] a=0\n  Discard [discard_slot] a=0\n  DiscardPile\n", s[1]);
         Assert.Contains("i\tTutorial\t1", File.ReadAllText(prefs));
         Assert.Contains("[analytics] tutorial_finished", e);
     }
@@ -70,5 +72,24 @@ public class GameStartTests
         Assert.Contains("OurTeam \"Our team(0)\"", s);
         Assert.Contains("Opponents \"Opponents(0)\"", s);
         Assert.Contains("OpenCounter \"0/50\"", s);
+    }
+}
+
+// The holder of the card faces, kept across scenes: a second copy in a later scene is watched
+// in-process, as the host loads one scene.
+[Collection("statics")]
+public class CardsHolderTests
+{
+    [Fact]
+    public void SecondHolder_DestroysItself_AndTheFirstStaysTheInstance()
+    {
+        var first = new UnityEngine.GameObject("Managers").AddComponent<AllCardsHolder>();
+        var second = new UnityEngine.GameObject("Managers").AddComponent<AllCardsHolder>();
+        try
+        {
+            UnityEngine.Engine.Run(0.1f);
+            Assert.True(AllCardsHolder.instance == first);
+        }
+        finally { UnityEngine.Object.DestroyImmediate(first.gameObject); UnityEngine.Object.DestroyImmediate(second.gameObject); AllCardsHolder.instance = null; }
     }
 }

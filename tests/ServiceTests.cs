@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 using Xunit;
 using static HostRun;
@@ -88,5 +89,68 @@ public class PulsingArrowTests
             Assert.Equal(0.85f, g.transform.localScale.y, 2);
         }
         finally { DG.Tweening.DOTween.Kill(g.transform); Object.DestroyImmediate(g); DG.Tweening.DOTween.defaultEaseType = ease; }
+    }
+}
+
+// The host's sign-in always succeeds and it loads one scene, so a refused sign-in and a second
+// ads manager are watched in-process.
+[Collection("statics")]
+public class SignInAndAdsManagerTests
+{
+    // A player who cancels the sign-in.
+    class Refused : ISocialPlatform, ILocalUser
+    {
+        public ILocalUser localUser => this;
+        public bool authenticated => false;
+        public string userName => "";
+        public void Authenticate(System.Action<bool> callback) => callback(false);
+        public void ReportScore(long score, string board, System.Action<bool> callback) => callback(false);
+    }
+
+    static void WithRefusedSignIn(System.Action<GameService> act)
+    {
+        var gs = new GameObject("Managers").AddComponent<GameService>();
+        (gs.signInButton, gs.leaderboardButton) = (new GameObject("SignIn"), new GameObject("Leaderboard"));
+        Social.Active = new Refused();
+        try { act(gs); }
+        finally
+        {
+            Social.Active = GooglePlayGames.PlayGamesPlatform.Instance;
+            foreach (var o in new[] { gs.signInButton, gs.leaderboardButton, gs.gameObject }) Object.DestroyImmediate(o);
+        }
+    }
+
+    [Fact]
+    public void SignInAfterSplashFails_ShowsTheSignInButton()
+    {
+        WithRefusedSignIn(gs =>
+        {
+            gs.InitAfterSplash();
+            Assert.True(gs.signInButton.activeSelf);
+            Assert.False(gs.leaderboardButton.activeSelf);
+        });
+    }
+
+    [Fact]
+    public void SignInPressFails_ShowsTheSignInButtonAgain()
+    {
+        WithRefusedSignIn(gs =>
+        {
+            gs.ConnectButtonPress();
+            Assert.True(gs.signInButton.activeSelf);
+        });
+    }
+
+    [Fact]
+    public void SecondAdManager_DestroysItself_AndTheFirstStaysTheInstance()
+    {
+        var first = new GameObject("Managers").AddComponent<AdManager>();
+        var second = new GameObject("Managers").AddComponent<AdManager>();
+        try
+        {
+            Engine.Run(0.1f);
+            Assert.True(AdManager.instance == first);
+        }
+        finally { Object.DestroyImmediate(first.gameObject); Object.DestroyImmediate(second.gameObject); AdManager.instance = null; }
     }
 }
