@@ -29,9 +29,8 @@ public class Fireworks : MonoBehaviour
                 FireworksSpawner.instance.fireworksTransformList.Add(item.transform);
             }
         }
-        // Restarts one frame early: with 10 sprites frames 0–8 are shown, and the last one never
-        // is.
-        if (i == animationSprites.Length - 1 && gameObject.transform.GetSiblingIndex() == 0)
+        // Restarts once the last frame has been shown: with 10 sprites frames 0–9 are shown.
+        if (i == animationSprites.Length && gameObject.transform.GetSiblingIndex() == 0)
         {
             i = 0;
             int rand = 0;
@@ -44,7 +43,7 @@ public class Fireworks : MonoBehaviour
             // Removes the spot just used so the next move picks another one.
             FireworksSpawner.instance.fireworksTransformList.Remove(FireworksSpawner.instance.fireworksTransformList[rand]);
         }
-        else if (i == animationSprites.Length - 1)
+        else if (i == animationSprites.Length)
         {
             i = 0;
         }

@@ -489,8 +489,7 @@ public class GameAI
                 }
             }
         }
-        // Second round: leftover jokers go onto 3-card groups. highestPoint is compared to a card
-        // value but stores a card id, so later comparisons mix the two.
+        // Second round: leftover jokers go onto the 3-card group with the highest card value.
         if (zeroCount > 0 && playerID != 0)
         {
             for (int m = zeroCount; m >= 1; m--)
@@ -505,7 +504,7 @@ public class GameAI
                         //normal colour set
                         if (color_pairs[i].Count == 3 && zeroCount > 0 && gtv(color_pairs[i][1]) > highestPoint)
                         {
-                            highestPoint = color_pairs[i][0];
+                            highestPoint = gtv(color_pairs[i][1]);
                             selectedIndex = i;
                             selectedMode = 9;
                         }

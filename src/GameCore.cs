@@ -89,9 +89,8 @@ public class GameCore
         {
             playersTotalPoints[i] = 0;
         }
-        // Clears rows 1 to MAX_HAND_NUMBER - 1 only, so with MAX_HAND_NUMBER 7 the row for hand 7
-        // keeps its old values.
-        for (int i = 1; i < MAX_HAND_NUMBER; i++)
+        // Clears rows 1 to MAX_HAND_NUMBER, one for each hand of the game.
+        for (int i = 1; i <= MAX_HAND_NUMBER; i++)
         {
             for (int j = 0; j < 4; j++)
             {

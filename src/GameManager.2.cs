@@ -967,7 +967,7 @@ public partial class GameManager : MonoBehaviour
 				selectedCardStack.Remove(selectedCardStack[0]);
 				int cardPoint = RulesOfCanasta.instance.FindCardPoint(cardNum);
 				totalPointsBeforeOpenHandFunc -= cardPoint;
-				totalScoreText.text = (cardPoint + GameCore.totalPointsThisTurn).ToString() + "/" + pointNeedToOpen.ToString();
+				totalScoreText.text = (totalPointsBeforeOpenHandFunc + GameCore.totalPointsThisTurn).ToString() + "/" + pointNeedToOpen.ToString();
 			}
 			else
 			{

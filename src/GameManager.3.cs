@@ -210,11 +210,10 @@ public partial class GameManager : MonoBehaviour
             {
                 int temp_num = selectedCardStack[j];
                 int temp_indexes = indexOfSelectedCards[j];
-                // Remove by value deletes the first equal element, which can be an earlier
-                // duplicate rather than slot j. The paired index list is handled the same way, so
-                // both lists must stay in the same order.
-                selectedCardStack.Remove(selectedCardStack[j]);
-                indexOfSelectedCards.Remove(indexOfSelectedCards[j]);
+                // Removes slot j itself from both lists, so they stay in the same order even when
+                // an earlier slot holds the same card number.
+                selectedCardStack.RemoveAt(j);
+                indexOfSelectedCards.RemoveAt(j);
 
                 selectedCardStack.Add(temp_num);
                 indexOfSelectedCards.Add(temp_indexes);
@@ -267,8 +266,7 @@ public partial class GameManager : MonoBehaviour
             }
 
             // This check runs inside the loop for each opened card before a match is found. With
-            // an empty hand and no canasta, the cards may be handed back once per non-matching
-            // pile.
+            // an empty hand and no canasta, the cards are handed back once and the search stops.
             if (upperRow.Count == 0 && middleRow.Count == 0)
             {
                 if (!RulesOfCanasta.instance.isCanastaDone)
@@ -276,6 +274,7 @@ public partial class GameManager : MonoBehaviour
                     Debug.LogWarning("MS.BIGGAMEOBJECTS.COUNT:" + ms.bigCardGameObjectList.Count);
 
                     StartCoroutine(GiveBackLastCardsToPlayer(true, false));
+                    break;
                 }
             }
         }
@@ -471,6 +470,9 @@ public partial class GameManager : MonoBehaviour
                 }
 
                 SetWarning(setWarning);
+                GameCore.totalPointsThisTurn -= scoreCounter;
+                AINameGenerator.instance.ourTeamText.text = AINameGenerator.instance.fullOurTeamText + "(" + (GameCore.totalPointsThisTurn + GameCore.redThreeBonus) + ")";
+                middleCardSetCounterThisTurn -= 1;
                 return;
             }
 

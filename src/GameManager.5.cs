@@ -314,9 +314,13 @@ public partial class GameManager : MonoBehaviour {
                     // waits 0.02s and child 4 waits 0.10s, which spreads the cards out.
                     seqAI.Append(thrownCardImgParent.transform.GetChild(a).DOMove(new Vector3(card_Img_AI_1.position.x, card_Img_AI_1.position.y, card_Img_AI_1.position.z), GameCore.playSpeedFromCornerToBot).SetDelay((a + 1) * 0.02f));
                     goListToDestroy.Add(thrownCardImgParent.transform.GetChild(a).gameObject);
+                    // The last card starts last and lands last; its arrival removes them all and
+                    // puts the pile back at its draw order.
+                    if (a == thrownCardImgParent.transform.childCount - 1)
                     seqAI.OnComplete(() =>
                     {
                         DestroyAllCornerCards(goListToDestroy);
+                        latestGoParent.SetSiblingIndex(indexOfLatestGoParent);
                     });
                     break;
 
@@ -324,9 +328,11 @@ public partial class GameManager : MonoBehaviour {
                     Sequence seqAI2 = DOTween.Sequence();
                     seqAI2.Append(thrownCardImgParent.transform.GetChild(a).DOMove(new Vector3(card_Img_AI_2.position.x, card_Img_AI_2.position.y, card_Img_AI_2.position.z), GameCore.playSpeedFromCornerToBot).SetDelay((a+1) * 0.02f));
                     goListToDestroy.Add(thrownCardImgParent.transform.GetChild(a).gameObject);
+                    if (a == thrownCardImgParent.transform.childCount - 1)
                     seqAI2.OnComplete(() =>
                     {
                         DestroyAllCornerCards(goListToDestroy);
+                        latestGoParent.SetSiblingIndex(indexOfLatestGoParent);
                     });
                     break;
 
@@ -334,9 +340,11 @@ public partial class GameManager : MonoBehaviour {
                     Sequence seqAI3 = DOTween.Sequence();
                     seqAI3.Append(thrownCardImgParent.transform.GetChild(a).DOMove(new Vector3(card_Img_AI_3.position.x, card_Img_AI_3.position.y, card_Img_AI_3.position.z), GameCore.playSpeedFromCornerToBot).SetDelay((a + 1) * 0.02f));
                     goListToDestroy.Add(thrownCardImgParent.transform.GetChild(a).gameObject);
+                    if (a == thrownCardImgParent.transform.childCount - 1)
                     seqAI3.OnComplete(() =>
                     {
                         DestroyAllCornerCards(goListToDestroy);
+                        latestGoParent.SetSiblingIndex(indexOfLatestGoParent);
                     });
                     break;
 

@@ -525,7 +525,7 @@ public partial class GameManager : MonoBehaviour
             int point = 0;
             for (int i = 0; i < tempOpenedCardnumbers.Count; i++)
             {
-                point += RulesOfCanasta.instance.FindCardPoint(tempOpenedCardnumbers[i]);
+                point = RulesOfCanasta.instance.FindCardPoint(tempOpenedCardnumbers[i]);
                 Debug.Log("GameCore.totalPointsThisTurn-temp->>" +
                           (GameCore.totalPointsThisTurn - point).ToString());
                 if ((GameCore.totalPointsThisTurn - point) < pointNeedToOpen)
@@ -565,7 +565,7 @@ public partial class GameManager : MonoBehaviour
                         GameCore.middleCardSetList[i].cardNumbers.RemoveAt(
                             GameCore.middleCardSetList[i].cardNumbers.Count - 1);
                         GameCore.middleCardSetList[i].bigCardGameObjectList.Remove(
-                            middleSmallCardObjects[i][middleSmallCardObjects[i].Count - (1)]);
+                            middleSmallCardObjects[i][j]);
                         // Objects are collected here and removed after the scan, so the inner
                         // loop's Count does not change while iterating.
                         middleSmallCardsToDeleteIndexHolder.Add(i);
@@ -614,11 +614,11 @@ public partial class GameManager : MonoBehaviour
         {
             // Index -1 marks a card taken from the discard pile. It goes back onto droppedCardList
             // and the drop table, not into the hand.
-            if (tempOpenedCardIndexs.Count >= (i + 1) && tempOpenedCardIndexs[i] == -1)
+            if (tempOpenedCardIndexs.Count >= (i - counter + 1) && tempOpenedCardIndexs[i - counter] == -1)
             {
                 foreach (Transform childTransform in openedCards.transform)
                 {
-                    if (childTransform.GetComponent<CardNumberHolder>().numberOfCard == tempOpenedCardnumbers[i])
+                    if (childTransform.GetComponent<CardNumberHolder>().numberOfCard == tempOpenedCardnumbers[i - counter])
                     {
                         // The object is destroyed only after its fade ends.
                         childTransform.GetComponent<Image>().DOFade(0, .4f).OnComplete(() =>
@@ -629,9 +629,9 @@ public partial class GameManager : MonoBehaviour
                 }
 
                 droppedCardList.Add(droppedCard);
-                ChangeDropCardsImageOnDropTable_2(tempOpenedCardnumbers[i]);
-                tempOpenedCardnumbers.RemoveAt(i);
-                tempOpenedCardIndexs.RemoveAt(i);
+                ChangeDropCardsImageOnDropTable_2(tempOpenedCardnumbers[i - counter]);
+                tempOpenedCardnumbers.RemoveAt(i - counter);
+                tempOpenedCardIndexs.RemoveAt(i - counter);
                 counter++;
                 Debug.LogWarning("PullCardFromThrownCards.instance.indexOfThrownCardInSelectedCardStack->" +
                                  i.ToString());

@@ -174,9 +174,9 @@ public partial class GameManager : MonoBehaviour
             {
                 item.GetComponent<CardNumberHolder>().isCardAddedFromMainPlayer = false;
             }
-            // This compares against one fixed Turkish string, so the fade only runs when that
-            // exact text is shown.
-            if (instance.gameWarningText.text.Equals("Kart Atmalısınız."))
+            // The "you must discard" warning (index 20), in whichever language it was shown, fades.
+            if (instance.gameWarningText.text.Equals(LanguageManager.instance.setWarningTR[20]) || instance.gameWarningText.text.Equals(LanguageManager.instance.setWarningEng[20])
+                || instance.gameWarningText.text.Equals(LanguageManager.instance.setWarningGer[20]) || instance.gameWarningText.text.Equals(LanguageManager.instance.setWarningSpanish[20]))
             {
                 instance.parentOfWarnings.DOFade(0f, 0.3f);
                 instance.gameWarningText.DOFade(0f, 0.3f).OnComplete(() => { instance.gameWarningText.text = string.Empty; });
@@ -428,8 +428,8 @@ public partial class GameManager : MonoBehaviour
             {
                 // Counts cards with number % 13 == 0 or number 52 as wild cards. For example, 0,
                 // 13, 26 and 39 all count.
-                if (middleSmallCardObjects[i][j] != null && middleSmallCardObjects[i][j].GetComponent<CardNumberHolder>().numberOfCard % 13 == 0
-                    || middleSmallCardObjects[i][j].GetComponent<CardNumberHolder>().numberOfCard == 52)
+                if (middleSmallCardObjects[i][j] != null && (middleSmallCardObjects[i][j].GetComponent<CardNumberHolder>().numberOfCard % 13 == 0
+                    || middleSmallCardObjects[i][j].GetComponent<CardNumberHolder>().numberOfCard == 52))
                 {
                     ++count;
                 }
@@ -568,12 +568,13 @@ public partial class GameManager : MonoBehaviour
     public IEnumerator SetImageActivate(List<GameObject> row)
     {
         yield return new WaitForSeconds(0.3f);
-        // A removal here shifts the next item into slot i, so two nulls in a row leave one behind.
+        // A removal shifts the next item into slot i, so i steps back to look at it too.
         for (int i = 0; i < row.Count; i++)
         {
             if (row[i] == null)
             {
                 row.RemoveAt(i);
+                i--;
             }
         }
 

@@ -945,16 +945,15 @@ public partial class GameManager : MonoBehaviour
         }
 
         // The opening requirement for our team comes from GameCore.totalPoints against two tier
-        // thresholds. A score exactly equal to MIN_TIER_1_POINT fails both the first test (strict
-        // less-than) and the second (strict greater-than), so it falls through to tier 3; the same
-        // holds for a score equal to MIN_TIER_2_POINT.
+        // thresholds. A score exactly equal to MIN_TIER_1_POINT is in tier 2, and a score equal to
+        // MIN_TIER_2_POINT in tier 3.
         if (GameCore.totalPoints < FindObjectOfType<RulesOfCanasta>().MIN_TIER_1_POINT) {
 
             pointNeedToOpen = FindObjectOfType<RulesOfCanasta>().MIN_OPEN_HAND_TIER_1;
 
         }
 
-        else if (GameCore.totalPoints > FindObjectOfType<RulesOfCanasta>().MIN_TIER_1_POINT && GameCore.totalPoints < FindObjectOfType<RulesOfCanasta>().MIN_TIER_2_POINT)
+        else if (GameCore.totalPoints >= FindObjectOfType<RulesOfCanasta>().MIN_TIER_1_POINT && GameCore.totalPoints < FindObjectOfType<RulesOfCanasta>().MIN_TIER_2_POINT)
 
         {
 
@@ -968,8 +967,7 @@ public partial class GameManager : MonoBehaviour
 
         }
 
-        // The same three-tier choice for the opponents, taken from GameCore.AITotalPoints. A score
-        // exactly on a threshold also lands in tier 3 here.
+        // The same three-tier choice for the opponents, taken from GameCore.AITotalPoints.
         if (GameCore.AITotalPoints < FindObjectOfType<RulesOfCanasta>().MIN_TIER_1_POINT)
 
         {
@@ -978,7 +976,7 @@ public partial class GameManager : MonoBehaviour
 
         }
 
-        else if (GameCore.AITotalPoints > FindObjectOfType<RulesOfCanasta>().MIN_TIER_1_POINT && GameCore.AITotalPoints < FindObjectOfType<RulesOfCanasta>().MIN_TIER_2_POINT)
+        else if (GameCore.AITotalPoints >= FindObjectOfType<RulesOfCanasta>().MIN_TIER_1_POINT && GameCore.AITotalPoints < FindObjectOfType<RulesOfCanasta>().MIN_TIER_2_POINT)
 
         {
 

@@ -76,13 +76,13 @@ public class GamePlayHelper
                 if (getNumberEqual(_cardList[i + 1], _cardList[i], 0) && getNumberEqual(_cardList[i + 2], _cardList[i], 0) && getNumberEqual(_cardList[i + 2], _cardList[i + 1], 0))
                 {
 
-                    // The first non-52 card of the triple sets the rank that any further cards
-                    // must match.
+                    // The first natural card of the triple (neither 52 nor a multiple of 13) sets
+                    // the rank that any further cards must match.
                     int cs = 0;     // card suit
                     int ceq = 0;     // card equal
                     for (int k = i; k < i + 3; k++)
                     {
-                        if (_cardList[k] != 52)
+                        if (_cardList[k] != 52 && _cardList[k] % 13 != 0)
                         {
                             cs = _cardList[k];
                             ceq = k - i;
@@ -627,12 +627,12 @@ public class GamePlayHelper
         {
             MiddleCardSet _ms = currentSet[i];
             // perID == -1 lets the first set that accepts a wild be chosen even with 7 or more
-            // cards, so a larger set wins only if it holds under 7.
+            // cards; such a set counts as 0, so any later set under 7 still wins over it.
             if ((_ms.cardNumbers.Count > maxNumOfCards && _ms.cardNumbers.Count < 7) || perID == -1)
             {
                 if (GameAI.canAddJokerOr2(_ms.cardNumbers))
                 {
-                    maxNumOfCards = _ms.cardNumbers.Count;
+                    maxNumOfCards = _ms.cardNumbers.Count < 7 ? _ms.cardNumbers.Count : 0;
                     perID = i;
                 }
 

@@ -260,9 +260,11 @@ public class PullCardFromDeckScript : MonoBehaviour
             GameLogic.playerCards[0, indexToAdd] = _tempCard.cardNum;
 
             // Keeps playerCardList indexed the same way as the table: the entry at indexToAdd is
-            // overwritten or appended.
+            // overwritten or appended, growing the list up to that slot first.
             if (indexToAdd > GameManager.instance.playerCardList.Count)
             {
+                while (GameManager.instance.playerCardList.Count < indexToAdd)
+                    GameManager.instance.playerCardList.Add(new Card(_tempCard.cardNum));
                 GameManager.instance.playerCardList.Add(_tempCard);
                 tempGo = new GameObject("Card_" + indexToAdd.ToString());               
                 GameManager.instance.playerCardList[indexToAdd] = _tempCard;
@@ -338,7 +340,7 @@ public class PullCardFromDeckScript : MonoBehaviour
 
             Debug.LogWarning("tempGoDragComponent.cardBeingDrag:" + tempGo.name + "");
 
-            transform.rotation = new Quaternion(0f, 0f, 0f, 0f);
+            transform.rotation = Quaternion.identity;
             tempGo.GetComponent<Image>().DOFade(1f, 0.1f);
 
             GameManager.instance.WritePunishmentPoints();

@@ -113,11 +113,12 @@ public class PullCardFromThrownCards : MonoBehaviour, IPointerDownHandler, IPoin
 
         GameManager.instance.draggingCard = tempGo;
 
-        // The top child is looked up again when the fade ends, so if another child was added
-        // during the 0.6s fade, that newer child is destroyed instead.
-        GameManager.instance.thrownCardImgParent.transform.GetChild(GameManager.instance.thrownCardImgParent.transform.childCount - 1).gameObject.GetComponent<Image>().DOFade(0f, .6f).OnComplete(() =>
+        // The top child is kept, so the card that fades is the one destroyed even if another
+        // card is thrown during the 0.6s fade.
+        GameObject fadedCard = GameManager.instance.thrownCardImgParent.transform.GetChild(GameManager.instance.thrownCardImgParent.transform.childCount - 1).gameObject;
+        fadedCard.GetComponent<Image>().DOFade(0f, .6f).OnComplete(() =>
         {
-            Destroy(GameManager.instance.thrownCardImgParent.transform.GetChild(GameManager.instance.thrownCardImgParent.transform.childCount - 1).gameObject);
+            Destroy(fadedCard);
         });
         GameManager.instance.WritePunishmentPoints();
 

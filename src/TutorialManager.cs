@@ -685,7 +685,8 @@ public class TutorialManager : MonoBehaviour
 
                 discardBoolean = false;
 
-                // These indices are recorded here, before the raise, and step 20 restores them.
+                // These indices are recorded here, before the raise; step 18 records them again
+                // once it has put both back, and step 20 restores them.
                 siblingIndexDiscard = GameManager.instance.thrownCardImgParent.transform.GetSiblingIndex();
 
                 Transform pullCardFromThrowCardsGo = FindObjectOfType<PullCardFromThrownCards>().transform;
@@ -709,7 +710,14 @@ public class TutorialManager : MonoBehaviour
 
                 discardBoolean = false;
 
+                // Step 17 raised both; each goes back to its place first, so what is recorded
+                // again here is the scene's own order.
+                FindObjectOfType<PullCardFromThrownCards>().transform.SetSiblingIndex(siblingIndexPullCardFromThrown);
+                GameManager.instance.thrownCardImgParent.transform.SetSiblingIndex(siblingIndexDiscard);
+                siblingIndexDiscard = GameManager.instance.thrownCardImgParent.transform.GetSiblingIndex();
+
                 Transform pullCardFromThrowCardsGo_1 = FindObjectOfType<PullCardFromThrownCards>().transform;
+                siblingIndexPullCardFromThrown = pullCardFromThrowCardsGo_1.GetSiblingIndex();
 
                 GameManager.instance.thrownCardImgParent.transform.SetAsLastSibling();
                 pullCardFromThrowCardsGo_1.SetAsLastSibling();

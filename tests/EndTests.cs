@@ -71,15 +71,15 @@ public class EndTests
     [Fact]
     public void PartnerMayNotGoOut_DiscardsACardOfItsOwn()
     {
-        // Seed 93: at the person's sixth turn the partner asks with two cards; after "No" it throws one of them and keeps the other.
-        var s = Shows(Run("click Skip\nwait 15\n" + Times(Turn, 5) + "click GoOutNo\nwait 6\nshow", 93).Out)[0];
+        // Seed 93: at the person's eleventh turn the partner asks with two cards; after "No" it throws one of them and keeps the other.
+        var s = Shows(Run("click Skip\nwait 15\n" + Times(Turn, 10) + "click GoOutNo\nwait 6\nshow", 93).Out)[0];
         Assert.Equal(108, Cards(s));
         Assert.Contains("Bot2Count \"1\"", s);
     }
 
     [Theory]
-    [InlineData(2, "You won!\"\n    Cup [cup_win]", "3980", "3245", 4, "won score=3980", "35", "550")]
-    [InlineData(9, "You lost.\"\n    Cup [cup_lose]", "2670", "5055", 0, "lose score=2670", "185", "755")]
+    [InlineData(2, "You won!\"\n    Cup [cup_win]", "3980", "3545", 4, "won score=3980", "120", "895")]
+    [InlineData(9, "You lost.\"\n    Cup [cup_lose]", "2670", "5355", 0, "lose score=2670", "185", "755")]
     public void EndOfGame_AfterTheGameLengthOr5000_Result_Fireworks_ThenNewGame(int seed, string result, string ours, string theirs, int fireworks, string analytics, string firstOurs, string firstTheirs)
     {
         var prefs = LaterPrefs();

@@ -69,8 +69,8 @@ public class ScoringTests
     [Fact]
     public void PartnerGoesOut_OurTeamGetsTheBonus_CardsLeftCountAgainst_CoinsTimesOneAndAHalf()
     {
-        // Seed 93: at the person's sixth turn the partner asks to go out.
-        var s = Shows(Run("click Skip\nwait 15\n" + Times(Turn, 5) + "show\nclick GoOutYes\nwait 5\nshow", 93).Out);
+        // Seed 93: at the person's eleventh turn the partner asks to go out.
+        var s = Shows(Run("click Skip\nwait 15\n" + Times(Turn, 10) + "show\nclick GoOutYes\nwait 5\nshow", 93).Out);
         Assert.Contains("GoOutQuestion", s[0]);
         int ours = Int(s[1], "OurScores \"");
         // Our points + 100 - our hand: the partner melds one card and throws the other, its hand is empty.
@@ -143,13 +143,13 @@ public class ScoringTests
         Assert.Contains("Opponents \"Opponents(510)\"", s);
     }
 
-    // Seed 5: six hands, the person throwing back each drawn card and letting the partner go out;
-    // a new hand after each end (game length 7). Our total passes 1500 in the fifth.
+    // Seed 24: six hands, the person throwing back each drawn card and letting the partner go out;
+    // a new hand after each end (game length 7). Our total passes 1500 in the sixth.
     static readonly Lazy<string[]> Game = new(() =>
     {
         var prefs = NewPrefs();
         File.WriteAllText(prefs, "i\tGameLenght\t7\n");
-        return Shows(Run("click Skip\nwait 15\n" + Times(Turn + "click GoOutYes\nwait 3\nshow\nclick NewHand\nwait 0.5\nshow\nwait 0.5\n", 70), 5, prefs).Out);
+        return Shows(Run("click Skip\nwait 15\n" + Times(Turn + "click GoOutYes\nwait 3\nshow\nclick NewHand\nwait 0.5\nshow\nwait 0.5\n", 70), 24, prefs).Out);
     });
 
     // Each scoreboard with the deal after it.
