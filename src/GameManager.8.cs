@@ -665,6 +665,7 @@ public partial class GameManager : MonoBehaviour
             if (row[i] == null)
             {
                 row.RemoveAt(i);
+                i--;
             }
         }
 
