@@ -143,13 +143,13 @@ public class ScoringTests
         Assert.Contains("Opponents \"Opponents(510)\"", s);
     }
 
-    // Seed 24: six hands, the person throwing back each drawn card and letting the partner go out;
-    // a new hand after each end (game length 7). Our total passes 1500 in the sixth.
+    // Seed 341: six hands, the person throwing back each drawn card and letting the partner go out;
+    // a new hand after each end (game length 7). Our total reaches 1500 exactly in the fifth.
     static readonly Lazy<string[]> Game = new(() =>
     {
         var prefs = NewPrefs();
         File.WriteAllText(prefs, "i\tGameLenght\t7\n");
-        return Shows(Run("click Skip\nwait 15\n" + Times(Turn + "click GoOutYes\nwait 3\nshow\nclick NewHand\nwait 0.5\nshow\nwait 0.5\n", 70), 24, prefs).Out);
+        return Shows(Run("click Skip\nwait 15\n" + Times(Turn + "click GoOutYes\nwait 3\nshow\nclick NewHand\nwait 0.5\nshow\nwait 0.5\n", 70), 341, prefs).Out);
     });
 
     // Each scoreboard with the deal after it.
@@ -160,6 +160,7 @@ public class ScoringTests
     {
         var needs = Hands().Select(h => (total: Int(h.End, "OurTotal \""), need: Int(h.Deal, "OpenCounter \"0/"))).ToList();
         Assert.All(needs, n => Assert.Equal(n.total < 1500 ? 50 : n.total < 3000 ? 90 : 120, n.need));
+        Assert.Contains(needs, n => n.total == 1500); // on the threshold: the second tier
         Assert.Equal(new[] { 50, 90 }, needs.Select(n => n.need).Distinct());
     }
 
