@@ -11,8 +11,8 @@ public partial class GameManager : MonoBehaviour
 {
 	void SortCards()
 	{
-		int a = playerCards.transform.childCount;
-		print("totalCards->" + a);
+		int cardTotal = playerCards.transform.childCount;
+		print("totalCards->" + cardTotal);
 
 		if (cardSize > 9)
 		{
@@ -22,7 +22,7 @@ public partial class GameManager : MonoBehaviour
 		{
 			distanceBetweenCards = 10;
 		}
-		Sequence seq = DOTween.Sequence();
+		DOTween.Sequence();
 
 		// The first five children always form the upper row and the rest form the middle row.
 		// Child order must match playerCardList order, because index i is used for both.
@@ -31,22 +31,22 @@ public partial class GameManager : MonoBehaviour
 			// Cards are spread around the middle of the curve. With distanceBetweenCards 10 and
 			// curve_size 100, the five upper cards land on curve indices 30, 40, 50, 60 and 70.
 			float[] p = GetCardPosition(curve_size / 2 + distanceBetweenCards * i - distanceBetweenCards * 4 / 2);
-			GameObject o = playerCards.transform.GetChild(i).gameObject;
-			o.transform.position = new Vector3(p[0], p[1], 0);
+			GameObject card = playerCards.transform.GetChild(i).gameObject;
+			card.transform.position = new Vector3(p[0], p[1], 0);
 			// Rotate adds to the card's current rotation instead of replacing it, so this relies
 			// on freshly built cards that have no rotation yet.
-			o.transform.Rotate(new Vector3(0, 0, p[2]));
-			upperRow.Add(o);
+			card.transform.Rotate(new Vector3(0, 0, p[2]));
+			upperRow.Add(card);
 			playerCardList[i].lineOfCard = 0;
 		}
 
-		for (int i = 5; i < a; i++)
+		for (int i = 5; i < cardTotal; i++)
 		{
 			float[] p = GetCardPosition(curve_size / 2 + distanceBetweenCards * (i - 5) - distanceBetweenCards * 4 / 2);
-			GameObject o = playerCards.transform.GetChild(i).gameObject;
-			o.transform.position = new Vector3(p[0], p[1] - heightVariable, 0);
-			o.transform.Rotate(new Vector3(0, 0, p[2]));
-			middleRow.Add(o);
+			GameObject card = playerCards.transform.GetChild(i).gameObject;
+			card.transform.position = new Vector3(p[0], p[1] - heightVariable, 0);
+			card.transform.Rotate(new Vector3(0, 0, p[2]));
+			middleRow.Add(card);
 			playerCardList[i].lineOfCard = 1;
 		}
 	}
@@ -70,8 +70,8 @@ public partial class GameManager : MonoBehaviour
 		droppedCardList.Add(topCard);
 
 		MarkCardsForDye(dropCard);
-		CardNumberHolder num = dropCard.AddComponent<CardNumberHolder>();
-		num.numberOfCard = cardNum;
+		CardNumberHolder numberHolder = dropCard.AddComponent<CardNumberHolder>();
+		numberHolder.numberOfCard = cardNum;
 
 		// This loop does not break, so if several sprites share the name the last one wins.
 		foreach (Sprite cardImg in AllCardsHolder.instance.cards_spriteSheet)
@@ -103,17 +103,13 @@ public partial class GameManager : MonoBehaviour
 	{
 		for (int i = 0; i < cardCount; i++)
 		{
-			Card Card1 = new Card(GameLogic.playerCards[0, i]);
-			playerCardList.Add(Card1);
+			playerCardList.Add(new Card(GameLogic.playerCards[0, i]));
 
-			Card Card2 = new Card(GameLogic.playerCards[1, i]);
-			AI_1_CardList.Add(Card2);
+			AI_1_CardList.Add(new Card(GameLogic.playerCards[1, i]));
 
-			Card Card3 = new Card(GameLogic.playerCards[2, i]);
-			AI_2_CardList.Add(Card3);
+			AI_2_CardList.Add(new Card(GameLogic.playerCards[2, i]));
 
-			Card Card4 = new Card(GameLogic.playerCards[3, i]);
-			AI_3_CardList.Add(Card4);
+			AI_3_CardList.Add(new Card(GameLogic.playerCards[3, i]));
 		}
 	}
 
