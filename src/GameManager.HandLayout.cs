@@ -130,30 +130,30 @@ public partial class GameManager : MonoBehaviour
 					temp.transform.position = GameObject.Find("AnchorPanel").transform.position;
 					temp.transform.SetParent(FindObjectOfType<Canvas>().gameObject.transform, false);
 				}
-				GameObject b = new GameObject("Card_" + i.ToString());
-				b.tag = "PlayerCard";
+				GameObject cardObject = new GameObject("Card_" + i.ToString());
+				cardObject.tag = "PlayerCard";
 				Debug.Log("Card_" + i.ToString() + " card num:" + GameLogic.playerCards[0, i]);
-				Image im = b.AddComponent<Image>();
+				Image im = cardObject.AddComponent<Image>();
 				im.color = new Color(1f, 1f, 1f, 0f);
-				Button button = b.AddComponent<Button>();
+				Button button = cardObject.AddComponent<Button>();
 				button.onClick.RemoveAllListeners();
 				button.onClick.AddListener(() =>
 				{
 					SelectCardToStack();
 				});
-				MarkCardsForDye(b);
-				MarkForIsCard(b);
+				MarkCardsForDye(cardObject);
+				MarkForIsCard(cardObject);
 
 				foreach (Sprite cardImg in AllCardsHolder.instance.cards_spriteSheet)
 				{
 					if (cardImg.name == playerCardList[i].cardFileName)
 					{
-						b.GetComponent<Image>().sprite = cardImg;
+						cardObject.GetComponent<Image>().sprite = cardImg;
 						break;
 					}
 				}
-				b.GetComponent<Image>().SetNativeSize();
-				b.transform.SetParent(temp.transform, false);
+				cardObject.GetComponent<Image>().SetNativeSize();
+				cardObject.transform.SetParent(temp.transform, false);
 				im.DOFade(1, 0.5f);
 			}
 		}
@@ -167,8 +167,7 @@ public partial class GameManager : MonoBehaviour
 	private void CreateElipsLine()
 	{
 		int b = Screen.width / 2;
-		float a;
-		a = heightOfReferanceImg * 0.55f * scaleX;
+		float a = heightOfReferanceImg * 0.55f * scaleX;
 		Debug.Log("rB:" + a.ToString());
 
 		Debug.Log("ra:" + b.ToString());
@@ -201,17 +200,15 @@ public partial class GameManager : MonoBehaviour
 		float x = curve_points_x[_order];
 		float y = curve_points_y[_order];
 
-		float r = 0;
+		float angle = 0;
 
 		if (_order > 0)
 		{
-			r = Mathf.Atan2(curve_points_y[_order] - curve_points_y[_order - 1], curve_points_x[_order] - curve_points_x[_order - 1]);
-			r = r * 180 / Mathf.PI;
+			angle = Mathf.Atan2(curve_points_y[_order] - curve_points_y[_order - 1], curve_points_x[_order] - curve_points_x[_order - 1]);
+			angle = angle * 180 / Mathf.PI;
 		}
 
-		float[] vars = { x, y, r };
-
-		return vars;
+		return new float[] { x, y, angle };
 	}
 
 	public void GetCurrentCardsPositionAndRotation(GameObject currentCard)
@@ -488,8 +485,8 @@ public partial class GameManager : MonoBehaviour
 	{
 		string[] numString = currentCard.name.Split('_');
 		
-		int num = int.Parse(numString[1]);
-		playerCardList[num].lineOfCard = selectedLine;
+		int cardIndex = int.Parse(numString[1]);
+		playerCardList[cardIndex].lineOfCard = selectedLine;
 	}
 
     #region UI_BUTTON_FUNCS
@@ -615,16 +612,16 @@ public partial class GameManager : MonoBehaviour
 	/// </summary>
 	public void MarkCardsForDye(GameObject item)
 	{
-		GameObject b = new GameObject("SetImage");
-		b.AddComponent<Image>();
-		Image setImg = b.GetComponent<Image>();
+		GameObject setImageObject = new GameObject("SetImage");
+		setImageObject.AddComponent<Image>();
+		Image setImg = setImageObject.GetComponent<Image>();
 
 		setImg.sprite = setSprite;
 		setImg.color = new Color(Color.blue.r, Color.blue.g, Color.blue.b, 0);
 		setImg.SetNativeSize();
 		setImg.raycastTarget = false;
 
-		b.transform.SetParent(item.transform, false);
+		setImageObject.transform.SetParent(item.transform, false);
 	}
 
 	/// <summary>
@@ -635,17 +632,17 @@ public partial class GameManager : MonoBehaviour
 		int searchIndex = FindIndexOnThePlayerCardList(item.name);
 		int cardNum = playerCardList[searchIndex].cardNum;
 
-		GameObject b = new GameObject("IsleImg");
-		b.AddComponent<Image>();
-		Image isleImg = b.GetComponent<Image>();
+		GameObject isleImageObject = new GameObject("IsleImg");
+		isleImageObject.AddComponent<Image>();
+		Image isleImg = isleImageObject.GetComponent<Image>();
 		isleImg.raycastTarget = false;
 
 		isleImg.sprite = islerCardIcon;
 		isleImg.SetNativeSize();
 		isleImg.raycastTarget = false;
 
-		b.transform.SetParent(item.transform, false);
-		b.transform.SetAsLastSibling();
+		isleImageObject.transform.SetParent(item.transform, false);
+		isleImageObject.transform.SetAsLastSibling();
 
 		isleImg.color = new Color(1f, 1f, 1f, 0);
 
