@@ -600,8 +600,7 @@ public partial class GameManager : MonoBehaviour
 	public int FindIndexOnThePlayerCardList(string goName)
 	{
 		string[] divided = goName.Split('_');
-		int searchIndex = int.Parse(divided[1]);
-		return searchIndex;
+		return int.Parse(divided[1]);
 	}
 
 	#endregion
@@ -654,19 +653,17 @@ public partial class GameManager : MonoBehaviour
 	/// </summary>
 	public void AlignOnButtonClick(bool sortAllLines)
 	{
-		List<int> tempList = new List<int>();
-		int listSize = 0;
+		List<int> cardNumbers = new List<int>();
 		foreach (Card c in playerCardList)
 		{
 			if (c != null && c.cardNum != -1)
 			{
-				tempList.Add(c.cardNum);
-				++listSize;
+				cardNumbers.Add(c.cardNum);
 			}
 		}
 
 
-		GameAI.BotAI(tempList, 0, -1, false);
+		GameAI.BotAI(cardNumbers, 0, -1, false);
 
 		#region TEMİZLE_SAVA
 		allCards = new List<GameObject>();
@@ -711,32 +708,30 @@ public partial class GameManager : MonoBehaviour
 
 	public void AlignPairsOnButtonClick()
 	{
-		List<int> tempList = new List<int>();
-		int listSize = 0;
+		List<int> cardNumbers = new List<int>();
 		foreach (Card c in playerCardList)
 		{
 			if (c != null && c.cardNum != -1)
 			{
-				tempList.Add(c.cardNum);
-				++listSize;
+				cardNumbers.Add(c.cardNum);
 			}
 		}
 
-		tempList.Sort();
+		cardNumbers.Sort();
 
-		// Each pair is removed from tempList by its first matching value, so duplicate card
+		// Each pair is removed from cardNumbers by its first matching value, so duplicate card
 		// numbers are removed once per occurrence and only the unpaired cards remain.
-		List<List<int>> cift = GameAI.getCiftPairs(tempList);
+		List<List<int>> cift = GameAI.getCiftPairs(cardNumbers);
 
 		for (int i = 0; i < cift.Count; i++)
 		{
 			for (int j = 0; j <= 1; j++)
 			{
-				for (int k = 0; k < tempList.Count; k++)
+				for (int k = 0; k < cardNumbers.Count; k++)
 				{
-					if (tempList[k] == cift[i][j])
+					if (cardNumbers[k] == cift[i][j])
 					{
-						tempList.RemoveAt(k);
+						cardNumbers.RemoveAt(k);
 						break;
 					}
 				}
@@ -784,7 +779,7 @@ public partial class GameManager : MonoBehaviour
 
 		// index carries over from the pairs, so single cards continue filling the current line.
 		// They switch lines when a line would pass 6 cards.
-		for (int i = 0; i < tempList.Count; ++i)
+		for (int i = 0; i < cardNumbers.Count; ++i)
 		{
 			if ((index + 1 > line3_max_capacity) && currentLine != 1)
 			{
@@ -794,15 +789,15 @@ public partial class GameManager : MonoBehaviour
 
 			if (currentLine == 0)
 			{
-				line1.Add(tempList[i]);
+				line1.Add(cardNumbers[i]);
 			}
 			else if (currentLine == 1)
 			{
-				line2.Add(tempList[i]);
+				line2.Add(cardNumbers[i]);
 			}
 			else
 			{
-				line3.Add(tempList[i]);
+				line3.Add(cardNumbers[i]);
 			}
 			++index;
 		}
@@ -881,10 +876,8 @@ public partial class GameManager : MonoBehaviour
 			}
 		}
 		// A null result is logged here so a missing card number can be traced.
-		GameObject a = null;
-
 		Debug.Log(search_card.ToString() + " null geldi.");
-		return a;
+		return null;
 	}
 
 	/// <summary>
