@@ -632,7 +632,7 @@ public partial class GameManager : MonoBehaviour
 
         // All three tag searches run before any Destroy call. Destroy is deferred to the end of
         // the frame, so these objects still exist for the rest of this method.
-        GameObject[] deletedGos = GameObject.FindGameObjectsWithTag("AnimationCards");
+        GameObject[] animationCards = GameObject.FindGameObjectsWithTag("AnimationCards");
 
         GameObject[] willBeDeleted = GameObject.FindGameObjectsWithTag("WillBeDeleted");
 
@@ -640,7 +640,7 @@ public partial class GameManager : MonoBehaviour
 
         foreach (GameObject gObj in willBeDeleted) { Destroy(gObj); }
 
-        foreach (GameObject gObj in deletedGos) { Destroy(gObj); }
+        foreach (GameObject gObj in animationCards) { Destroy(gObj); }
 
         foreach (GameObject gObj in cardDrops) { Destroy(gObj); }
 
@@ -1315,7 +1315,7 @@ public partial class GameManager : MonoBehaviour
 
         // Counts null entries across both rows. A non-zero count is the only trigger for removal
         // and re-sorting.
-        int ok = 0;
+        int nullCount = 0;
 
         for (int i = 0; i < upperRow.Count; i++)
 
@@ -1325,7 +1325,7 @@ public partial class GameManager : MonoBehaviour
 
             {
 
-                ok++;
+                nullCount++;
 
             }
 
@@ -1341,7 +1341,7 @@ public partial class GameManager : MonoBehaviour
 
             {
 
-                ok++;
+                nullCount++;
 
             }
 
@@ -1349,7 +1349,7 @@ public partial class GameManager : MonoBehaviour
 
 
 
-        if (ok > 0)
+        if (nullCount > 0)
 
         {
 
