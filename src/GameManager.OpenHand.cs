@@ -169,17 +169,17 @@ public partial class GameManager : MonoBehaviour
             }
         }
 
-        bool condition_3 = false;
+        bool isOpeningAllowed = false;
 
-        // Both branches set condition_3 to true, so the recount block guarded by !condition_3
-        // further down never runs with this value.
+        // Both branches set isOpeningAllowed to true, so the recount block guarded by
+        // !isOpeningAllowed further down never runs with this value.
         if (!GameCore.playerData_didOpenned[0] || GameCore.playerData_didOpenned[2])
         {
-            condition_3 = true;
+            isOpeningAllowed = true;
         }
         else
         {
-            condition_3 = true;
+            isOpeningAllowed = true;
         }
 
         // Rotate wild cards from the front to the back while the stack holds a natural card, so
@@ -187,15 +187,15 @@ public partial class GameManager : MonoBehaviour
         // would loop forever, because every rotation puts another wild card at the front.
         while ((selectedCardStack[0] % 13 == 0 || selectedCardStack[0] == 52) && isStackContainsNaturalCard)
         {
-            int temp_num = selectedCardStack[0];
-            int temp_indexes = indexOfSelectedCards[0];
+            int wildCard = selectedCardStack[0];
+            int wildCardIndex = indexOfSelectedCards[0];
             // Remove takes out the first matching value, not the index. With duplicate card
             // numbers this still removes slot 0, because slot 0 is the first match.
             selectedCardStack.Remove(selectedCardStack[0]);
             indexOfSelectedCards.Remove(indexOfSelectedCards[0]);
 
-            selectedCardStack.Add(temp_num);
-            indexOfSelectedCards.Add(temp_indexes);
+            selectedCardStack.Add(wildCard);
+            indexOfSelectedCards.Add(wildCardIndex);
         }
 
         // Single pass that moves each wild card (value % 13 == 0 or 52) to the end, keeping the
@@ -208,15 +208,15 @@ public partial class GameManager : MonoBehaviour
         {
             if (selectedCardStack[j] % 13 == 0 || selectedCardStack[j] == 52)
             {
-                int temp_num = selectedCardStack[j];
-                int temp_indexes = indexOfSelectedCards[j];
+                int wildCard = selectedCardStack[j];
+                int wildCardIndex = indexOfSelectedCards[j];
                 // Removes slot j itself from both lists, so they stay in the same order even when
                 // an earlier slot holds the same card number.
                 selectedCardStack.RemoveAt(j);
                 indexOfSelectedCards.RemoveAt(j);
 
-                selectedCardStack.Add(temp_num);
-                indexOfSelectedCards.Add(temp_indexes);
+                selectedCardStack.Add(wildCard);
+                indexOfSelectedCards.Add(wildCardIndex);
             }
         }
 
@@ -226,15 +226,15 @@ public partial class GameManager : MonoBehaviour
         middleCardSetCounterThisTurn += 1;
         Debug.LogWarning("middleCardSetCounterThisTurn->" + middleCardSetCounterThisTurn);
 
-        // num ends up as the rank (value % 13) of the last natural card in the stack. It stays 0
-        // when no natural card is present, and 0 is the rank shared by the % 13 wild values.
-        int num = 0;
+        // meldRank ends up as the rank (value % 13) of the last natural card in the stack. It
+        // stays 0 when no natural card is present, and 0 is the rank shared by the % 13 wild values.
+        int meldRank = 0;
         for (int i = 0; i < selectedCardStack.Count; i++)
         {
             if (selectedCardStack[i] != 52 &&
                 !RulesOfCanasta.instance.wildCardNumbers.Contains(selectedCardStack[i]))
             {
-                num = selectedCardStack[i] % 13;
+                meldRank = selectedCardStack[i] % 13;
             }
         }
 
@@ -250,11 +250,11 @@ public partial class GameManager : MonoBehaviour
         for (int g = 0; g < openedCardsNums.Count; g++)
         {
             Debug.LogWarning("openedCardsNums.Count->" + openedCardsNums.Count);
-            Debug.LogWarning("TMP:" + num);
+            Debug.LogWarning("TMP:" + meldRank);
             // Finds an already opened pile of the same rank. The pile index comes from the child's
             // name in the form "prefix_N", so a name without an underscore or a number makes
             // int.Parse throw.
-            if (openedCardsNums[g] % 13 == num)
+            if (openedCardsNums[g] % 13 == meldRank)
             {
                 Debug.LogWarning("ISTENEN YERE GIRDI.");
                 var name = openedCards.transform.GetChild(g).name;
@@ -562,7 +562,7 @@ public partial class GameManager : MonoBehaviour
             // A fallback check when the player has not opened: cards in hand not placed in any set
             // are counted. If all but at most one of them pass singleBotTileIsCheck, the opening
             // is allowed.
-            if (!condition_3)
+            if (!isOpeningAllowed)
             {
                 if (!GameCore.playerData_didOpenned[0])
                 {
@@ -615,13 +615,13 @@ public partial class GameManager : MonoBehaviour
                         // Allows one leftover card, for example the card still to be discarded.
                         if (counter2 >= tmpNums.Count - 1)
                         {
-                            condition_3 = true;
+                            isOpeningAllowed = true;
                         }
                     }
                 }
             }
 
-            if (condition_3)
+            if (isOpeningAllowed)
             {
                 int totalCardCount = 0;
                 for (int i = 0; i < GamePlayHelper.playerCardSets.Count; i++)
