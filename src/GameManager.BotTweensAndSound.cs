@@ -14,94 +14,89 @@ public partial class GameManager : MonoBehaviour {
     /// </summary>
     public void CreateTweenForAIBotsPull(int playerId)
     {
-        int cardBackIndex = 0;
-
         // The int overload excludes the upper bound, so this is 0 or 1 and picks BackCard_0 or
         // BackCard_1.
-        cardBackIndex = UnityEngine.Random.Range(0, 2);
+        int cardBackIndex = UnityEngine.Random.Range(0, 2);
 
-        GameObject temp = null;
+        GameObject flyingCard = null;
 
         switch (playerId)
         {
             case 1:
 
-                temp = null;
-                temp = new GameObject("TempGameObject");
+                flyingCard = new GameObject("TempGameObject");
                 // The tag marks this temporary card so it can be found and removed as a throwaway
                 // object.
-                temp.tag = "WillBeDeleted";
-                Image tempImg = temp.AddComponent<Image>();
+                flyingCard.tag = "WillBeDeleted";
+                Image tempImg = flyingCard.AddComponent<Image>();
                 // Passing false keeps the new object's local values instead of matching its old
                 // world position, so the scale and position set below apply in canvas space.
-                temp.transform.SetParent(FindObjectOfType<Canvas>().transform, false);
+                flyingCard.transform.SetParent(FindObjectOfType<Canvas>().transform, false);
                 // As the last sibling the card draws above everything else on the canvas.
-                temp.transform.SetAsLastSibling();
+                flyingCard.transform.SetAsLastSibling();
 
                 tempImg.sprite = (Sprite)Resources.Load("Images/BackCard_" + cardBackIndex.ToString(), typeof(Sprite));
                 tempImg.SetNativeSize();
                 GameManager.instance.flipCard_3.Play();
                 tempImg.transform.localScale = new Vector3(0.55f, 0.55f, 0.55f);
-                temp.transform.position = deck.transform.position;
+                flyingCard.transform.position = deck.transform.position;
 
                 // The move (0.7s) and rotation (0.5s) run together, and the fade is appended after
                 // the move, so the whole sequence lasts 1.0s before the card is destroyed.
                 Sequence seqAI = DOTween.Sequence();
-                seqAI.Append(temp.transform.DOMove(new Vector3(card_Img_AI_1.position.x, card_Img_AI_1.position.y, card_Img_AI_1.position.z), 0.7f));
-                seqAI.Join(temp.transform.DORotate(new Vector3(0f, 0f, 90), 0.5f));
-                seqAI.Append(temp.GetComponent<Image>().DOFade(0f, 0.3f));
+                seqAI.Append(flyingCard.transform.DOMove(new Vector3(card_Img_AI_1.position.x, card_Img_AI_1.position.y, card_Img_AI_1.position.z), 0.7f));
+                seqAI.Join(flyingCard.transform.DORotate(new Vector3(0f, 0f, 90), 0.5f));
+                seqAI.Append(flyingCard.GetComponent<Image>().DOFade(0f, 0.3f));
                 seqAI.OnComplete(() =>
                 {
-                    DestroyOnAIPullCard(temp);
+                    DestroyOnAIPullCard(flyingCard);
                 });
 
                 break;
 
             case 2:
-                temp = null;
-                temp = new GameObject("TempGameObject");
-                temp.tag = "WillBeDeleted";
-                Image tempImg_2 = temp.AddComponent<Image>();
-                temp.transform.SetParent(FindObjectOfType<Canvas>().transform, false);
-                temp.transform.SetAsLastSibling();
+                flyingCard = new GameObject("TempGameObject");
+                flyingCard.tag = "WillBeDeleted";
+                Image tempImg_2 = flyingCard.AddComponent<Image>();
+                flyingCard.transform.SetParent(FindObjectOfType<Canvas>().transform, false);
+                flyingCard.transform.SetAsLastSibling();
 
                 tempImg_2.sprite = (Sprite)Resources.Load("Images/BackCard_" + cardBackIndex.ToString(), typeof(Sprite));
                 tempImg_2.SetNativeSize();
                 GameManager.instance.flipCard_3.Play();
                 tempImg_2.transform.localScale = new Vector3(0.55f, 0.55f, 0.55f);
-                temp.transform.position = deck.transform.position;
+                flyingCard.transform.position = deck.transform.position;
 
                 Sequence seqAI_2 = DOTween.Sequence();
-                seqAI_2.Append(temp.transform.DOMove(new Vector3(card_Img_AI_2.position.x, card_Img_AI_2.position.y, card_Img_AI_2.position.z), 0.7f));
-                seqAI_2.Join(temp.transform.DORotate(new Vector3(0f, 0f, -180), 0.5f));
-                seqAI_2.Append(temp.GetComponent<Image>().DOFade(0f, 0.3f));
+                seqAI_2.Append(flyingCard.transform.DOMove(new Vector3(card_Img_AI_2.position.x, card_Img_AI_2.position.y, card_Img_AI_2.position.z), 0.7f));
+                seqAI_2.Join(flyingCard.transform.DORotate(new Vector3(0f, 0f, -180), 0.5f));
+                seqAI_2.Append(flyingCard.GetComponent<Image>().DOFade(0f, 0.3f));
                 seqAI_2.OnComplete(() =>
                 {
-                    DestroyOnAIPullCard(temp);
+                    DestroyOnAIPullCard(flyingCard);
                 });
 
                 break;
 
             case 3:
-                temp = null;
-                temp = new GameObject("TempGameObject");
-                temp.tag = "WillBeDeleted";
-                Image tempImg_3 = temp.AddComponent<Image>();
-                temp.transform.SetParent(FindObjectOfType<Canvas>().transform, false);
-                temp.transform.SetAsLastSibling();
+                flyingCard = new GameObject("TempGameObject");
+                flyingCard.tag = "WillBeDeleted";
+                Image tempImg_3 = flyingCard.AddComponent<Image>();
+                flyingCard.transform.SetParent(FindObjectOfType<Canvas>().transform, false);
+                flyingCard.transform.SetAsLastSibling();
                 tempImg_3.sprite = (Sprite)Resources.Load("Images/BackCard_" + cardBackIndex.ToString(), typeof(Sprite));
                 tempImg_3.SetNativeSize();
                 instance.flipCard_3.Play();
                 tempImg_3.transform.localScale = new Vector3(0.55f, 0.55f, 0.55f);
-                temp.transform.position = deck.transform.position;
+                flyingCard.transform.position = deck.transform.position;
 
                 Sequence seqAI_3 = DOTween.Sequence();
-                seqAI_3.Append(temp.transform.DOMove(new Vector3(card_Img_AI_3.position.x, card_Img_AI_3.position.y, card_Img_AI_3.position.z), 0.7f));
-                seqAI_3.Join(temp.transform.DORotate(new Vector3(0f, 0f, -90), 0.5f));
-                seqAI_3.Append(temp.GetComponent<Image>().DOFade(0f, 0.3f));
+                seqAI_3.Append(flyingCard.transform.DOMove(new Vector3(card_Img_AI_3.position.x, card_Img_AI_3.position.y, card_Img_AI_3.position.z), 0.7f));
+                seqAI_3.Join(flyingCard.transform.DORotate(new Vector3(0f, 0f, -90), 0.5f));
+                seqAI_3.Append(flyingCard.GetComponent<Image>().DOFade(0f, 0.3f));
                 seqAI_3.OnComplete(() =>
                 {
-                    DestroyOnAIPullCard(temp);
+                    DestroyOnAIPullCard(flyingCard);
                 });
                 break;
 
