@@ -73,8 +73,6 @@ public partial class GameManager : MonoBehaviour
                 {
                     if (GameLogic.playerCards[0, i] == -1)
                     {
-                        int indexToInsert = i;
-
                         GameObject newCardGo = new GameObject("Card_" + i.ToString());
                         // Card(numberOfTopCard) supplies cardFileName, which is matched by name
                         // against the sprite sheet below. With no match the Image keeps no sprite.
@@ -284,18 +282,18 @@ public partial class GameManager : MonoBehaviour
 
             if(delayIndex>0)
             {
-                GameObject temp = Instantiate(openHandSound.gameObject, openHandSound.gameObject.transform.parent);
-                temp.GetComponent<AudioSource>().PlayDelayed(0.966f*delayIndex);
-                temp.tag = "WillBeDeleted";
+                GameObject soundCopy = Instantiate(openHandSound.gameObject, openHandSound.gameObject.transform.parent);
+                soundCopy.GetComponent<AudioSource>().PlayDelayed(0.966f*delayIndex);
+                soundCopy.tag = "WillBeDeleted";
             }
         }
         else
         {
-            GameObject temp = Instantiate(openHandSound.gameObject, openHandSound.gameObject.transform.parent);
+            GameObject soundCopy = Instantiate(openHandSound.gameObject, openHandSound.gameObject.transform.parent);
             // The delay is also scaled by delayMultiplier, for example index 3 with multiplier 0.5
             // gives 1.449 s.
-            temp.GetComponent<AudioSource>().PlayDelayed(0.966f * delayIndex*delayMultiplier);
-            temp.tag = "WillBeDeleted";
+            soundCopy.GetComponent<AudioSource>().PlayDelayed(0.966f * delayIndex*delayMultiplier);
+            soundCopy.tag = "WillBeDeleted";
         }
     }
     public void PlayOpenHandSounds(float delayCoroutine, int playerID, int delayIndex, float delayMultiplier)
@@ -305,11 +303,11 @@ public partial class GameManager : MonoBehaviour
     public IEnumerator PlayBotOpenHandSound(float delayCoroutine, int playerID, int delayIndex, float delayMultiplier)
     {
         yield return new WaitForSeconds(delayCoroutine);
-        GameObject temp = Instantiate(openBotHandSound.gameObject, openBotHandSound.gameObject.transform.parent);
+        GameObject soundCopy = Instantiate(openBotHandSound.gameObject, openBotHandSound.gameObject.transform.parent);
         // Bot sounds step 0.313 s per index times the multiplier, for example index 4 with
         // multiplier 1 gives 1.252 s.
-        temp.GetComponent<AudioSource>().PlayDelayed(0.313f * delayIndex * delayMultiplier);
-        temp.tag = "WillBeDeleted";
+        soundCopy.GetComponent<AudioSource>().PlayDelayed(0.313f * delayIndex * delayMultiplier);
+        soundCopy.tag = "WillBeDeleted";
     }
     public void PlayBotOpenSound(float delayCoroutine, int playerID, int delayIndex, float delayMultiplier = 1)
     {
@@ -360,19 +358,19 @@ public partial class GameManager : MonoBehaviour
                 middleSmallCardObjects[index][a].GetComponent<Image>().DOFade(1, GameCore.playSpeedSmallCardMove * 0.7f).SetDelay(i * GameCore.playSpeedTurn+0.3f);
 
                 // Copies made so each OnComplete closure keeps this iteration's i, a and index.
-                int param1=i;
-                int param2 = a;
-                int param3 = index;
+                int setIndex=i;
+                int cardIndex = a;
+                int rowIndex = index;
 
                 // Only the very last card of the last set gets the completion that finishes the
                 // open-hand sequence; every other card gets the per-card handler.
                 if (i == GamePlayHelper.playerCardSets.Count - 1 && a == GamePlayHelper.playerCardSets[i].bigCardGameObjectList.Count - 1)
                 {
-                    tw.OnComplete(delegate () { onCardMoveCompleteAll(param1,param2,param3,useFade); });
+                    tw.OnComplete(delegate () { onCardMoveCompleteAll(setIndex,cardIndex,rowIndex,useFade); });
                 }
                 else
                 {
-                    tw.OnComplete(delegate () { onCardMoveComplete(param1, param2, param3); });
+                    tw.OnComplete(delegate () { onCardMoveComplete(setIndex, cardIndex, rowIndex); });
                 }
             }
         }
@@ -387,9 +385,6 @@ public partial class GameManager : MonoBehaviour
             // Relies on hand card names of the form Card_<slot> as created above; any other name
             // makes int.Parse or the index fail.
             int digitIndex = int.Parse(item.gameObject.name.Split(new char[] { '_' })[1]);
-            Card c = instance.playerCardList[digitIndex];
-            int cardRow = c.lineOfCard;
-
             instance.playerCardList[digitIndex].cardNum = -1;
             GameLogic.playerCards[0, digitIndex] = -1;
         }
@@ -398,11 +393,11 @@ public partial class GameManager : MonoBehaviour
     /// The last tween finished, so set cards can be force-completed and destroyed, and the
     /// post-open steps run once.
     /// </summary>
-    private void onCardMoveCompleteAll(int param1, int param2, int param3,bool useFade)
+    private void onCardMoveCompleteAll(int setIndex, int cardIndex, int rowIndex,bool useFade)
     {
-        GamePlayHelper.playerCardSets[param1].bigCardGameObjectList[param2].SetActive(false);
+        GamePlayHelper.playerCardSets[setIndex].bigCardGameObjectList[cardIndex].SetActive(false);
 
-        middleSmallCardObjects[param3][param2].GetComponent<Image>().color = new Color(1, 1, 1, 1);
+        middleSmallCardObjects[rowIndex][cardIndex].GetComponent<Image>().color = new Color(1, 1, 1, 1);
 
         foreach (var item in setGameObjects)
         {
@@ -419,11 +414,11 @@ public partial class GameManager : MonoBehaviour
         StartCoroutine(SetImageActivate(upperRow));
         StartCoroutine(SetImageActivate(middleRow));
     }
-    private void onCardMoveComplete(int param1,int param2,int param3)
+    private void onCardMoveComplete(int setIndex,int cardIndex,int rowIndex)
     {
         cardMoveAnimFinished = true;
-        Debug.Log("i:" + param1 +" a:" + param2 +" index:" + param3);
-        middleSmallCardObjects[param3][param2].GetComponent<Image>().color = new Color(1, 1, 1, 1);
+        Debug.Log("i:" + setIndex +" a:" + cardIndex +" index:" + rowIndex);
+        middleSmallCardObjects[rowIndex][cardIndex].GetComponent<Image>().color = new Color(1, 1, 1, 1);
         Debug.Log("OncardMoveComp çalıştı.");
        
 
@@ -638,13 +633,13 @@ public partial class GameManager : MonoBehaviour
     public void PlayBotHand()
     {
         // -1 tells the bot there is no discard to consider.
-        int droppedCardCount = -1;
+        int droppedCardNum = -1;
         if (droppedCardList.Count > 0)
         {
-            droppedCardCount = droppedCardList[droppedCardList.Count - 1].cardNum;
+            droppedCardNum = droppedCardList[droppedCardList.Count - 1].cardNum;
         }
         bool isActive = true;
-        GameAI.BotAI(GameLogic.toCardList(GameLogic.in_game_player_turn), GameLogic.in_game_player_turn, droppedCardCount, isActive);        //botAI çalıştır.
+        GameAI.BotAI(GameLogic.toCardList(GameLogic.in_game_player_turn), GameLogic.in_game_player_turn, droppedCardNum, isActive);        //botAI çalıştır.
     }
     public void InvokePlayBot()
     {
@@ -665,32 +660,32 @@ public partial class GameManager : MonoBehaviour
 
         // No team goes out when the deck runs out (playerId -1).
         int finishBonus = playerId == -1 ? 0 : 100;
-        int player=0;
-        int opponent=0;
+        int playerHandScore=0;
+        int opponentHandScore=0;
 
         if (playerId == 0 || playerId == 2)
         {
             // For example 300 turn points, a 100 red-three bonus, the 100 finish bonus and 60
             // penalty gives 440 for this hand.
-            player = GameCore.totalPointsThisTurn + GameCore.redThreeBonus + finishBonus - punishmentPoint;
-            GameCore.totalPoints += player;
+            playerHandScore = GameCore.totalPointsThisTurn + GameCore.redThreeBonus + finishBonus - punishmentPoint;
+            GameCore.totalPoints += playerHandScore;
 
-            opponent= GameCore.AIPointsThisTurn + GameCore.redThreeBonusOpponent - punishmentPoint_Opponent;
-            GameCore.AITotalPoints += opponent;
+            opponentHandScore= GameCore.AIPointsThisTurn + GameCore.redThreeBonusOpponent - punishmentPoint_Opponent;
+            GameCore.AITotalPoints += opponentHandScore;
         }
         else
         {
-            player = GameCore.totalPointsThisTurn + GameCore.redThreeBonus - punishmentPoint;
-            GameCore.totalPoints += player;
+            playerHandScore = GameCore.totalPointsThisTurn + GameCore.redThreeBonus - punishmentPoint;
+            GameCore.totalPoints += playerHandScore;
 
-            opponent = GameCore.AIPointsThisTurn + GameCore.redThreeBonusOpponent + finishBonus - punishmentPoint_Opponent;
-            GameCore.AITotalPoints += opponent;
+            opponentHandScore = GameCore.AIPointsThisTurn + GameCore.redThreeBonusOpponent + finishBonus - punishmentPoint_Opponent;
+            GameCore.AITotalPoints += opponentHandScore;
         }
 
         // The turn fields now hold the final hand scores, and the scoreboard and hand result below
         // compare these.
-        GameCore.totalPointsThisTurn = player;
-        GameCore.AIPointsThisTurn = opponent;
+        GameCore.totalPointsThisTurn = playerHandScore;
+        GameCore.AIPointsThisTurn = opponentHandScore;
 
         resumeButton.SetActive(false);
         newGameButton.SetActive(false);
@@ -846,8 +841,8 @@ public partial class GameManager : MonoBehaviour
         disappointmentSound.Play();
     }
 
-    public void OnFinishAction(int param,float delayTime)
+    public void OnFinishAction(int playerId,float delayTime)
     {
-        StartCoroutine(FinishGame(param,delayTime));
+        StartCoroutine(FinishGame(playerId,delayTime));
     }
 }
