@@ -244,7 +244,7 @@ public partial class GameManager : MonoBehaviour
             openedCardsNums.Add(child.GetComponent<CardNumberHolder>().numberOfCard);
         }
 
-        bool tileFinder = false;
+        bool isTileFound = false;
         int tileIndex = 0;
         Debug.LogWarning("openedCardsNums.Count->" + openedCardsNums.Count);
         for (int g = 0; g < openedCardsNums.Count; g++)
@@ -259,7 +259,7 @@ public partial class GameManager : MonoBehaviour
                 Debug.LogWarning("ISTENEN YERE GIRDI.");
                 var name = openedCards.transform.GetChild(g).name;
                 tileIndex = int.Parse(name.Split('_')[1]);
-                tileFinder = true;
+                isTileFound = true;
 
                 Debug.LogWarning("TILE INDEXX:" + tileIndex);
                 break;
@@ -382,12 +382,12 @@ public partial class GameManager : MonoBehaviour
         {
             if (selectedCardStack.Count >= 3)
             {
-                isTileIsleable = CanPlayerIsle(allWild, openedCardsNums, tileIndex, tileFinder);
+                isTileIsleable = CanPlayerIsle(allWild, openedCardsNums, tileIndex, isTileFound);
             }
         }
         else if (!PullCardFromThrownCards.instance.isThrownCardSelected)
         {
-            isTileIsleable = CanPlayerIsle(allWild, openedCardsNums, tileIndex, tileFinder);
+            isTileIsleable = CanPlayerIsle(allWild, openedCardsNums, tileIndex, isTileFound);
         }
 
         if (isTileIsleable)
