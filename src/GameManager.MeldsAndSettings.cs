@@ -253,9 +253,9 @@ public partial class GameManager : MonoBehaviour
 
         // The deck counter is kept only as text; int.Parse throws if it does not hold a plain
         // integer.
-        int intTemp = int.Parse(instance.totalCardsOnDeckTxt.text);
-        intTemp--;
-        instance.totalCardsOnDeckTxt.text = intTemp.ToString();
+        int cardsOnDeck = int.Parse(instance.totalCardsOnDeckTxt.text);
+        cardsOnDeck--;
+        instance.totalCardsOnDeckTxt.text = cardsOnDeck.ToString();
         #endregion
         // After receiving the joker the player may only throw, not pull.
         GameCore.canThrowCard = true;
@@ -275,11 +275,11 @@ public partial class GameManager : MonoBehaviour
             Debug.LogWarning("cardToIsle.Count->" + cardToIsle.Count);
             for (int i = 0; i < cardToIsle.Count; i++)
             {
-                int cardNumber = cardToIsle[i];
+                int cardIndex = cardToIsle[i];
                 #region Thrown Card Isleme
                 // -1 in cardToIsle stands for the selected thrown card, and it is laid only when
                 // more than two entries are chosen. Its image starts fully transparent.
-                if (cardNumber == -1 && cardToIsle.Count > 2)
+                if (cardIndex == -1 && cardToIsle.Count > 2)
                 {
                     GameObject go = new GameObject("Card_drop");
                     GameObject lastCardInDrop = null;
@@ -339,23 +339,23 @@ public partial class GameManager : MonoBehaviour
                 #endregion
 
                 #region Player Card Logic
-                else if (cardNumber != -1)
+                else if (cardIndex != -1)
                 {
-                    Debug.LogWarning("Index:" + cardNumber);
+                    Debug.LogWarning("Index:" + cardIndex);
                     // Entries other than -1 are indexes into playerCardList, not card numbers.
-                    if (GamePlayHelper.singleBotTileIsCheck(playerCardList[cardNumber].cardNum, 0))
+                    if (GamePlayHelper.singleBotTileIsCheck(playerCardList[cardIndex].cardNum, 0))
                     {
                         Debug.Log("Player kart işledi");
-                        bool playerSuccessfullyOpenedCardNumber = GamePlayHelper.isleCard(playerCardList[cardNumber].cardNum, 0, true, tileIndex, i * GameCore.playSpeedOpenHand);
+                        bool playerSuccessfullyOpenedCardNumber = GamePlayHelper.isleCard(playerCardList[cardIndex].cardNum, 0, true, tileIndex, i * GameCore.playSpeedOpenHand);
                         // A failed lay-off returns at once. Cards laid earlier in this loop stay
                         // laid, and the canasta check, meld layout and punishment points below are
                         // skipped.
                         if (playerSuccessfullyOpenedCardNumber == false) { return; }
-                        tempOpenedCardnumbers.Add(playerCardList[cardNumber].cardNum);
-                        tempOpenedCardIndexs.Add(cardNumber);
+                        tempOpenedCardnumbers.Add(playerCardList[cardIndex].cardNum);
+                        tempOpenedCardIndexs.Add(cardIndex);
 
                         #region Player Point Gain Logic
-                        GameCore.totalPointsThisTurn += RulesOfCanasta.instance.FindCardPoint(playerCardList[cardNumber].cardNum);
+                        GameCore.totalPointsThisTurn += RulesOfCanasta.instance.FindCardPoint(playerCardList[cardIndex].cardNum);
                         // Reaching pointNeedToOpen marks the hand opened.
                         if (GameCore.totalPointsThisTurn >= pointNeedToOpen)
                         {
@@ -366,7 +366,7 @@ public partial class GameManager : MonoBehaviour
                         #region Handling Last Cards From Deck
                         // This has to run after cardNum was read for scoring and tracking, because
                         // deleting resets that slot's cardNum to -1.
-                        DeleteCardFromPlayersList(GameObject.Find("Card_" + cardNumber));
+                        DeleteCardFromPlayersList(GameObject.Find("Card_" + cardIndex));
                         // Both rows empty means the hand has been played out.
                         if (upperRow.Count == 0 && middleRow.Count == 0)
                         {
@@ -800,9 +800,9 @@ public partial class GameManager : MonoBehaviour
         Vector3 pullPos = PullCardFromThrownCards.instance.transform.position;
 
         deck.transform.position = pullPos;
-        PullCardFromThrownCards tempThrownCardComp = FindObjectOfType<PullCardFromThrownCards>();
-        tempThrownCardComp.transform.position = deckPos;
-        tempThrownCardComp.firstPos = tempThrownCardComp.transform.position;
+        PullCardFromThrownCards thrownCardPile = FindObjectOfType<PullCardFromThrownCards>();
+        thrownCardPile.transform.position = deckPos;
+        thrownCardPile.firstPos = thrownCardPile.transform.position;
         if (PlayerPrefs.GetString("HandOfPlayer") == "RightHanded")
         {
             thrownCardImgParent.transform.position = firstPosThrownCardParent;
