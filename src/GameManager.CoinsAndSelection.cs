@@ -154,11 +154,10 @@ public partial class GameManager : MonoBehaviour
             return;
         }
 
-        int indexOfCard = 0;
         int cardNum = 0;
         // Button names are "Card_<slot>", as built when cards are handed back. "Card_7" gives slot
         // 7.
-        indexOfCard = int.Parse(selectedCard.name.Split('_')[1]);
+        int indexOfCard = int.Parse(selectedCard.name.Split('_')[1]);
 
         // A slot past the end of playerCardList leaves cardNum at 0.
         if (playerCardList.Count > indexOfCard)
@@ -190,8 +189,7 @@ public partial class GameManager : MonoBehaviour
             // adds selected and laid points: 30 selected + 20 laid shows "50/50".
             if (GameCore.totalPointsThisTurn < pointNeedToOpen && tutorialManager.isTutorialActive == false)
             {
-                int point = 0;
-                point = RulesOfCanasta.instance.FindCardPoint(cardNum);
+                int point = RulesOfCanasta.instance.FindCardPoint(cardNum);
                 totalPointsBeforeOpenHandFunc -= point;
                 totalScoreText.text = (totalPointsBeforeOpenHandFunc + GameCore.totalPointsThisTurn) + "/" +
                                       pointNeedToOpen;
@@ -258,23 +256,23 @@ public partial class GameManager : MonoBehaviour
 
             if (tutorialManager.isTutorialActive && selectedCardStack.Count == 3)
             {
-                int i = 0;
+                int disabledCount = 0;
                 for (int j = 0; j < playerCardList.Count; j++)
                 {
                     // This disables up to the first three hand cards whose number mod 13 is 12. It
                     // depends on "Card_j" matching list slot j.
                     if (GameManager.instance.playerCardList[j].cardNum % 13 == 12)
                     {
-                        if (i < 3)
+                        if (disabledCount < 3)
                         {
-                            GameObject tempcArd = GameObject.Find("Card_" + j.ToString());
-                            tempcArd.GetComponent<Button>().interactable = false;
-                            ColorBlock cb = tempcArd.GetComponent<Button>().colors;
+                            GameObject handCard = GameObject.Find("Card_" + j.ToString());
+                            handCard.GetComponent<Button>().interactable = false;
+                            ColorBlock cb = handCard.GetComponent<Button>().colors;
                             // A white disabled colour keeps the cards looking normal while they
                             // can't be clicked.
                             cb.disabledColor = Color.white;
-                            tempcArd.GetComponent<Button>().colors = cb;
-                            i++;
+                            handCard.GetComponent<Button>().colors = cb;
+                            disabledCount++;
                         }
                     }
                 }
@@ -305,8 +303,7 @@ public partial class GameManager : MonoBehaviour
 
             if (GameCore.totalPointsThisTurn < pointNeedToOpen && tutorialManager.isTutorialActive == false)
             {
-                int point = 0;
-                point = RulesOfCanasta.instance.FindCardPoint(cardNum);
+                int point = RulesOfCanasta.instance.FindCardPoint(cardNum);
                 totalPointsBeforeOpenHandFunc += point;
                 totalScoreText.text = (totalPointsBeforeOpenHandFunc + GameCore.totalPointsThisTurn) + "/" +
                                       pointNeedToOpen;
@@ -317,7 +314,7 @@ public partial class GameManager : MonoBehaviour
             // starts at the first card and moves to the card right after each 52 or wild. For
             // example, [52, 14, 27] gives 14 % 13 = 1. If that next card is wild too, its own
             // number mod 13 is used.
-            int cardNumNext = selectedCardStack[0] % 13;
+            int rankToMatch = selectedCardStack[0] % 13;
             for (int i = 0; i < selectedCardStack.Count; i++)
             {
                 if (selectedCardStack[i] == 52 ||
@@ -327,7 +324,7 @@ public partial class GameManager : MonoBehaviour
                     // rank unchanged.
                     if (selectedCardStack.Count > 1 && (i + 1) <= selectedCardStack.Count - 1)
                     {
-                        cardNumNext = selectedCardStack[i + 1] % 13;
+                        rankToMatch = selectedCardStack[i + 1] % 13;
                     }
                 }
             }
@@ -337,7 +334,7 @@ public partial class GameManager : MonoBehaviour
             {
                 // A card passes if it has the rank or is 52 or one of wildCardNumbers[0..3].
                 // wildCardNumbers must hold at least four entries.
-                if (cardNumNext != selectedCardStack[i] % 13 && selectedCardStack[i] != 52 &&
+                if (rankToMatch != selectedCardStack[i] % 13 && selectedCardStack[i] != 52 &&
                     selectedCardStack[i] != RulesOfCanasta.instance.wildCardNumbers[0] &&
                     selectedCardStack[i] != RulesOfCanasta.instance.wildCardNumbers[1] &&
                     selectedCardStack[i] != RulesOfCanasta.instance.wildCardNumbers[2] &&
@@ -350,7 +347,7 @@ public partial class GameManager : MonoBehaviour
                 // the stack holds any card other than 52.
                 if (PullCardFromThrownCards.instance.isThrownCardSelected == true)
                 {
-                    if ((PullCardFromThrownCards.instance.cardNumOfSelectedThrownCard % 13) != cardNumNext &&
+                    if ((PullCardFromThrownCards.instance.cardNumOfSelectedThrownCard % 13) != rankToMatch &&
                         selectedCardStack[i] != 52)
                     {
                         isSame = false;
@@ -396,8 +393,7 @@ public partial class GameManager : MonoBehaviour
                 Debug.Log("SELECTED CARDSTACKCOUNT:" + selectedCardStack.Count);
                 if (GameCore.totalPointsThisTurn < pointNeedToOpen && tutorialManager.isTutorialActive == false)
                 {
-                    int point = 0;
-                    point = RulesOfCanasta.instance.FindCardPoint(cardNum);
+                    int point = RulesOfCanasta.instance.FindCardPoint(cardNum);
                     totalPointsBeforeOpenHandFunc -= point;
                     totalScoreText.text = (totalPointsBeforeOpenHandFunc + GameCore.totalPointsThisTurn) + "/" +
                                           pointNeedToOpen;
@@ -415,8 +411,7 @@ public partial class GameManager : MonoBehaviour
                         Color.blue.g, Color.blue.b, 0.4f);
                     if (GameCore.totalPointsThisTurn < pointNeedToOpen)
                     {
-                        int point = 0;
-                        point = RulesOfCanasta.instance.FindCardPoint(cardNum);
+                        int point = RulesOfCanasta.instance.FindCardPoint(cardNum);
                         totalPointsBeforeOpenHandFunc = 0;
                         totalPointsBeforeOpenHandFunc += point;
                         totalScoreText.text = (totalPointsBeforeOpenHandFunc + GameCore.totalPointsThisTurn) + "/" +
