@@ -22,9 +22,9 @@ public partial class GameManager : MonoBehaviour
 
     public void ThrowAwayCard()
     {
-        Debug.Log($"{"<color=red>TotalPointsThisTurn:</color>"}{GameCore.totalPointsThisTurn.ToString()}");
-        Debug.Log($"{"<color=red>middlecardSetCounterThisTurn:</color>"}{middleCardSetCounterThisTurn.ToString()}");
-        Debug.Log($"{"<color=red>GameCore.playerData_didOpenned[2]:</color>"}{GameCore.playerData_didOpenned[2].ToString()}");
+        Debug.Log("<color=red>TotalPointsThisTurn:</color>" + GameCore.totalPointsThisTurn);
+        Debug.Log("<color=red>middlecardSetCounterThisTurn:</color>" + middleCardSetCounterThisTurn);
+        Debug.Log("<color=red>GameCore.playerData_didOpenned[2]:</color>" + GameCore.playerData_didOpenned[2]);
         // Taken only when the hand is still below the opening threshold after sets were laid this
         // turn and exactly one real hand card is selected: the laid sets are taken back instead of
         // discarding.
@@ -151,7 +151,7 @@ public partial class GameManager : MonoBehaviour
                 lastGameobjectsGivenBeforeOpenHand.Clear();
             }
 
-            bool check = GamePlayHelper.singleBotTileIsCheck(number, 0);
+            GamePlayHelper.singleBotTileIsCheck(number, 0);
 
             // These per-turn draw flags are reset so the next turn starts with no draw made.
             PullCardFromDeckScript.instance.isCardPulledFromDeck = false;
@@ -167,7 +167,7 @@ public partial class GameManager : MonoBehaviour
             isWildCardSelectedForIsle = false;
             inputCounter = 0;
             playerJokerIsle.SetActive(false);
-            Debug.Log($"{"<color=red>inputCounter</color>"}{inputCounter.ToString()}");
+            Debug.Log("<color=red>inputCounter</color>" + inputCounter);
             // Cards laid by the player this turn lose their "added this turn" mark, so they can no
             // longer be taken back.
             foreach (Transform item in openedCards.transform)
@@ -355,20 +355,20 @@ public partial class GameManager : MonoBehaviour
     {
         // The loop runs over a copy because removing items from a list while iterating over that
         // same list would break the loop.
-        GameObject[] tmpCopy = upperRow.ToArray();
-        for (int i = 0; i < tmpCopy.Length; i++)
+        GameObject[] upperRowCopy = upperRow.ToArray();
+        for (int i = 0; i < upperRowCopy.Length; i++)
         {
-            if (tmpCopy[i] == cardThatWillBeThrown)
+            if (upperRowCopy[i] == cardThatWillBeThrown)
             {
-                upperRow.Remove(tmpCopy[i]);
+                upperRow.Remove(upperRowCopy[i]);
             }
         }
-        GameObject[] tmpCopy1 = middleRow.ToArray();
-        for (int i = 0; i < tmpCopy1.Length; i++)
+        GameObject[] middleRowCopy = middleRow.ToArray();
+        for (int i = 0; i < middleRowCopy.Length; i++)
         {
-            if (tmpCopy1[i] == cardThatWillBeThrown)
+            if (middleRowCopy[i] == cardThatWillBeThrown)
             {
-                middleRow.Remove(tmpCopy1[i]);
+                middleRow.Remove(middleRowCopy[i]);
             }
         }
     }
@@ -420,7 +420,7 @@ public partial class GameManager : MonoBehaviour
 
         Dictionary<int, int> wildCardCountFromIndex = new Dictionary<int, int>();
 
-        Debug.LogWarning($"{"middleSmallCardObjects.Count->"}{middleSmallCardObjects.Count}");
+        Debug.LogWarning("middleSmallCardObjects.Count->" + middleSmallCardObjects.Count);
         for (int i = 0; i < middleSmallCardObjects.Count; i++)
         {
             int count = 0;
@@ -438,26 +438,24 @@ public partial class GameManager : MonoBehaviour
         }
         for (int i = 0; i < wildCardCountFromIndex.Count; i++)
         {
-            Debug.Log($"{"wildCardCountFromIndex[i]->"}{wildCardCountFromIndex[i].ToString()}");
-            bool atLeastOneCanvasDeactive = false;
+            Debug.Log("wildCardCountFromIndex[i]->" + wildCardCountFromIndex[i]);
             int currentCardSetCardCount = middleSmallCardObjects[i].Count;
             int currentCardSetWildCard = wildCardCountFromIndex[i];
-            int result = currentCardSetCardCount - currentCardSetWildCard;
-            Debug.LogWarning($"{"RESuLT:"}{result.ToString()}");
+            int naturalCardCount = currentCardSetCardCount - currentCardSetWildCard;
+            Debug.LogWarning("RESuLT:" + naturalCardCount);
             // A set stays available only when its natural cards outnumber its wild cards. For
             // example, 3 natural and 2 wild (5 - 2 = 3 > 2) stays lit, while 2 natural and 2 wild
             // is dimmed to gray 94/255.
-            if (result > currentCardSetWildCard)
+            if (naturalCardCount > currentCardSetWildCard)
             {
-                atLeastOneCanvasDeactive = true;
-                Debug.LogWarning($"{i.ToString()}{" . tile a ekleme yapılabilir."}");
+                Debug.LogWarning(i + " . tile a ekleme yapılabilir.");
                 continue;
             }
             else
             {
-                for (int p = 0; p < middleSmallCardObjects[i].Count; p++)
+                for (int j = 0; j < middleSmallCardObjects[i].Count; j++)
                 {
-                    middleSmallCardObjects[i][p].GetComponent<Image>().color = new Color(94f / 255f, 94f / 255f, 94f / 255f,1f);
+                    middleSmallCardObjects[i][j].GetComponent<Image>().color = new Color(94f / 255f, 94f / 255f, 94f / 255f,1f);
                 }
             }
         }
@@ -616,12 +614,12 @@ public partial class GameManager : MonoBehaviour
             {
                 // Hand objects are named "Card_" plus their index in playerCardList, and that name
                 // links the list entry to its object in a row.
-                string name = "Card_" + i;
+                string cardName = "Card_" + i;
                 bool isSelected = false;
                 GameObject selectedGameObject = null;
                 for (int a = 0; a < upperRow.Count; a++)
                 {
-                    if (upperRow[a].name == name)
+                    if (upperRow[a].name == cardName)
                     {
                         if (upperRow[a].transform.GetChild(1).GetComponent<Image>().color.a != 1f)
                         {
@@ -634,7 +632,7 @@ public partial class GameManager : MonoBehaviour
                 {
                     for (int a = 0; a < middleRow.Count; a++)
                     {
-                        if (middleRow[a].name == name)
+                        if (middleRow[a].name == cardName)
                         {
                             if (middleRow[a].transform.GetChild(1).GetComponent<Image>().color.a != 1f)
                             {
@@ -708,7 +706,7 @@ public partial class GameManager : MonoBehaviour
     /// </summary>
     public void goOutResume()
     {
-        int num = instance.goOutCard;
+        int cardToThrow = instance.goOutCard;
         int num_player = 2;
 
         // 108 is the number of card slots each seat has in the logic hand array.
@@ -716,12 +714,12 @@ public partial class GameManager : MonoBehaviour
         {
             if (GameLogic.playerCards[num_player, i] != -1 && GameLogic.playerCards[num_player, i] != instance.goOutCard)
             {
-                num = GameLogic.playerCards[num_player, i];
+                cardToThrow = GameLogic.playerCards[num_player, i];
                 break;
             }
         }
 
-        GameAI.TILE_WILL_THROW = num;
+        GameAI.TILE_WILL_THROW = cardToThrow;
         GameAI.throwCardAnim(num_player, GameCore.playSpeedTurn / 2f);
         mayIGoOutPanel.SetActive(false);
     }
