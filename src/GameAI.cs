@@ -55,14 +55,14 @@ public class GameAI
         // Histogram indexed by card id, 0..51. Jokers are counted in zeroCount instead, which
         // keeps id 52 from indexing past the end of the array. A value of 2 means both decks'
         // copies are in hand.
-        int[] card_index = new int[52];   //contains tilenums with their's indexes
+        int[] cardCounts = new int[52];   //contains tilenums with their's indexes
 
         List<List<int>> color_pairs = new List<List<int>>();
         // Cards that fit no same-rank group. Entries may later be set to -1 when a wild card is
         // moved into a group, so every reader must skip -1.
         List<int> OK_tiles = new List<int>();   //if tile can be throwed we add the tile into this list
 
-        foreach (int t_id in _cardList)  //fill  list of card_index
+        foreach (int t_id in _cardList)  //fill  list of cardCounts
         {
             if (t_id == -1)
                 continue;
@@ -71,25 +71,25 @@ public class GameAI
                 zeroCount++;
                 continue;
             }
-            card_index[t_id]++;
+            cardCounts[t_id]++;
         }
 
         // First pass: take any rank (except 0 and 1) with 3 or more copies across the four suits
         // as a group. Example: ids 5, 18 and 18 give sum_pair 3, so the group becomes [5, 18, 18].
-        for (int temp_n = 0; temp_n <= 12; temp_n++)
+        for (int rank = 0; rank <= 12; rank++)
         {
 
             int sum_pair = 0;
             List<int> _pair = new List<int>();
-            for (int temp_s = 0; temp_s <= 3; temp_s++)
+            for (int suit = 0; suit <= 3; suit++)
             {
-                int t_id = temp_s * 13 + temp_n;                         //set pairs
-                if (card_index[t_id] == 1)
+                int t_id = suit * 13 + rank;                         //set pairs
+                if (cardCounts[t_id] == 1)
                 {
                     sum_pair++;
                     _pair.Add(t_id);
                 }
-                else if (card_index[t_id] == 2)
+                else if (cardCounts[t_id] == 2)
                 {
                     sum_pair += 2;
                     _pair.Add(t_id);
@@ -98,15 +98,15 @@ public class GameAI
             }
             // Ranks 0 and 1 never form groups. Rank 0 is a wild card, and rank 1 includes the ids
             // that are checked as red threes when drawing.
-            if (sum_pair > 2 && temp_n != 0 && temp_n != 1)                    
+            if (sum_pair > 2 && rank != 0 && rank != 1)                    
             {
 
-                for (int id = 0; id < _pair.Count; id++)
+                for (int j = 0; j < _pair.Count; j++)
                 {
-                    int i = _pair[id];
+                    int cardId = _pair[j];
                     // Remove the taken cards from the histogram so later passes cannot reuse them.
                     // After one pass, every rank left has fewer than 3 copies.
-                    card_index[i]--;   
+                    cardCounts[cardId]--;   
                 }
                 color_pairs.Add(_pair);
             }
@@ -133,33 +133,33 @@ public class GameAI
 
         // This pass repeats the first one on the reduced histogram. Each rank then has at most 2
         // copies left, so no new group can reach the sum_pair > 2 threshold here.
-        for (int temp_n = 0; temp_n <= 12; temp_n++)
+        for (int rank = 0; rank <= 12; rank++)
         {
 
             int sum_pair = 0;
             List<int> _pair = new List<int>();
-            for (int temp_s = 0; temp_s <= 3; temp_s++)
+            for (int suit = 0; suit <= 3; suit++)
             {
-                int t_id = temp_s * 13 + temp_n;                         //set pairs
-                if (card_index[t_id] == 1)
+                int t_id = suit * 13 + rank;                         //set pairs
+                if (cardCounts[t_id] == 1)
                 {
                     sum_pair++;
                     _pair.Add(t_id);
                 }
-                else if (card_index[t_id] == 2)
+                else if (cardCounts[t_id] == 2)
                 {
                     sum_pair += 2;
                     _pair.Add(t_id);
                     _pair.Add(t_id);
                 }
             }
-            if (sum_pair > 2 && temp_n != 0 && temp_n != 1)
+            if (sum_pair > 2 && rank != 0 && rank != 1)
             {
 
-                for (int id = 0; id < _pair.Count; id++)
+                for (int j = 0; j < _pair.Count; j++)
                 {
-                    int i = _pair[id];
-                    card_index[i]--;
+                    int cardId = _pair[j];
+                    cardCounts[cardId]--;
                 }
                 color_pairs.Add(_pair);
             }
@@ -168,34 +168,34 @@ public class GameAI
 
         }
         // Pairs pass: any remaining rank (except 0 and 1) with 2 cards becomes a 2-card group.
-        // After this, card_index holds only singletons.
-        for (int temp_n = 0; temp_n <= 12; temp_n++)  //serisiz ciftler
+        // After this, cardCounts holds only singletons.
+        for (int rank = 0; rank <= 12; rank++)  //serisiz ciftler
         {
 
             int sum_pair = 0;
             List<int> _pair = new List<int>();
-            for (int temp_s = 0; temp_s <= 3; temp_s++)
+            for (int suit = 0; suit <= 3; suit++)
             {
-                int t_id = temp_s * 13 + temp_n;                         //set pairs
-                if (card_index[t_id] == 1)
+                int t_id = suit * 13 + rank;                         //set pairs
+                if (cardCounts[t_id] == 1)
                 {
                     sum_pair++;
                     _pair.Add(t_id);
                 }
-                else if (card_index[t_id] == 2)
+                else if (cardCounts[t_id] == 2)
                 {
                     sum_pair += 2;
                     _pair.Add(t_id);
                     _pair.Add(t_id);
                 }
             }
-            if (sum_pair > 1 && temp_n != 0 && temp_n != 1)
+            if (sum_pair > 1 && rank != 0 && rank != 1)
             {
 
-                for (int id = 0; id < _pair.Count; id++)
+                for (int j = 0; j < _pair.Count; j++)
                 {
-                    int i = _pair[id];
-                    card_index[i]--;
+                    int cardId = _pair[j];
+                    cardCounts[cardId]--;
                 }
                 color_pairs.Add(_pair);
             }
@@ -203,11 +203,11 @@ public class GameAI
 
         // Every card id that is still counted goes to OK_tiles, once per copy. This includes all
         // rank-0 and rank-1 cards.
-        for (int m = 0; m <= 51; m++)               //check card_index
+        for (int m = 0; m <= 51; m++)               //check cardCounts
         {
-            if (card_index[m] != 0)
+            if (cardCounts[m] != 0)
             {
-                for (int c = 1; c <= card_index[m]; c++)
+                for (int c = 1; c <= cardCounts[m]; c++)
                 {
                     OK_tiles.Add(m);
                 }
