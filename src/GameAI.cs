@@ -276,15 +276,15 @@ public class GameAI
                                         }
 
                                         GameManager.instance.TweenFromCornerToTakeAll(playerID);
-                                        int restdrop = 0;
+                                        int heldCount = 0;
                                         for (int m = 0; m < 108; m++)
                                         {
                                             if (GameLogic.playerCards[playerID, m] != -1)
                                             {
-                                                restdrop++;
+                                                heldCount++;
                                             }
                                         }
-                                        Debug.Log("Card Count:" + restdrop);
+                                        Debug.Log("Card Count:" + heldCount);
                                     }
                                     else
                                     {
@@ -640,15 +640,15 @@ public class GameAI
                     // first.
                     if (color_pairs[i][0] == 52)
                     {
-                        List<int> listTemp = new List<int>();
+                        List<int> reversedGroup = new List<int>();
                         for (int si = color_pairs[i].Count - 1; si >= 0; si--)
                         {
-                            listTemp.Add(color_pairs[i][si]);
+                            reversedGroup.Add(color_pairs[i][si]);
 
                         }
                         for (int d = 0; d < color_pairs[i].Count; d++)
                         {
-                            color_pairs[i][d] = listTemp[d];
+                            color_pairs[i][d] = reversedGroup[d];
                         }
                     }
                     for (int pairItemCounter = 0; pairItemCounter < color_pairs[i].Count; pairItemCounter++)
@@ -786,36 +786,36 @@ public class GameAI
                             GameManager.instance.isMyMateOpenedHand = true;
                         }
                         GameCore.IS_OPENNED_AND_FINISHED = true;
-                        string botID = GameManager.instance.AI_1_Name.text;
+                        string botName = GameManager.instance.AI_1_Name.text;
                         if (playerID == 2)
                         {
-                            botID = GameManager.instance.AI_2_Name.text;
+                            botName = GameManager.instance.AI_2_Name.text;
                             GameCore.totalPointsThisTurn += pointOfSeri;
                             AINameGenerator.instance.ourTeamText.text = AINameGenerator.instance.fullOurTeamText + "(" + (GameCore.totalPointsThisTurn + GameCore.redThreeBonus) + ")";
                         }
                         else if (playerID == 1)
                         {
-                            botID = GameManager.instance.AI_1_Name.text;
+                            botName = GameManager.instance.AI_1_Name.text;
                             GameCore.AIPointsThisTurn += pointOfSeri;
                             AINameGenerator.instance.opponentTeamText.text = AINameGenerator.instance.fullOpponentTeamText + "(" + (GameCore.AIPointsThisTurn + GameCore.redThreeBonusOpponent) + ")";
                         }
                         else if (playerID == 3)
                         {
-                            botID = GameManager.instance.AI_3_Name.text;
+                            botName = GameManager.instance.AI_3_Name.text;
                             GameCore.AIPointsThisTurn += pointOfSeri;
                             AINameGenerator.instance.opponentTeamText.text = AINameGenerator.instance.fullOpponentTeamText + "(" + (GameCore.AIPointsThisTurn + GameCore.redThreeBonusOpponent) + ")";
                         }
-                        string text = botID + " " + pointOfSeri + " puanlık seri açıyor!";
+                        string text = botName + " " + pointOfSeri + " puanlık seri açıyor!";
                         switch (LanguageManager.instance.selectedLanguage)
                         {
                             case LanguageManager.Languages.English:
-                                text = botID + " opens a series of " + pointOfSeri + " points!";
+                                text = botName + " opens a series of " + pointOfSeri + " points!";
                                 break;
                             case LanguageManager.Languages.German:
-                                text = botID + " öffnet eine reihe von " + pointOfSeri + " punkten!";
+                                text = botName + " öffnet eine reihe von " + pointOfSeri + " punkten!";
                                 break;
                             case LanguageManager.Languages.Spanish:
-                                text = botID + " abre una serie de " + pointOfSeri + " puntos!";
+                                text = botName + " abre una serie de " + pointOfSeri + " puntos!";
                                 break;
                             default:
                                 break;
