@@ -49,8 +49,6 @@ public class GameAI
         // Recomputed after every step that adds or removes cards, since playerCards changes
         // underneath.
         int cardCount = countTheCards(playerID);  //default hand card count
-        bool cornerTileConsumed = false;
-        bool isWildFromCornerTaken = false;
 
         // Histogram indexed by card id, 0..51. Jokers are counted in zeroCount instead, which
         // keeps id 52 from indexing past the end of the array. A value of 2 means both decks'
@@ -468,7 +466,6 @@ public class GameAI
                 int highestPoint = -1;
                 int selectedMode = -1;
                 int selectedIndex = 0;
-                int numberOfMakingCanasta = 0;
                 for (int i = 0; i < color_pairs.Count; i++)
                 {
                     //normal colour set
@@ -483,7 +480,6 @@ public class GameAI
 
                 if (selectedMode == 5)
                 {
-                    isWildFromCornerTaken = true;
                     zeroCount--;
                     color_pairs[selectedIndex].Add(52);
                 }
@@ -515,7 +511,6 @@ public class GameAI
 
                 if (selectedMode == 9)
                 {
-                    isWildFromCornerTaken = true;
                     zeroCount--;
                     color_pairs[selectedIndex].Add(52);
                 }
@@ -526,12 +521,10 @@ public class GameAI
         // are set to -1 in OK_tiles rather than removed, so indexes stay stable.
         if (playerID != 0)
         {
-            int vv = OK_tiles.Count;
-            for (int i = vv - 1; i >= 0; i--)
+            for (int i = OK_tiles.Count - 1; i >= 0; i--)
             {
                 if (OK_tiles[i] % 13 == 0)
                 {
-                    bool canAdd = false;
                     for (int k = color_pairs.Count - 1; k >= 0; k--)
                     {
                         // Only 2-card groups qualify, and the loop runs from the last group down
@@ -540,7 +533,6 @@ public class GameAI
                         {
                             color_pairs[k].Add(OK_tiles[i]);
                             OK_tiles[i] = -1;
-                            canAdd = true;
                             break;
                         }
                     }
@@ -895,7 +887,6 @@ public class GameAI
         {
             ///Simple case first
             //mevcut kartları olabildiğince atmaya çalış
-            bool needStraight = true;
             for (int i = 0; i < 108; i++)
             {
 
@@ -954,7 +945,6 @@ public class GameAI
 
                 }
             }
-            needStraight = false;
         }
         if (handOpened)
             GameManager.instance.UpdateMiddleCardPosition(playerID);
