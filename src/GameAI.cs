@@ -1177,47 +1177,45 @@ public class GameAI
         GameManager.instance.droppedCardList.Add(card);
 
         #region sprite attaching to dump in middle of the table
-        GameObject d = new GameObject("DropCard_");
-        CardNumberHolder buffer = d.AddComponent<CardNumberHolder>();
-        buffer.numberOfCard = TILE_WILL_THROW;
-        d.AddComponent<Image>();
-        d.transform.SetParent(GameManager.instance.thrownCardImgParent.transform, false);
-		GameManager.instance.MarkCardsForDye(d);
+        GameObject droppedCard = new GameObject("DropCard_");
+        CardNumberHolder numberHolder = droppedCard.AddComponent<CardNumberHolder>();
+        numberHolder.numberOfCard = TILE_WILL_THROW;
+        droppedCard.AddComponent<Image>();
+        droppedCard.transform.SetParent(GameManager.instance.thrownCardImgParent.transform, false);
+		GameManager.instance.MarkCardsForDye(droppedCard);
 		// A small random tilt of up to ±11 degrees makes the pile look scattered.
-		d.transform.DORotate(new Vector3(0f, 0f, Random.Range(-11, 11)),0.01f);
-        Image A3 = d.GetComponent<Image>();
-        A3.raycastTarget = false;
+		droppedCard.transform.DORotate(new Vector3(0f, 0f, Random.Range(-11, 11)),0.01f);
+        Image cardImage = droppedCard.GetComponent<Image>();
+        cardImage.raycastTarget = false;
         foreach (Sprite item in AllCardsHolder.instance.cards_spriteSheet)
         {
             if (item.name == card.cardFileName)
             {
-                A3.sprite = item;
+                cardImage.sprite = item;
                 break;
             }
         }
 
 
-        A3.SetNativeSize();
-        d.GetComponent<RectTransform>().localScale = new Vector3(0.6f, 0.6f, 0.6f);
-        A3.color = new Color(255f / 255f, 255f / 255f, 255f / 255f, 255f / 255f);
+        cardImage.SetNativeSize();
+        droppedCard.GetComponent<RectTransform>().localScale = new Vector3(0.6f, 0.6f, 0.6f);
+        cardImage.color = new Color(255f / 255f, 255f / 255f, 255f / 255f, 255f / 255f);
 
 
 
         #endregion
 
-        bool isFinished = false;
         if (cardCount <= 0)
         {
-            isFinished = true;
             GameManager.instance.OnFinishAction(playerID, BOT_LOCAL_ORDER + GameCore.playSpeedTurn);
-            GameManager.instance.CreateTweenForBotThrow(playerID, d, BOT_LOCAL_ORDER + GameCore.playSpeedTurn, false,is_ZeroCard_Thrown);
+            GameManager.instance.CreateTweenForBotThrow(playerID, droppedCard, BOT_LOCAL_ORDER + GameCore.playSpeedTurn, false,is_ZeroCard_Thrown);
         }
         else
         {
             // This clears the flag set when the team opened this turn, since the bot did not go
             // out.
             GameCore.IS_OPENNED_AND_FINISHED = false;
-            GameManager.instance.CreateTweenForBotThrow(playerID, d, BOT_LOCAL_ORDER + GameCore.playSpeedTurn, true, is_ZeroCard_Thrown);
+            GameManager.instance.CreateTweenForBotThrow(playerID, droppedCard, BOT_LOCAL_ORDER + GameCore.playSpeedTurn, true, is_ZeroCard_Thrown);
 
         }
     }
@@ -1319,7 +1317,7 @@ public class GameAI
     {
 
         //C# List Copy By Value
-        List<List<int>> t1 = new List<List<int>>();
+        List<List<int>> copies = new List<List<int>>();
         _pairs_type = new List<int>();
 
         for (int i = 0; i < color_pairs.Count; i++)
@@ -1327,16 +1325,16 @@ public class GameAI
             if (color_pairs[i].Count >= 3)
             {
                 _pairs_type.Add(1);
-                List<int> t2 = new List<int>();
+                List<int> copy = new List<int>();
                 for (int k = 0; k < color_pairs[i].Count; k++)
                 {
-                    t2.Add(color_pairs[i][k]);
+                    copy.Add(color_pairs[i][k]);
                 }
-                t1.Add(t2);
+                copies.Add(copy);
             }
         }
 
-        return t1;
+        return copies;
     }
 
 
