@@ -123,7 +123,7 @@ public class GameCore
         GameLogic.resetGameElements();
         turnCount = 0;
         numOfPlayedGame += 1;
-        Debug.LogWarning("NUM OF PLAYED GAMES:" + numOfPlayedGame.ToString());
+        Debug.LogWarning("NUM OF PLAYED GAMES:" + numOfPlayedGame);
 
         tile_counter = 0;
         minTotalOpen = 51;
@@ -166,21 +166,21 @@ public class GameCore
             // Reset so the deal starts at position 0 of the freshly shuffled deck.
             GameLogic.card_index = -1;
 
-            bool retvalue = true;
+            bool deckIsValid = true;
             if (GameLogic.CardsInMainDeck[44] == 52 || GameLogic.CardsInMainDeck[44] % 13 == 0)
             {
-                retvalue = false;
+                deckIsValid = false;
             }
             for (int i = 0; i <= 44; i++)
             {
                 if (GameLogic.CardsInMainDeck[i] == 1 || GameLogic.CardsInMainDeck[i] == 27)
                 {
-                    retvalue = false;
+                    deckIsValid = false;
                     break;
                 }
             }
 
-            if (retvalue)
+            if (deckIsValid)
                 break;
 
         }
