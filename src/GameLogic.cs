@@ -112,7 +112,7 @@ public class GameLogic
 
         for (int i = 0; i <= 43; i++)
         {
-            int _in = i / 11;
+            int seat = i / 11;
             int card = getCardFromMainDeck();
 
 
@@ -121,7 +121,7 @@ public class GameLogic
             {
                 card = getCardFromMainDeck();
             }
-            playerCards[_in, i % 11] = card;
+            playerCards[seat, i % 11] = card;
 
         }
 
