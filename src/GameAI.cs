@@ -49,20 +49,18 @@ public class GameAI
         // Recomputed after every step that adds or removes cards, since playerCards changes
         // underneath.
         int cardCount = countTheCards(playerID);  //default hand card count
-        bool cornerTileConsumed = false;
-        bool isWildFromCornerTaken = false;
 
         // Histogram indexed by card id, 0..51. Jokers are counted in zeroCount instead, which
         // keeps id 52 from indexing past the end of the array. A value of 2 means both decks'
         // copies are in hand.
-        int[] card_index = new int[52];   //contains tilenums with their's indexes
+        int[] cardCounts = new int[52];   //contains tilenums with their's indexes
 
         List<List<int>> color_pairs = new List<List<int>>();
         // Cards that fit no same-rank group. Entries may later be set to -1 when a wild card is
         // moved into a group, so every reader must skip -1.
         List<int> OK_tiles = new List<int>();   //if tile can be throwed we add the tile into this list
 
-        foreach (int t_id in _cardList)  //fill  list of card_index
+        foreach (int t_id in _cardList)  //fill  list of cardCounts
         {
             if (t_id == -1)
                 continue;
@@ -71,25 +69,25 @@ public class GameAI
                 zeroCount++;
                 continue;
             }
-            card_index[t_id]++;
+            cardCounts[t_id]++;
         }
 
         // First pass: take any rank (except 0 and 1) with 3 or more copies across the four suits
         // as a group. Example: ids 5, 18 and 18 give sum_pair 3, so the group becomes [5, 18, 18].
-        for (int temp_n = 0; temp_n <= 12; temp_n++)
+        for (int rank = 0; rank <= 12; rank++)
         {
 
             int sum_pair = 0;
             List<int> _pair = new List<int>();
-            for (int temp_s = 0; temp_s <= 3; temp_s++)
+            for (int suit = 0; suit <= 3; suit++)
             {
-                int t_id = temp_s * 13 + temp_n;                         //set pairs
-                if (card_index[t_id] == 1)
+                int t_id = suit * 13 + rank;                         //set pairs
+                if (cardCounts[t_id] == 1)
                 {
                     sum_pair++;
                     _pair.Add(t_id);
                 }
-                else if (card_index[t_id] == 2)
+                else if (cardCounts[t_id] == 2)
                 {
                     sum_pair += 2;
                     _pair.Add(t_id);
@@ -98,15 +96,15 @@ public class GameAI
             }
             // Ranks 0 and 1 never form groups. Rank 0 is a wild card, and rank 1 includes the ids
             // that are checked as red threes when drawing.
-            if (sum_pair > 2 && temp_n != 0 && temp_n != 1)                    
+            if (sum_pair > 2 && rank != 0 && rank != 1)                    
             {
 
-                for (int id = 0; id < _pair.Count; id++)
+                for (int j = 0; j < _pair.Count; j++)
                 {
-                    int i = _pair[id];
+                    int cardId = _pair[j];
                     // Remove the taken cards from the histogram so later passes cannot reuse them.
                     // After one pass, every rank left has fewer than 3 copies.
-                    card_index[i]--;   
+                    cardCounts[cardId]--;   
                 }
                 color_pairs.Add(_pair);
             }
@@ -133,33 +131,33 @@ public class GameAI
 
         // This pass repeats the first one on the reduced histogram. Each rank then has at most 2
         // copies left, so no new group can reach the sum_pair > 2 threshold here.
-        for (int temp_n = 0; temp_n <= 12; temp_n++)
+        for (int rank = 0; rank <= 12; rank++)
         {
 
             int sum_pair = 0;
             List<int> _pair = new List<int>();
-            for (int temp_s = 0; temp_s <= 3; temp_s++)
+            for (int suit = 0; suit <= 3; suit++)
             {
-                int t_id = temp_s * 13 + temp_n;                         //set pairs
-                if (card_index[t_id] == 1)
+                int t_id = suit * 13 + rank;                         //set pairs
+                if (cardCounts[t_id] == 1)
                 {
                     sum_pair++;
                     _pair.Add(t_id);
                 }
-                else if (card_index[t_id] == 2)
+                else if (cardCounts[t_id] == 2)
                 {
                     sum_pair += 2;
                     _pair.Add(t_id);
                     _pair.Add(t_id);
                 }
             }
-            if (sum_pair > 2 && temp_n != 0 && temp_n != 1)
+            if (sum_pair > 2 && rank != 0 && rank != 1)
             {
 
-                for (int id = 0; id < _pair.Count; id++)
+                for (int j = 0; j < _pair.Count; j++)
                 {
-                    int i = _pair[id];
-                    card_index[i]--;
+                    int cardId = _pair[j];
+                    cardCounts[cardId]--;
                 }
                 color_pairs.Add(_pair);
             }
@@ -168,34 +166,34 @@ public class GameAI
 
         }
         // Pairs pass: any remaining rank (except 0 and 1) with 2 cards becomes a 2-card group.
-        // After this, card_index holds only singletons.
-        for (int temp_n = 0; temp_n <= 12; temp_n++)  //serisiz ciftler
+        // After this, cardCounts holds only singletons.
+        for (int rank = 0; rank <= 12; rank++)  //serisiz ciftler
         {
 
             int sum_pair = 0;
             List<int> _pair = new List<int>();
-            for (int temp_s = 0; temp_s <= 3; temp_s++)
+            for (int suit = 0; suit <= 3; suit++)
             {
-                int t_id = temp_s * 13 + temp_n;                         //set pairs
-                if (card_index[t_id] == 1)
+                int t_id = suit * 13 + rank;                         //set pairs
+                if (cardCounts[t_id] == 1)
                 {
                     sum_pair++;
                     _pair.Add(t_id);
                 }
-                else if (card_index[t_id] == 2)
+                else if (cardCounts[t_id] == 2)
                 {
                     sum_pair += 2;
                     _pair.Add(t_id);
                     _pair.Add(t_id);
                 }
             }
-            if (sum_pair > 1 && temp_n != 0 && temp_n != 1)
+            if (sum_pair > 1 && rank != 0 && rank != 1)
             {
 
-                for (int id = 0; id < _pair.Count; id++)
+                for (int j = 0; j < _pair.Count; j++)
                 {
-                    int i = _pair[id];
-                    card_index[i]--;
+                    int cardId = _pair[j];
+                    cardCounts[cardId]--;
                 }
                 color_pairs.Add(_pair);
             }
@@ -203,11 +201,11 @@ public class GameAI
 
         // Every card id that is still counted goes to OK_tiles, once per copy. This includes all
         // rank-0 and rank-1 cards.
-        for (int m = 0; m <= 51; m++)               //check card_index
+        for (int m = 0; m <= 51; m++)               //check cardCounts
         {
-            if (card_index[m] != 0)
+            if (cardCounts[m] != 0)
             {
-                for (int c = 1; c <= card_index[m]; c++)
+                for (int c = 1; c <= cardCounts[m]; c++)
                 {
                     OK_tiles.Add(m);
                 }
@@ -276,15 +274,15 @@ public class GameAI
                                         }
 
                                         GameManager.instance.TweenFromCornerToTakeAll(playerID);
-                                        int restdrop = 0;
+                                        int heldCount = 0;
                                         for (int m = 0; m < 108; m++)
                                         {
                                             if (GameLogic.playerCards[playerID, m] != -1)
                                             {
-                                                restdrop++;
+                                                heldCount++;
                                             }
                                         }
-                                        Debug.Log("Card Count:" + restdrop);
+                                        Debug.Log("Card Count:" + heldCount);
                                     }
                                     else
                                     {
@@ -468,7 +466,6 @@ public class GameAI
                 int highestPoint = -1;
                 int selectedMode = -1;
                 int selectedIndex = 0;
-                int numberOfMakingCanasta = 0;
                 for (int i = 0; i < color_pairs.Count; i++)
                 {
                     //normal colour set
@@ -483,7 +480,6 @@ public class GameAI
 
                 if (selectedMode == 5)
                 {
-                    isWildFromCornerTaken = true;
                     zeroCount--;
                     color_pairs[selectedIndex].Add(52);
                 }
@@ -515,7 +511,6 @@ public class GameAI
 
                 if (selectedMode == 9)
                 {
-                    isWildFromCornerTaken = true;
                     zeroCount--;
                     color_pairs[selectedIndex].Add(52);
                 }
@@ -526,12 +521,10 @@ public class GameAI
         // are set to -1 in OK_tiles rather than removed, so indexes stay stable.
         if (playerID != 0)
         {
-            int vv = OK_tiles.Count;
-            for (int i = vv - 1; i >= 0; i--)
+            for (int i = OK_tiles.Count - 1; i >= 0; i--)
             {
                 if (OK_tiles[i] % 13 == 0)
                 {
-                    bool canAdd = false;
                     for (int k = color_pairs.Count - 1; k >= 0; k--)
                     {
                         // Only 2-card groups qualify, and the loop runs from the last group down
@@ -540,7 +533,6 @@ public class GameAI
                         {
                             color_pairs[k].Add(OK_tiles[i]);
                             OK_tiles[i] = -1;
-                            canAdd = true;
                             break;
                         }
                     }
@@ -640,15 +632,15 @@ public class GameAI
                     // first.
                     if (color_pairs[i][0] == 52)
                     {
-                        List<int> listTemp = new List<int>();
+                        List<int> reversedGroup = new List<int>();
                         for (int si = color_pairs[i].Count - 1; si >= 0; si--)
                         {
-                            listTemp.Add(color_pairs[i][si]);
+                            reversedGroup.Add(color_pairs[i][si]);
 
                         }
                         for (int d = 0; d < color_pairs[i].Count; d++)
                         {
-                            color_pairs[i][d] = listTemp[d];
+                            color_pairs[i][d] = reversedGroup[d];
                         }
                     }
                     for (int pairItemCounter = 0; pairItemCounter < color_pairs[i].Count; pairItemCounter++)
@@ -786,36 +778,36 @@ public class GameAI
                             GameManager.instance.isMyMateOpenedHand = true;
                         }
                         GameCore.IS_OPENNED_AND_FINISHED = true;
-                        string botID = GameManager.instance.AI_1_Name.text;
+                        string botName = GameManager.instance.AI_1_Name.text;
                         if (playerID == 2)
                         {
-                            botID = GameManager.instance.AI_2_Name.text;
+                            botName = GameManager.instance.AI_2_Name.text;
                             GameCore.totalPointsThisTurn += pointOfSeri;
                             AINameGenerator.instance.ourTeamText.text = AINameGenerator.instance.fullOurTeamText + "(" + (GameCore.totalPointsThisTurn + GameCore.redThreeBonus) + ")";
                         }
                         else if (playerID == 1)
                         {
-                            botID = GameManager.instance.AI_1_Name.text;
+                            botName = GameManager.instance.AI_1_Name.text;
                             GameCore.AIPointsThisTurn += pointOfSeri;
                             AINameGenerator.instance.opponentTeamText.text = AINameGenerator.instance.fullOpponentTeamText + "(" + (GameCore.AIPointsThisTurn + GameCore.redThreeBonusOpponent) + ")";
                         }
                         else if (playerID == 3)
                         {
-                            botID = GameManager.instance.AI_3_Name.text;
+                            botName = GameManager.instance.AI_3_Name.text;
                             GameCore.AIPointsThisTurn += pointOfSeri;
                             AINameGenerator.instance.opponentTeamText.text = AINameGenerator.instance.fullOpponentTeamText + "(" + (GameCore.AIPointsThisTurn + GameCore.redThreeBonusOpponent) + ")";
                         }
-                        string text = botID + " " + pointOfSeri + " puanlık seri açıyor!";
+                        string text = botName + " " + pointOfSeri + " puanlık seri açıyor!";
                         switch (LanguageManager.instance.selectedLanguage)
                         {
                             case LanguageManager.Languages.English:
-                                text = botID + " opens a series of " + pointOfSeri + " points!";
+                                text = botName + " opens a series of " + pointOfSeri + " points!";
                                 break;
                             case LanguageManager.Languages.German:
-                                text = botID + " öffnet eine reihe von " + pointOfSeri + " punkten!";
+                                text = botName + " öffnet eine reihe von " + pointOfSeri + " punkten!";
                                 break;
                             case LanguageManager.Languages.Spanish:
-                                text = botID + " abre una serie de " + pointOfSeri + " puntos!";
+                                text = botName + " abre una serie de " + pointOfSeri + " puntos!";
                                 break;
                             default:
                                 break;
@@ -895,7 +887,6 @@ public class GameAI
         {
             ///Simple case first
             //mevcut kartları olabildiğince atmaya çalış
-            bool needStraight = true;
             for (int i = 0; i < 108; i++)
             {
 
@@ -954,7 +945,6 @@ public class GameAI
 
                 }
             }
-            needStraight = false;
         }
         if (handOpened)
             GameManager.instance.UpdateMiddleCardPosition(playerID);
@@ -1187,47 +1177,45 @@ public class GameAI
         GameManager.instance.droppedCardList.Add(card);
 
         #region sprite attaching to dump in middle of the table
-        GameObject d = new GameObject("DropCard_");
-        CardNumberHolder buffer = d.AddComponent<CardNumberHolder>();
-        buffer.numberOfCard = TILE_WILL_THROW;
-        d.AddComponent<Image>();
-        d.transform.SetParent(GameManager.instance.thrownCardImgParent.transform, false);
-		GameManager.instance.MarkCardsForDye(d);
+        GameObject droppedCard = new GameObject("DropCard_");
+        CardNumberHolder numberHolder = droppedCard.AddComponent<CardNumberHolder>();
+        numberHolder.numberOfCard = TILE_WILL_THROW;
+        droppedCard.AddComponent<Image>();
+        droppedCard.transform.SetParent(GameManager.instance.thrownCardImgParent.transform, false);
+		GameManager.instance.MarkCardsForDye(droppedCard);
 		// A small random tilt of up to ±11 degrees makes the pile look scattered.
-		d.transform.DORotate(new Vector3(0f, 0f, Random.Range(-11, 11)),0.01f);
-        Image A3 = d.GetComponent<Image>();
-        A3.raycastTarget = false;
+		droppedCard.transform.DORotate(new Vector3(0f, 0f, Random.Range(-11, 11)),0.01f);
+        Image cardImage = droppedCard.GetComponent<Image>();
+        cardImage.raycastTarget = false;
         foreach (Sprite item in AllCardsHolder.instance.cards_spriteSheet)
         {
             if (item.name == card.cardFileName)
             {
-                A3.sprite = item;
+                cardImage.sprite = item;
                 break;
             }
         }
 
 
-        A3.SetNativeSize();
-        d.GetComponent<RectTransform>().localScale = new Vector3(0.6f, 0.6f, 0.6f);
-        A3.color = new Color(255f / 255f, 255f / 255f, 255f / 255f, 255f / 255f);
+        cardImage.SetNativeSize();
+        droppedCard.GetComponent<RectTransform>().localScale = new Vector3(0.6f, 0.6f, 0.6f);
+        cardImage.color = new Color(255f / 255f, 255f / 255f, 255f / 255f, 255f / 255f);
 
 
 
         #endregion
 
-        bool isFinished = false;
         if (cardCount <= 0)
         {
-            isFinished = true;
             GameManager.instance.OnFinishAction(playerID, BOT_LOCAL_ORDER + GameCore.playSpeedTurn);
-            GameManager.instance.CreateTweenForBotThrow(playerID, d, BOT_LOCAL_ORDER + GameCore.playSpeedTurn, false,is_ZeroCard_Thrown);
+            GameManager.instance.CreateTweenForBotThrow(playerID, droppedCard, BOT_LOCAL_ORDER + GameCore.playSpeedTurn, false,is_ZeroCard_Thrown);
         }
         else
         {
             // This clears the flag set when the team opened this turn, since the bot did not go
             // out.
             GameCore.IS_OPENNED_AND_FINISHED = false;
-            GameManager.instance.CreateTweenForBotThrow(playerID, d, BOT_LOCAL_ORDER + GameCore.playSpeedTurn, true, is_ZeroCard_Thrown);
+            GameManager.instance.CreateTweenForBotThrow(playerID, droppedCard, BOT_LOCAL_ORDER + GameCore.playSpeedTurn, true, is_ZeroCard_Thrown);
 
         }
     }
@@ -1329,7 +1317,7 @@ public class GameAI
     {
 
         //C# List Copy By Value
-        List<List<int>> t1 = new List<List<int>>();
+        List<List<int>> copies = new List<List<int>>();
         _pairs_type = new List<int>();
 
         for (int i = 0; i < color_pairs.Count; i++)
@@ -1337,16 +1325,16 @@ public class GameAI
             if (color_pairs[i].Count >= 3)
             {
                 _pairs_type.Add(1);
-                List<int> t2 = new List<int>();
+                List<int> copy = new List<int>();
                 for (int k = 0; k < color_pairs[i].Count; k++)
                 {
-                    t2.Add(color_pairs[i][k]);
+                    copy.Add(color_pairs[i][k]);
                 }
-                t1.Add(t2);
+                copies.Add(copy);
             }
         }
 
-        return t1;
+        return copies;
     }
 
 
