@@ -56,7 +56,7 @@ public class GamePlayHelper
             int cardNum = GameManager.instance.playerCardList[index].cardNum;
             // The result is discarded; the call runs only for what singleBotTileIsCheck does along
             // the way.
-            bool result = singleBotTileIsCheck(cardNum, 0);
+            singleBotTileIsCheck(cardNum, 0);
 
         }
 
@@ -78,14 +78,14 @@ public class GamePlayHelper
 
                     // The first natural card of the triple (neither 52 nor a multiple of 13) sets
                     // the rank that any further cards must match.
-                    int cs = 0;     // card suit
-                    int ceq = 0;     // card equal
+                    int referenceCard = 0;     // first natural card
+                    int referenceOffset = 0;     // its place in the triple
                     for (int k = i; k < i + 3; k++)
                     {
                         if (_cardList[k] != 52 && _cardList[k] % 13 != 0)
                         {
-                            cs = _cardList[k];
-                            ceq = k - i;
+                            referenceCard = _cardList[k];
+                            referenceOffset = k - i;
                             break;
                         }
                     }
@@ -93,7 +93,7 @@ public class GamePlayHelper
                     int size = 3;
                     for (int k = i + 3; k < _cardList.Count; k++)
                     {
-                        if (getNumberEqual(_cardList[k], cs, 0))
+                        if (getNumberEqual(_cardList[k], referenceCard, 0))
                         {
                             size++;
                         }
@@ -151,15 +151,12 @@ public class GamePlayHelper
                             list[position].transform.GetChild(0).gameObject.GetComponent<Image>().color = new Color(28f / 255f, 1f, 198f / 255f, 1f);
                             break;
                         case 3:
-                            var color = Color.red;
                             list[position].transform.GetChild(0).gameObject.GetComponent<Image>().color = new Color(169f / 255f, 46f / 255f, 1f, 1f);
                             break;
                         case 4:
-                            var color1 = Color.red;
                             list[position].transform.GetChild(0).gameObject.GetComponent<Image>().color = new Color(1f, 0f, 0f, 1f);
                             break;
                         case 5:
-                            var color2 = Color.red;
                             list[position].transform.GetChild(0).gameObject.GetComponent<Image>().color = new Color(0f, 0.4f, 1f, 1f);
                             break;
                         default:
@@ -189,8 +186,7 @@ public class GamePlayHelper
         int point = 0;
         for (int i = 0; i < _cards.Count; i++)
         {
-            int card_el = _cards[i];
-            point += getCardValue(card_el);
+            point += getCardValue(_cards[i]);
 
         }
         return point;
@@ -424,9 +420,9 @@ public class GamePlayHelper
         Debug.Log("START:" + start.ToString());
         Debug.Log("FİNİSH:" + finish.ToString());
 
-        for (int ii = start; ii <= finish; ii++)
+        for (int setIndex = start; setIndex <= finish; setIndex++)
         {
-            MiddleCardSet ms = currentSet[ii];
+            MiddleCardSet ms = currentSet[setIndex];
             int card_sample = -1;
             int card_sample_index = -1;
             // If a set holds only wild cards, card_sample stays -1 and the match below then
@@ -487,7 +483,7 @@ public class GamePlayHelper
                         AINameGenerator.instance.opponentTeamText.text =
                             AINameGenerator.instance.fullOpponentTeamText + "(" + (GameCore.AIPointsThisTurn + GameCore.redThreeBonusOpponent).ToString() + ")";
                     }
-                    GameManager.instance.CreateOpenedCardsForAI(openedCardHolder, t_id, openedCardIndex, ii, player, delay, true);
+                    GameManager.instance.CreateOpenedCardsForAI(openedCardHolder, t_id, openedCardIndex, setIndex, player, delay, true);
 
                     Debug.LogWarning("Add to card to renk -> " + t_id);
 
@@ -524,17 +520,17 @@ public class GamePlayHelper
                         }
                         // The canastas key is the set index, so each set scores its bonus only
                         // once, even as more cards are added later.
-                        if (isNatural && !GameManager.instance.canastas.ContainsKey(ii))
+                        if (isNatural && !GameManager.instance.canastas.ContainsKey(setIndex))
                         {
-                            Debug.LogWarning("FOUNDCARDINDEX:" + ii.ToString());
+                            Debug.LogWarning("FOUNDCARDINDEX:" + setIndex.ToString());
                             GameCore.totalPointsThisTurn += RulesOfCanasta.instance.NATURAL_CANASTA_POINT;
-                            GameManager.instance.canastas.Add(ii, 1);
+                            GameManager.instance.canastas.Add(setIndex, 1);
                             Debug.LogWarning("<color=red>NATUREL KANASTA OLDU.</color>");
                             RulesOfCanasta.instance.isCanastaDone = true;
                         }
-                        else if (!isNatural && !GameManager.instance.canastas.ContainsKey(ii))
+                        else if (!isNatural && !GameManager.instance.canastas.ContainsKey(setIndex))
                         {
-                            GameManager.instance.canastas.Add(ii, 1);
+                            GameManager.instance.canastas.Add(setIndex, 1);
                             GameCore.totalPointsThisTurn += RulesOfCanasta.instance.MIXED_CANASTA_POINT;
                             Debug.LogWarning("<color=red>MIXED KANASTA OLDU.</color>");
                             RulesOfCanasta.instance.isCanastaDone = true;
@@ -570,16 +566,16 @@ public class GamePlayHelper
                                 }
                             }
                         }
-                        if (isNatural && !GameManager.instance.canastas_opponent.ContainsKey(ii))
+                        if (isNatural && !GameManager.instance.canastas_opponent.ContainsKey(setIndex))
                         {
                             GameCore.AIPointsThisTurn += RulesOfCanasta.instance.NATURAL_CANASTA_POINT;
-                            GameManager.instance.canastas_opponent.Add(ii, 1);
+                            GameManager.instance.canastas_opponent.Add(setIndex, 1);
                             Debug.LogWarning("<color=red>RAKİP NATUREL KANASTA YAPTI.</color>");
                             RulesOfCanasta.instance.isOpponentCanastaDone = true;
                         }
-                        else if (!isNatural && !GameManager.instance.canastas_opponent.ContainsKey(ii))
+                        else if (!isNatural && !GameManager.instance.canastas_opponent.ContainsKey(setIndex))
                         {
-                            GameManager.instance.canastas_opponent.Add(ii, 1);
+                            GameManager.instance.canastas_opponent.Add(setIndex, 1);
                             GameCore.AIPointsThisTurn += RulesOfCanasta.instance.MIXED_CANASTA_POINT;
                             Debug.LogWarning("<color=red>RAKİP MIXED KANASTA YAPTI</color>");
                             RulesOfCanasta.instance.isOpponentCanastaDone = true;
