@@ -32,11 +32,11 @@ public class TutorialManager : MonoBehaviour
     public GameObject nextBtn;
 
     /// <summary>
-    /// x and y are the two indices into arrowTransformList that the looping arrow tweens bounce
+    /// arrowIndexA and arrowIndexB are the two indices into arrowTransformList that the looping arrow tweens bounce
     /// between. They must be set before an Animate call starts.
     /// </summary>
-    private int x;
-    private int y;
+    private int arrowIndexA;
+    private int arrowIndexB;
 
     public Transform arrow;
     public List<Transform> arrowTransformList;
@@ -105,21 +105,21 @@ public class TutorialManager : MonoBehaviour
     /// <summary>
     /// Sets the next-button label from a fixed string index, independent of the current step.
     /// </summary>
-    void SetNextBtnText(int x)
+    void SetNextBtnText(int stringIndex)
     {
         Text nextBtnText = nextBtn.transform.GetChild(0).GetComponent<Text>();
 
-        string text = tutorialStrings[x];
+        string text = tutorialStrings[stringIndex];
         switch (LanguageManager.instance.selectedLanguage)
         {
             case LanguageManager.Languages.Turkish:
-                text = tutorialStringsTR[x];
+                text = tutorialStringsTR[stringIndex];
                 break;
             case LanguageManager.Languages.German:
-                text = tutorialStringsGerman[x];
+                text = tutorialStringsGerman[stringIndex];
                 break;
             case LanguageManager.Languages.Spanish:
-                text = tutorialStringsEsp[x];
+                text = tutorialStringsEsp[stringIndex];
                 break;
             default:
                 break;
@@ -134,7 +134,7 @@ public class TutorialManager : MonoBehaviour
     /// </summary>
     void AnimateArrowY()
     {        
-        arrow.DOMoveY(arrowTransformList[x].position.y, 0.75f).OnComplete(() =>
+        arrow.DOMoveY(arrowTransformList[arrowIndexA].position.y, 0.75f).OnComplete(() =>
         {
             AnimateArrow_2Y();
         });
@@ -142,20 +142,20 @@ public class TutorialManager : MonoBehaviour
 
     void AnimateArrow_2Y()
     {
-        arrow.DOMoveY(arrowTransformList[y].position.y, 0.75f).OnComplete(() =>
+        arrow.DOMoveY(arrowTransformList[arrowIndexB].position.y, 0.75f).OnComplete(() =>
         {
             AnimateArrowY();
         });
     }
 
     /// <summary>
-    /// Same endless ping-pong as the Y version, but it moves on all axes between positions x and y.
+    /// Same endless ping-pong as the Y version, but it moves on all axes between positions arrowIndexA and arrowIndexB.
     /// Call DOTween.Kill(arrow) before starting another loop, or two loops will fight over the
     /// arrow.
     /// </summary>
     void AnimateArrowNormal()
     {
-        arrow.DOMove(arrowTransformList[x].position, 0.75f).OnComplete(() =>
+        arrow.DOMove(arrowTransformList[arrowIndexA].position, 0.75f).OnComplete(() =>
         {
             AnimateArrow_Normal_2();
         });
@@ -163,7 +163,7 @@ public class TutorialManager : MonoBehaviour
 
     void AnimateArrow_Normal_2()
     {
-        arrow.DOMove(arrowTransformList[y].position, 0.75f).OnComplete(() =>
+        arrow.DOMove(arrowTransformList[arrowIndexB].position, 0.75f).OnComplete(() =>
         {
             AnimateArrowNormal();
         });
@@ -173,9 +173,9 @@ public class TutorialManager : MonoBehaviour
     /// The argument is an offset subtracted from tutorialCounter, not a string index. For example,
     /// WriteText(3) at step 13 shows string 10.
     /// </summary>
-    void WriteText(int x)
+    void WriteText(int stepOffset)
     {
-        tutorialText.text = GetTranslatedText(x);
+        tutorialText.text = GetTranslatedText(stepOffset);
     }
 
     /// <summary>
@@ -216,8 +216,8 @@ public class TutorialManager : MonoBehaviour
 
                 StartCoroutine(OpenTutorialPanelIfGameStarted());
 
-                x = 1;
-                y = 0;
+                arrowIndexA = 1;
+                arrowIndexB = 0;
                 AnimateArrowY();                
 
                 skipTutorialBtn.transform.SetAsLastSibling();
@@ -252,8 +252,8 @@ public class TutorialManager : MonoBehaviour
 
                 WriteText(0);
 
-                x = 3;
-                y = 4;
+                arrowIndexA = 3;
+                arrowIndexB = 4;
 
                 AnimateArrowNormal();
 
@@ -304,8 +304,8 @@ public class TutorialManager : MonoBehaviour
                 arrow.eulerAngles = targetRotation_5;
 
                 arrow.position = arrowTransformList[11].position;
-                x = 11;
-                y = 12;
+                arrowIndexA = 11;
+                arrowIndexB = 12;
                 AnimateArrowNormal();
 
                 firstSiblingIndexOfTutorialPanel = tutorialPanel.transform.GetSiblingIndex();
@@ -422,8 +422,8 @@ public class TutorialManager : MonoBehaviour
 
                 arrow.position = arrowTransformList[5].position;
 
-                x = 5;
-                y = 6;
+                arrowIndexA = 5;
+                arrowIndexB = 6;
 
                 AnimateArrowNormal();
 
@@ -529,8 +529,8 @@ public class TutorialManager : MonoBehaviour
                 arrow.eulerAngles = targetRotation_10;
 
                 arrow.position = arrowTransformList[13].position;
-                x = 13;
-                y = 14;
+                arrowIndexA = 13;
+                arrowIndexB = 14;
                 AnimateArrowNormal();
 
                 WriteText(3);
@@ -598,8 +598,8 @@ public class TutorialManager : MonoBehaviour
                 arrow.eulerAngles = targetRotation_12;
 
                 arrow.position = arrowTransformList[5].position;
-                x = 5;
-                y = 6;
+                arrowIndexA = 5;
+                arrowIndexB = 6;
 
                 AnimateArrowNormal();
 
@@ -645,8 +645,8 @@ public class TutorialManager : MonoBehaviour
                 arrow.eulerAngles = targetRotation_15;
 
                 arrow.position = arrowTransformList[15].position;
-                x = 15;
-                y = 16;
+                arrowIndexA = 15;
+                arrowIndexB = 16;
 
                 AnimateArrowNormal();
 
@@ -815,22 +815,22 @@ public class TutorialManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The index is tutorialCounter - x and must fall within the list. For example, at step 8 with
-    /// x = 1, string 7 is read.
+    /// The index is tutorialCounter - stepOffset and must fall within the list. For example, at step 8 with
+    /// stepOffset = 1, string 7 is read.
     /// </summary>
-    string GetTranslatedText(int x)
+    string GetTranslatedText(int stepOffset)
     {
-        string text = tutorialStrings[tutorialCounter - x];
+        string text = tutorialStrings[tutorialCounter - stepOffset];
         switch (LanguageManager.instance.selectedLanguage)
         {
             case LanguageManager.Languages.Turkish:
-                text = tutorialStringsTR[tutorialCounter - x];
+                text = tutorialStringsTR[tutorialCounter - stepOffset];
                 break;
             case LanguageManager.Languages.German:
-                text = tutorialStringsGerman[tutorialCounter - x];
+                text = tutorialStringsGerman[tutorialCounter - stepOffset];
                 break;
             case LanguageManager.Languages.Spanish:
-                text = tutorialStringsEsp[tutorialCounter - x];
+                text = tutorialStringsEsp[tutorialCounter - stepOffset];
                 break;
             default:
                 break;
