@@ -13,7 +13,7 @@ using UnityEngine.EventSystems;
 public class PullCardFromDeckScript : MonoBehaviour
 {
     public static PullCardFromDeckScript instance;
-    Color c;
+    Color originalColor;
     public bool isCardAdded;
 
     public DraggableItem tempGoDragComponent;
@@ -35,7 +35,7 @@ public class PullCardFromDeckScript : MonoBehaviour
         // The deck image is turned off for raycasts when it loads; other code decides when it can
         // be clicked.
         GetComponent<Image>().raycastTarget = false;
-        c = GetComponent<Image>().color;
+        originalColor = GetComponent<Image>().color;
         firstPos = transform.position;
     }
 
@@ -90,10 +90,10 @@ public class PullCardFromDeckScript : MonoBehaviour
     {
         Debug.LogWarning("KIRMIZI 3 çektiniz. Bir kart daha veriliyor.");
 
-        GameObject card_temp = new GameObject("RedThreeCard");
-        card_temp.transform.SetParent(FindObjectOfType<Canvas>().transform, false);
-        card_temp.transform.position = GameManager.instance.deck.transform.position;
-        Image redThree = card_temp.AddComponent<Image>();
+        GameObject flyingCard = new GameObject("RedThreeCard");
+        flyingCard.transform.SetParent(FindObjectOfType<Canvas>().transform, false);
+        flyingCard.transform.position = GameManager.instance.deck.transform.position;
+        Image redThree = flyingCard.AddComponent<Image>();
         redThree.color = new Color(1f, 1f, 1f, 0f);
 
         // Card number 1 and any other number use two fixed sprites from the sprite sheet.
@@ -120,10 +120,10 @@ public class PullCardFromDeckScript : MonoBehaviour
             Sequence mySequence = DOTween.Sequence();
 
             mySequence.Append(redThree.DOFade(1f, 0.4f));
-            mySequence.Append(card_temp.transform.DOMove(redThreeObjs[GameManager.instance.redThreeCount].transform.position, 0.5f));
-            mySequence.Append(card_temp.transform.DOScale(new Vector3(0.3f, 0.3f, 0.3f), 0.5f));
+            mySequence.Append(flyingCard.transform.DOMove(redThreeObjs[GameManager.instance.redThreeCount].transform.position, 0.5f));
+            mySequence.Append(flyingCard.transform.DOScale(new Vector3(0.3f, 0.3f, 0.3f), 0.5f));
             mySequence.Join(redThree.DOFade(0f, 0.75f));
-            mySequence.OnComplete(() => Destroy(card_temp));
+            mySequence.OnComplete(() => Destroy(flyingCard));
 
             // The slot image fades in next to the sequence, not after it, so the slot shows before
             // the flying card reaches it.
@@ -145,11 +145,11 @@ public class PullCardFromDeckScript : MonoBehaviour
             Sequence mySequence = DOTween.Sequence();
 
             mySequence.Append(redThree.DOFade(1f, 0.4f));
-            mySequence.Append(card_temp.transform.DOMove(redThreeObjsOpponent[GameManager.instance.redThreeCountOpponent].transform.position, 0.75f));
-            mySequence.Join(card_temp.transform.DORotate(new Vector3(0f,0f,90f), 0.4f));
-            mySequence.Append(card_temp.transform.DOScale(new Vector3(0.3f, 0.3f, 0.3f), 0.5f));
+            mySequence.Append(flyingCard.transform.DOMove(redThreeObjsOpponent[GameManager.instance.redThreeCountOpponent].transform.position, 0.75f));
+            mySequence.Join(flyingCard.transform.DORotate(new Vector3(0f,0f,90f), 0.4f));
+            mySequence.Append(flyingCard.transform.DOScale(new Vector3(0.3f, 0.3f, 0.3f), 0.5f));
             mySequence.Join(redThree.DOFade(0f, 0.75f));
-            mySequence.OnComplete(() => Destroy(card_temp));
+            mySequence.OnComplete(() => Destroy(flyingCard));
 
             redThreeObjsOpponent[GameManager.instance.redThreeCountOpponent].GetComponent<Image>().DOFade(1f, 0.5f);
             GameManager.instance.redThreeCountOpponent++;
@@ -175,19 +175,19 @@ public class PullCardFromDeckScript : MonoBehaviour
             GameManager.instance.bg_Stroke.GetComponent<Image>().DOFade(1f, 1f);
 
         // Red and blue are swapped in this colour, but alpha 0 hides the deck image either way.
-        GetComponent<Image>().color = new Color(c.r, c.b, c.g, 0f);
+        GetComponent<Image>().color = new Color(originalColor.r, originalColor.b, originalColor.g, 0f);
 
-        Card _tempCard = null;
+        Card drawnCard = null;
 
         if (TutorialManager.instance.isTutorialActive == false)
-            _tempCard = new Card(GameLogic.getCardFromMainDeck());
+            drawnCard = new Card(GameLogic.getCardFromMainDeck());
         else
-            _tempCard = new Card(12);
+            drawnCard = new Card(12);
 
         // Card numbers 1 and 27 are treated as red threes.
-        if (_tempCard.cardNum == 1 || _tempCard.cardNum == 27) //Eğer kırmızı 3 ise
+        if (drawnCard.cardNum == 1 || drawnCard.cardNum == 27) //Eğer kırmızı 3 ise
         {
-            OnGetRedThree(_tempCard.cardNum, true);
+            OnGetRedThree(drawnCard.cardNum, true);
 
             //Uyari görünsün: Kirmizi 3
             string warning = LanguageManager.instance.setWarningTR[15];
@@ -257,33 +257,33 @@ public class PullCardFromDeckScript : MonoBehaviour
                 }
             }
             Debug.LogWarning("INDEXTOADD:" + indexToAdd.ToString() + "");
-            GameLogic.playerCards[0, indexToAdd] = _tempCard.cardNum;
+            GameLogic.playerCards[0, indexToAdd] = drawnCard.cardNum;
 
             // Keeps playerCardList indexed the same way as the table: the entry at indexToAdd is
             // overwritten or appended, growing the list up to that slot first.
             if (indexToAdd > GameManager.instance.playerCardList.Count)
             {
                 while (GameManager.instance.playerCardList.Count < indexToAdd)
-                    GameManager.instance.playerCardList.Add(new Card(_tempCard.cardNum));
-                GameManager.instance.playerCardList.Add(_tempCard);
+                    GameManager.instance.playerCardList.Add(new Card(drawnCard.cardNum));
+                GameManager.instance.playerCardList.Add(drawnCard);
                 tempGo = new GameObject("Card_" + indexToAdd.ToString());               
-                GameManager.instance.playerCardList[indexToAdd] = _tempCard;
+                GameManager.instance.playerCardList[indexToAdd] = drawnCard;
             }
             else if (indexToAdd < GameManager.instance.playerCardList.Count)
             {
                 tempGo = new GameObject("Card_" + indexToAdd.ToString());             
-                GameManager.instance.playerCardList[indexToAdd] = _tempCard;
+                GameManager.instance.playerCardList[indexToAdd] = drawnCard;
             }
             else if (indexToAdd == GameManager.instance.playerCardList.Count)
             {
-                GameManager.instance.playerCardList.Add(_tempCard);
+                GameManager.instance.playerCardList.Add(drawnCard);
                 tempGo = new GameObject("Card_" + indexToAdd.ToString());
-                GameManager.instance.playerCardList[indexToAdd] = _tempCard;
+                GameManager.instance.playerCardList[indexToAdd] = drawnCard;
             }
             else
             {
                 tempGo = new GameObject("Card_" + (indexToAdd - 1).ToString());
-                GameManager.instance.playerCardList[indexToAdd - 1] = _tempCard;
+                GameManager.instance.playerCardList[indexToAdd - 1] = drawnCard;
             }
 
             tempGo.AddComponent<Image>();
@@ -296,7 +296,7 @@ public class PullCardFromDeckScript : MonoBehaviour
             tempGo.GetComponent<Image>().raycastTarget = true;
             foreach (Sprite s in AllCardsHolder.instance.cards_spriteSheet)
             {
-                if (s.name == _tempCard.cardFileName)
+                if (s.name == drawnCard.cardFileName)
                 {
                     tempGo.GetComponent<Image>().sprite = s;
                     break;
@@ -314,17 +314,17 @@ public class PullCardFromDeckScript : MonoBehaviour
             if (GameManager.instance.upperRow.Count < GameManager.instance.middleRow.Count)
             {
                 GameManager.instance.upperRow.Add(tempGo);
-                _tempCard.lineOfCard = 0;
+                drawnCard.lineOfCard = 0;
             }
             else if (GameManager.instance.middleRow.Count < GameManager.instance.upperRow.Count)
             {
                 GameManager.instance.middleRow.Add(tempGo);
-                _tempCard.lineOfCard = 1;
+                drawnCard.lineOfCard = 1;
             }
             else
             {
                 GameManager.instance.upperRow.Add(tempGo);
-                _tempCard.lineOfCard = 0;
+                drawnCard.lineOfCard = 0;
             }
 
 
@@ -333,9 +333,9 @@ public class PullCardFromDeckScript : MonoBehaviour
 
             // The deck count is read back from its on-screen text, so that text must always hold a
             // plain integer.
-            int x = int.Parse(GameManager.instance.totalCardsOnDeckTxt.text);
-            x--;
-            GameManager.instance.totalCardsOnDeckTxt.text = x.ToString();
+            int cardsOnDeck = int.Parse(GameManager.instance.totalCardsOnDeckTxt.text);
+            cardsOnDeck--;
+            GameManager.instance.totalCardsOnDeckTxt.text = cardsOnDeck.ToString();
             GameManager.instance.UpdateTotalDeckCardsOnStartOfGame();
 
             Debug.LogWarning("tempGoDragComponent.cardBeingDrag:" + tempGo.name + "");
