@@ -6,7 +6,7 @@ using UnityEngine.UI;
 public class PullCardFromThrownCards : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 {
     public static PullCardFromThrownCards instance;
-    Color c;
+    Color originalColor;
     public bool isCardAdded;
     public DraggableItem tempGoDragComponent;
     public Vector3 firstPos;
@@ -25,7 +25,7 @@ public class PullCardFromThrownCards : MonoBehaviour, IPointerDownHandler, IPoin
     private void Awake()
     {
         instance = this;
-        c = GetComponent<Image>().color;
+        originalColor = GetComponent<Image>().color;
         firstPos = transform.position;
         indexOfThrownCardInSelectedCardStack = -1;
     }
@@ -35,34 +35,34 @@ public class PullCardFromThrownCards : MonoBehaviour, IPointerDownHandler, IPoin
 
         // The r, b and g order swaps the blue and green channels; only the alpha of 0 is shown,
         // which hides the pile image.
-        GetComponent<Image>().color = new Color(c.r, c.b, c.g, 0);
+        GetComponent<Image>().color = new Color(originalColor.r, originalColor.b, originalColor.g, 0);
 
-        int cardCount = 0;
+        int indexToAdd = 0;
 
         // Finds the first empty slot (-1) in row 0 of playerCards; if none of the 15 slots is
-        // free, cardCount stays 0 and slot 0 is overwritten.
+        // free, indexToAdd stays 0 and slot 0 is overwritten.
         for (int q = 0; q < 15; q++)
         {
             if (GameLogic.playerCards[0, q] == -1)
             {
-                cardCount = q;
+                indexToAdd = q;
                 break;
             }
         }
-        GameLogic.playerCards[0, cardCount] = card.cardNum;
+        GameLogic.playerCards[0, indexToAdd] = card.cardNum;
 
         // playerCardList grows only when the last slot is used and the list holds exactly 14;
-        // otherwise the indexer assigns, which requires the list to already reach cardCount.
-        if (cardCount == 14&&GameManager.instance.playerCardList.Count==14)
+        // otherwise the indexer assigns, which requires the list to already reach indexToAdd.
+        if (indexToAdd == 14&&GameManager.instance.playerCardList.Count==14)
         {
             GameManager.instance.playerCardList.Add(card);
         }
         else
         {
-            GameManager.instance.playerCardList[cardCount] = card;
+            GameManager.instance.playerCardList[indexToAdd] = card;
         }
 
-        tempGo = new GameObject("Card_" + cardCount);
+        tempGo = new GameObject("Card_" + indexToAdd);
 
         tempGo.AddComponent<Image>();
         tempGoDragComponent =tempGo.AddComponent<DraggableItem>();
@@ -145,7 +145,7 @@ public class PullCardFromThrownCards : MonoBehaviour, IPointerDownHandler, IPoin
             }
             isCardAdded = false;
 
-            int thrownCardNumber = card.cardNum % 13;
+            int thrownCardRank = card.cardNum % 13;
 
             isThrownCardSelected =!isThrownCardSelected;
             thrownCardSelectedInThisTurn = isThrownCardSelected;
@@ -163,7 +163,7 @@ public class PullCardFromThrownCards : MonoBehaviour, IPointerDownHandler, IPoin
                     // and it is neither 52 nor one of the four wild card numbers, so wilds and 52
                     // in the stack never stop the selection. Example: a discard with cardNum 15
                     // has rank 2 and fits beside 28 (28 % 13 = 2).
-                    if (thrownCardNumber != GameManager.instance.selectedCardStack[i] % 13 && GameManager.instance.selectedCardStack[i] != 52
+                    if (thrownCardRank != GameManager.instance.selectedCardStack[i] % 13 && GameManager.instance.selectedCardStack[i] != 52
                     && GameManager.instance.selectedCardStack[i] != RulesOfCanasta.instance.wildCardNumbers[0] && GameManager.instance.selectedCardStack[i] != RulesOfCanasta.instance.wildCardNumbers[1]
                     && GameManager.instance.selectedCardStack[i] != RulesOfCanasta.instance.wildCardNumbers[2] && GameManager.instance.selectedCardStack[i] != RulesOfCanasta.instance.wildCardNumbers[3])
                     {
@@ -171,8 +171,8 @@ public class PullCardFromThrownCards : MonoBehaviour, IPointerDownHandler, IPoin
                     }
 
                     // cardNumOfSelectedThrownCard was set from this same card just above, so its
-                    // rank always equals thrownCardNumber and this test never clears the flag.
-                    if(instance.cardNumOfSelectedThrownCard% 13!= thrownCardNumber && GameManager.instance.selectedCardStack[i] != 52)
+                    // rank always equals thrownCardRank and this test never clears the flag.
+                    if(instance.cardNumOfSelectedThrownCard% 13!= thrownCardRank && GameManager.instance.selectedCardStack[i] != 52)
                     {
 
                         addedCardToTheSelectedCardStack = false;
@@ -184,9 +184,7 @@ public class PullCardFromThrownCards : MonoBehaviour, IPointerDownHandler, IPoin
                 if (addedCardToTheSelectedCardStack)
                 {
                     thrownCard.transform.GetChild(0).GetComponent<Image>().color = new Color(Color.blue.r, Color.blue.g, Color.blue.b, .4f);
-                    int thrownCardPoint = 0;
-
-                    thrownCardPoint = RulesOfCanasta.instance.FindCardPoint(cardNumOfSelectedThrownCard);
+                    int thrownCardPoint = RulesOfCanasta.instance.FindCardPoint(cardNumOfSelectedThrownCard);
                     // The point added here is subtracted again on deselect, so the running total
                     // stays balanced only if select and deselect alternate for the same card.
                     GameManager.instance.totalPointsBeforeOpenHandFunc += thrownCardPoint;
@@ -227,9 +225,7 @@ public class PullCardFromThrownCards : MonoBehaviour, IPointerDownHandler, IPoin
             }
             else
             {
-                int thrownCardPoint = 0;
-
-                thrownCardPoint = RulesOfCanasta.instance.FindCardPoint(cardNumOfSelectedThrownCard);
+                int thrownCardPoint = RulesOfCanasta.instance.FindCardPoint(cardNumOfSelectedThrownCard);
                 GameManager.instance.totalPointsBeforeOpenHandFunc -= thrownCardPoint;
                 GameManager.instance.totalScoreText.text = (GameManager.instance.totalPointsBeforeOpenHandFunc + GameCore.totalPointsThisTurn) + "/" + GameManager.instance.pointNeedToOpen;
                 GameManager.instance.WritePunishmentPoints();
@@ -301,7 +297,7 @@ public class PullCardFromThrownCards : MonoBehaviour, IPointerDownHandler, IPoin
         transform.localScale = new Vector3(1, 1, 1);
         gameObject.GetComponent<Image>().raycastTarget = true;
 
-        GetComponent<Image>().color = new Color(c.r, c.b, c.g, 0);
+        GetComponent<Image>().color = new Color(originalColor.r, originalColor.b, originalColor.g, 0);
     }
 
     /// <summary>
