@@ -24,7 +24,7 @@ public class Card
         cardNum = cardNumber;
 
         // Rank is 1–13: 14 gives 14 % 13 + 1 = 2.
-        int res = cardNum % 13 + 1;
+        int rank = cardNum % 13 + 1;
         // 52 is the only joker; any other number above 52 gets no suit, only the rank suffix.
         if(cardNumber == 52)
         {
@@ -35,28 +35,28 @@ public class Card
         {
             // Suit by block of 13: 0–12 karo, 13–25 sinek, 26–38 kupa, 39–51 maca, so 14 becomes
             // "sinek_2".
-            int result = cardNumber / 13;
-            if(result == 0)
+            int suitBlock = cardNumber / 13;
+            if(suitBlock == 0)
             {
                 cardType = CardType.Karo;
                 cardFileName = "karo_";
             }
-            else if(result == 1)
+            else if(suitBlock == 1)
             {
                 cardType = CardType.Sinek;
                 cardFileName = "sinek_";
             }
-            else if(result == 2)
+            else if(suitBlock == 2)
             {
                 cardType = CardType.Kupa;
                 cardFileName = "kupa_";
             }
-            else if(result ==3)
+            else if(suitBlock ==3)
             {
                 cardType = CardType.Maca;
                 cardFileName = "maca_";
             }
-            cardFileName += res;
+            cardFileName += rank;
         }
     }
 }
