@@ -11,7 +11,7 @@ public class Fireworks : MonoBehaviour
 {
     public Sprite[] animationSprites;
     public Image childImage;
-    private int i = 0;
+    private int frameIndex = 0;
     // Use this for initialization
     void Start()
     {
@@ -23,32 +23,31 @@ public class Fireworks : MonoBehaviour
         // Once every spot is used up, the list is refilled from all objects tagged "FireWorks".
         if(FireworksSpawner.instance.fireworksTransformList.Count < 1)
         {
-            GameObject[] obj = GameObject.FindGameObjectsWithTag("FireWorks");
-            foreach (var item in obj)
+            GameObject[] fireworksSpots = GameObject.FindGameObjectsWithTag("FireWorks");
+            foreach (var spot in fireworksSpots)
             {
-                FireworksSpawner.instance.fireworksTransformList.Add(item.transform);
+                FireworksSpawner.instance.fireworksTransformList.Add(spot.transform);
             }
         }
         // Restarts once the last frame has been shown: with 10 sprites frames 0–9 are shown.
-        if (i == animationSprites.Length && gameObject.transform.GetSiblingIndex() == 0)
+        if (frameIndex == animationSprites.Length && gameObject.transform.GetSiblingIndex() == 0)
         {
-            i = 0;
-            int rand = 0;
-            rand = UnityEngine.Random.Range(0, FireworksSpawner.instance.fireworksTransformList.Count);
-            Vector3 randPositon = FireworksSpawner.instance.fireworksTransformList[rand].localPosition;
-            gameObject.transform.localPosition = randPositon;
+            frameIndex = 0;
+            int spotIndex = UnityEngine.Random.Range(0, FireworksSpawner.instance.fireworksTransformList.Count);
+            Vector3 spotPosition = FireworksSpawner.instance.fireworksTransformList[spotIndex].localPosition;
+            gameObject.transform.localPosition = spotPosition;
             // Children 1 and 2 of the parent are moved with this one so the group stays together.
-            gameObject.transform.parent.GetChild(1).localPosition = randPositon;
-            gameObject.transform.parent.GetChild(2).localPosition = randPositon;
+            gameObject.transform.parent.GetChild(1).localPosition = spotPosition;
+            gameObject.transform.parent.GetChild(2).localPosition = spotPosition;
             // Removes the spot just used so the next move picks another one.
-            FireworksSpawner.instance.fireworksTransformList.Remove(FireworksSpawner.instance.fireworksTransformList[rand]);
+            FireworksSpawner.instance.fireworksTransformList.Remove(FireworksSpawner.instance.fireworksTransformList[spotIndex]);
         }
-        else if (i == animationSprites.Length)
+        else if (frameIndex == animationSprites.Length)
         {
-            i = 0;
+            frameIndex = 0;
         }
-        childImage.sprite = animationSprites[i];
+        childImage.sprite = animationSprites[frameIndex];
         childImage.SetNativeSize();
-        i += 1;
+        frameIndex += 1;
     }
 }

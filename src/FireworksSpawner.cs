@@ -40,11 +40,10 @@ public class FireworksSpawner : MonoBehaviour
         tempFireWorks.tag = "FireWorks";
         tempFireWorks.transform.SetAsLastSibling();
         // The int maximum is exclusive, so any spot in the list can be picked.
-        int fireWorksTransform = UnityEngine.Random.Range(0, fireworksTransformList.Count);
-        tempFireWorks.transform.localPosition = fireworksTransformList[fireWorksTransform].localPosition;
-        fireworksTransformList.Remove(fireworksTransformList[fireWorksTransform]);
-        int fireworksColorIndex = 0;
-        fireworksColorIndex = UnityEngine.Random.Range(0, fireworksColors.Count);
+        int spotIndex = UnityEngine.Random.Range(0, fireworksTransformList.Count);
+        tempFireWorks.transform.localPosition = fireworksTransformList[spotIndex].localPosition;
+        fireworksTransformList.Remove(fireworksTransformList[spotIndex]);
+        int fireworksColorIndex = UnityEngine.Random.Range(0, fireworksColors.Count);
         // The prefab must have at least three children with an Image; all three get the same
         // colour.
         for (int i = 0; i < 3; i++)
