@@ -7,7 +7,7 @@ using UnityEngine;
 /// Persistent Firebase setup plus static analytics event helpers.
 /// </summary>
 public class FireBaseManager : MonoBehaviour {
-    private bool dependencyStatus = false;
+    private bool dependenciesAvailable = false;
     
     private void Awake()
     {
@@ -28,14 +28,14 @@ public class FireBaseManager : MonoBehaviour {
         // inside it.
         FirebaseApp.FixDependenciesAsync().ContinueWith(task => {
             // Only a task that ran to the end and reports the dependencies available counts.
-            dependencyStatus = !task.IsFaulted && !task.IsCanceled && task.Result == DependencyStatus.Available;
-            if (dependencyStatus)
+            dependenciesAvailable = !task.IsFaulted && !task.IsCanceled && task.Result == DependencyStatus.Available;
+            if (dependenciesAvailable)
             {
             }
             else
             {
                 Debug.LogError(
-                  "Could not resolve all Firebase dependencies: " + dependencyStatus);
+                  "Could not resolve all Firebase dependencies: " + dependenciesAvailable);
             }
         });
         FirebaseMessaging.TokenReceived += OnTokenReceived;
