@@ -13,9 +13,9 @@ public class ButtonShowRewardedVideo : ButtonBase
     public override void OnClicked()
     {
         // The callback's bool reports whether the viewer earned the reward.
-        TalroDor.Ads.AdsManager.instance.ShowRewardedVideo((obj) =>
+        TalroDor.Ads.AdsManager.instance.ShowRewardedVideo((rewarded) =>
         {
-            print("rewarded video success ? ===> " + obj);
+            print("rewarded video success ? ===> " + rewarded);
         });
     }
 
