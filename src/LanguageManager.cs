@@ -141,9 +141,9 @@ public class LanguageManager : MonoBehaviour {
         PlayerPrefs.SetString("SelectedLanguage", "Spanish");
     }
 
-    void SetSelectedLanguage(string s)
+    void SetSelectedLanguage(string languageName)
     {
-        switch (s)
+        switch (languageName)
         {
             case "Turkish":
                 selectedLanguage = Languages.Turkish;
@@ -168,16 +168,14 @@ public class LanguageManager : MonoBehaviour {
     {
         // The clicked object's name must be exactly "Turkish", "English", "German" or "Spanish";
         // other names change nothing.
-        GameObject g = EventSystem.current.currentSelectedGameObject;
+        GameObject clickedObject = EventSystem.current.currentSelectedGameObject;
 
-        if(g == null)
+        if(clickedObject == null)
         {
             return;
         }
 
-        string s = g.name;
-
-        SetSelectedLanguage(s);
+        SetSelectedLanguage(clickedObject.name);
 
         if (AINameGenerator.instance)
         {
