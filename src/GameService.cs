@@ -153,7 +153,7 @@ public class GameService : MonoBehaviour
         yield return new WaitUntil(() => GameManager.instance.playGamesPlatformLoaded);
         // Player-centred, all-time public scores, up to 100 rows; only the player's own score is
         // used.
-        PlayGamesPlatform.Instance.LoadScores("YOUR_LEADERBOARD_ID",
+        PlayGamesPlatform.Instance.LoadScores(LeaderboardManager.LeaderboardId,
         LeaderboardStart.PlayerCentered, 100, LeaderboardCollection.Public, LeaderboardTimeSpan.AllTime, (data) =>
         {
             // A player who has never posted a score, or a failed load, keeps the local total.
