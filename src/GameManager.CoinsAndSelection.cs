@@ -685,7 +685,7 @@ public partial class GameManager : MonoBehaviour
 
                         // The card is parented without keeping world position, then placed at
                         // openedCards so it moves from there.
-                        go.transform.SetParent(temp.transform, false);
+                        go.transform.SetParent(playerCardsParent.transform, false);
                         go.transform.position = openedCards.transform.position;
 
                         GameLogic.playerCards[0, j] = tempOpenedCardnumbers[i - counter];

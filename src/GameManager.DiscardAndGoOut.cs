@@ -273,11 +273,10 @@ public partial class GameManager : MonoBehaviour
         if (cardThatWillBeThrown)
         {
             Sprite sp = cardThatWillBeThrown.GetComponent<Image>().sprite;
-            // p is a running counter that keeps each drop card's name unique.
-            GameObject dropCard = new GameObject("DropCard_" + p);
+            GameObject dropCard = new GameObject("DropCard_" + dropCardCounter);
             dropCard.AddComponent<CardNumberHolder>();
             dropCard.GetComponent<CardNumberHolder>().numberOfCard = cardNum;
-            p++;
+            dropCardCounter++;
             dropCard.AddComponent<Image>();
             Image dropCardImage = dropCard.GetComponent<Image>();
             dropCardImage.raycastTarget = false;
@@ -317,10 +316,10 @@ public partial class GameManager : MonoBehaviour
             }
         }
 
-        GameObject dropCard = new GameObject("DropCard_" + p);
+        GameObject dropCard = new GameObject("DropCard_" + dropCardCounter);
         dropCard.AddComponent<CardNumberHolder>();
         dropCard.GetComponent<CardNumberHolder>().numberOfCard = cardNum;
-        p++;
+        dropCardCounter++;
         dropCard.AddComponent<Image>();
         Image dropCardImage = dropCard.GetComponent<Image>();
         dropCardImage.raycastTarget = false;

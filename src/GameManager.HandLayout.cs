@@ -22,7 +22,6 @@ public partial class GameManager : MonoBehaviour
 		{
 			distanceBetweenCards = 10;
 		}
-		DOTween.Sequence();
 
 		// The first five children always form the upper row and the rest form the middle row.
 		// Child order must match playerCardList order, because index i is used for both.
@@ -125,10 +124,10 @@ public partial class GameManager : MonoBehaviour
 			{
 				if (i == 0)
 				{
-					temp = new GameObject("Player_Cards");
-					playerCards = temp;
-					temp.transform.position = GameObject.Find("AnchorPanel").transform.position;
-					temp.transform.SetParent(FindObjectOfType<Canvas>().gameObject.transform, false);
+					playerCardsParent = new GameObject("Player_Cards");
+					playerCards = playerCardsParent;
+					playerCardsParent.transform.position = GameObject.Find("AnchorPanel").transform.position;
+					playerCardsParent.transform.SetParent(FindObjectOfType<Canvas>().gameObject.transform, false);
 				}
 				GameObject cardObject = new GameObject("Card_" + i.ToString());
 				cardObject.tag = "PlayerCard";
@@ -153,7 +152,7 @@ public partial class GameManager : MonoBehaviour
 					}
 				}
 				cardObject.GetComponent<Image>().SetNativeSize();
-				cardObject.transform.SetParent(temp.transform, false);
+				cardObject.transform.SetParent(playerCardsParent.transform, false);
 				im.DOFade(1, 0.5f);
 			}
 		}
@@ -171,7 +170,7 @@ public partial class GameManager : MonoBehaviour
 		Debug.Log("rB:" + a.ToString());
 
 		Debug.Log("ra:" + b.ToString());
-		// For a width of 1000 and a stepSize of 100 the step is 10, which gives 100 points. The
+		// For a width of 1800 and the stepSize of 90 the step is 20, which gives 90 points. The
 		// curve arrays must hold that many. curve_size is not reset here, so a second call appends
 		// after the existing points.
 		int step = Screen.width / stepSize;

@@ -101,7 +101,7 @@ public partial class GameManager : MonoBehaviour
 
                         // Parented with worldPositionStays false, then placed at the discard
                         // pile's position so the sort tween starts from the pile.
-                        newCardGo.transform.SetParent(temp.transform, false);
+                        newCardGo.transform.SetParent(playerCardsParent.transform, false);
                         newCardGo.transform.position = thrownCardImgParent.transform.position;
 
                         GameLogic.playerCards[0, i] = numberOfTopCard;
@@ -148,7 +148,7 @@ public partial class GameManager : MonoBehaviour
 
             // Captured before the loop, because each pickup destroys one child and the live count
             // shrinks.
-            int topCardsCountToPick = thrownCardImgParent.transform.transform.childCount;
+            int topCardsCountToPick = thrownCardImgParent.transform.childCount;
 
             int pickedCards = 0;
 
@@ -209,7 +209,7 @@ public partial class GameManager : MonoBehaviour
 
                     newCardGo.GetComponent<Image>().SetNativeSize();
 
-                    newCardGo.transform.SetParent(temp.transform, false);
+                    newCardGo.transform.SetParent(playerCardsParent.transform, false);
                     newCardGo.transform.position = thrownCardImgParent.transform.position;
 
                     GameLogic.playerCards[0, i] = numberOfTopCard;
@@ -776,7 +776,7 @@ public partial class GameManager : MonoBehaviour
         switch (LanguageManager.instance.selectedLanguage)
         {
             case LanguageManager.Languages.Turkish:
-                endGameText.text = endGameText.text = LanguageManager.instance.turkishList[23];
+                endGameText.text = LanguageManager.instance.turkishList[23];
                 break;
             case LanguageManager.Languages.English:
                 endGameText.text = LanguageManager.instance.engList[23];
@@ -800,7 +800,7 @@ public partial class GameManager : MonoBehaviour
         switch (LanguageManager.instance.selectedLanguage)
         {
             case LanguageManager.Languages.Turkish:
-                endGameText.text = endGameText.text = LanguageManager.instance.turkishList[25];
+                endGameText.text = LanguageManager.instance.turkishList[25];
                 break;
             case LanguageManager.Languages.English:
                 endGameText.text = LanguageManager.instance.engList[25];
@@ -821,7 +821,7 @@ public partial class GameManager : MonoBehaviour
         switch (LanguageManager.instance.selectedLanguage)
         {
             case LanguageManager.Languages.Turkish:
-                endGameText.text = endGameText.text = LanguageManager.instance.turkishList[24];
+                endGameText.text = LanguageManager.instance.turkishList[24];
                 break;
             case LanguageManager.Languages.English:
                 endGameText.text = LanguageManager.instance.engList[24];

@@ -330,7 +330,7 @@ public partial class GameManager : MonoBehaviour
 
     public GameObject dropCard;
 
-    GameObject temp;
+    GameObject playerCardsParent;
 
 
 
@@ -504,7 +504,7 @@ public partial class GameManager : MonoBehaviour
 
     public bool cardMoveAllAnimFinished;
 
-    int p;
+    int dropCardCounter;
 
 
 
