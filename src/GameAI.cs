@@ -740,7 +740,7 @@ public class GameAI
                 bool privilegedSeri = false;
                 for (int n = 0; n < _pairs.Count; n++)
                 {
-                    if (_pairs[n].Count >= 7)
+                    if (_pairs[n].Count >= RulesOfCanasta.instance.minCardStackNeededForCanasta)
                     {
                         privilegedSeri = true;
                         break;
@@ -832,7 +832,7 @@ public class GameAI
                         // A final meld that would leave 0 or 1 cards, when the team has no canasta
                         // and the meld is under 7 cards, is held back. Without a canasta the bot
                         // cannot go out.
-                        bool heldBack = i == _pairs.Count - 1 && _pairs[i].Count + 1 >= cardCount && RulesOfCanasta.instance.hasPlayerCanasta(playerID) == false && _pairs[i].Count < 7;
+                        bool heldBack = i == _pairs.Count - 1 && _pairs[i].Count + 1 >= cardCount && RulesOfCanasta.instance.hasPlayerCanasta(playerID) == false && _pairs[i].Count < RulesOfCanasta.instance.minCardStackNeededForCanasta;
 
                         MiddleCardSet _set = new MiddleCardSet(_pairs[i], 1, true);
 

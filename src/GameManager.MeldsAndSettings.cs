@@ -52,7 +52,7 @@ public partial class GameManager : MonoBehaviour
             // A meld of 7 or more whose last card has one of the five listed sprite names is
             // marked. Once its move finishes, OnLastGoChange gives that last card the first card's
             // sprite.
-            if (refMiddleSmallCardObjects[i].Count >= 7)
+            if (refMiddleSmallCardObjects[i].Count >= RulesOfCanasta.instance.minCardStackNeededForCanasta)
             {
                 Sprite cardSprite = refMiddleSmallCardObjects[i][lastRightIndex].GetComponent<Image>().sprite;
 
@@ -77,7 +77,7 @@ public partial class GameManager : MonoBehaviour
                 // Melds of 7 or more are drawn stacked. The first card steps 1 and the rest step
                 // 0.2, so a 7-card meld spans 0 to 1.2 and x ends at 1.7 after the gap. After a
                 // mid-meld wrap (x back at -1) the next card steps a full 1 again.
-                if (refMiddleSmallCardObjects[i].Count >= 7)
+                if (refMiddleSmallCardObjects[i].Count >= RulesOfCanasta.instance.minCardStackNeededForCanasta)
                 {
                     if (j == 0 || x == -1)
                     {

@@ -624,11 +624,11 @@ public class GamePlayHelper
             MiddleCardSet _ms = currentSet[i];
             // perID == -1 lets the first set that accepts a wild be chosen even with 7 or more
             // cards; such a set counts as 0, so any later set under 7 still wins over it.
-            if ((_ms.cardNumbers.Count > maxNumOfCards && _ms.cardNumbers.Count < 7) || perID == -1)
+            if ((_ms.cardNumbers.Count > maxNumOfCards && _ms.cardNumbers.Count < RulesOfCanasta.instance.minCardStackNeededForCanasta) || perID == -1)
             {
                 if (GameAI.canAddJokerOr2(_ms.cardNumbers))
                 {
-                    maxNumOfCards = _ms.cardNumbers.Count < 7 ? _ms.cardNumbers.Count : 0;
+                    maxNumOfCards = _ms.cardNumbers.Count < RulesOfCanasta.instance.minCardStackNeededForCanasta ? _ms.cardNumbers.Count : 0;
                     perID = i;
                 }
 
