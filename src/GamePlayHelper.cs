@@ -79,13 +79,11 @@ public class GamePlayHelper
                     // The first natural card of the triple (neither 52 nor a multiple of 13) sets
                     // the rank that any further cards must match.
                     int referenceCard = 0;     // first natural card
-                    int referenceOffset = 0;     // its place in the triple
                     for (int k = i; k < i + 3; k++)
                     {
                         if (_cardList[k] != 52 && _cardList[k] % 13 != 0)
                         {
                             referenceCard = _cardList[k];
-                            referenceOffset = k - i;
                             break;
                         }
                     }
